@@ -1,0 +1,6 @@
+/// <summary>
+/// Empty base type; ClaimAchievementAPIResponse derives from it and adds every field.
+/// </summary>
+class APIResponse
+{
+}

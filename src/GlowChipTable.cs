@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class GlowChipTable : MonoBehaviour {
+	public void hideGlowChipTable(){
+		this.gameObject.SetActive(false);
+	}
+}

@@ -1,0 +1,57 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TextMoneyAnimation : MonoBehaviour {
+	public Text txtMoney;
+	private float timeLapse = 0.045f;
+	private int loopLapse = 20;
+	private int loopLapseLocal;
+    private long currentMoney;
+    private long destinationMoney;
+	private long changeValuePrivate = 0;
+
+	void Awake () {
+		txtMoney = this.gameObject.GetComponent<Text>();
+	}
+
+	void OnDisable(){
+		CancelInvoke ("ChangeText");
+	}
+
+	public void AnimateText(long startingMoney, long destinationValue){
+		currentMoney = startingMoney;
+		destinationMoney = destinationValue;
+
+		long valueChange = destinationValue - startingMoney;
+		loopLapseLocal = loopLapse;
+		valueChange = valueChange / loopLapse;
+		changeValuePrivate = valueChange;
+
+		if (this.gameObject.activeSelf) {
+			Invoke ("ChangeText", 0.1f);
+		}
+	}
+
+	private void ChangeText(){
+		loopLapseLocal--;
+		if (loopLapseLocal > -1) 
+		{
+			currentMoney = currentMoney + changeValuePrivate;
+			if (currentMoney < 0) {
+				currentMoney = 0;
+			}
+			txtMoney.text = GlobalUtility.CurrencyFormater (currentMoney);
+
+			if (this.gameObject.activeSelf) {
+				Invoke ("ChangeText", timeLapse);
+			}
+		} 
+		else 
+		{
+            if (destinationMoney < 0) {
+				destinationMoney = 0;
+            }
+			txtMoney.text = GlobalUtility.CurrencyFormater (destinationMoney);
+		}
+	}
+}

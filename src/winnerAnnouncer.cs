@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class winnerAnnouncer : MonoBehaviour {
+	public void hideWinnerAnnouncement(){
+		this.gameObject.SetActive(false);
+	}
+}
