@@ -1,5 +1,4 @@
 using CasinoMiniJSON;
-using SimpleJSON;
 
 /// <summary>
 /// Holds the status and message fields read from the first install reply.

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using CasinoMiniJSON;
-using SimpleJSON;
 
 /// <summary>
 /// current aktif user api response.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using SimpleJSON;
 using DG.Tweening;
 
 public class GameTypeSelectionSystem : MonoBehaviour {

@@ -1437,7 +1437,7 @@ public class GlobalSystem : MonoBehaviour
     /// <summary>
     /// isLoading mirrors the spinner so other code can check it.
     /// </summary>
-    public void ShowLoadingRotation(bool loadingIsActive)
+    public void ShowLoadingRotation(bool loadingIsActive = true)
     {
         this.loadingPopup.SetActive(loadingIsActive);
         this.isLoading = loadingIsActive;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using CasinoMiniJSON;
-using UM_ExampleScene;
 using Facebook.Unity;
 
 public class ReferralCodeAPIResponse : APIResponse {

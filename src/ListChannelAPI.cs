@@ -183,7 +183,3 @@ public class ListChannelAPI : MonoBehaviour {
         callback(listChannel);
     }
 }
-
-public class RegularChannelSelectionAPIResponse : APIResponse {
-	public List<GameChannelData> listChannel = new List<GameChannelData>();
-}

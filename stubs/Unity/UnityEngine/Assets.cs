@@ -1,0 +1,170 @@
+// Stand-in for the Unity engine's assets (Texture, Texture2D, Sprite, Material, AudioClip,
+// TextAsset) and Resources. Art and sound are blank placeholders named after their path; text
+// assets are read from the Resources folder copied next to this assembly (src/Resources).
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+    public enum TextureFormat
+    {
+        RGB24 = 3,
+        RGBA32 = 4
+    }
+
+    public class Texture : Object
+    {
+        public int width { get; set; }
+        public int height { get; set; }
+    }
+
+    public sealed class Texture2D : Texture
+    {
+        internal byte[] encoded;
+
+        public Texture2D(int width, int height)
+        {
+            this.width = width;
+            this.height = height;
+        }
+
+        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height)
+        {
+        }
+
+        /// <summary>A texture of the downloaded image bytes; a PNG's size is read from its header.</summary>
+        internal static Texture2D FromBytes(byte[] data)
+        {
+            Texture2D texture = new Texture2D(8, 8);
+            texture.encoded = data;
+            if (data != null && data.Length >= 24 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G')
+            {
+                texture.width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
+                texture.height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
+            }
+            return texture;
+        }
+
+        /// <summary>The image's bytes as they were loaded, or blank pixels for a made texture.</summary>
+        public byte[] EncodeToJPG()
+        {
+            return encoded ?? new byte[Math.Max(width * height * 3, 0)];
+        }
+    }
+
+    public sealed class Sprite : Object
+    {
+        public Texture2D texture { get; private set; }
+        public Rect rect { get; private set; }
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+        {
+            return new Sprite { texture = texture, rect = rect, name = texture != null ? texture.name : "" };
+        }
+    }
+
+    public class Material : Object
+    {
+        readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
+        readonly Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
+
+        public Material()
+        {
+        }
+
+        public Material(Material source)
+        {
+            if ((object)source != null)
+            {
+                name = source.name;
+                mainTexture = source.mainTexture;
+                offsets = new Dictionary<string, Vector2>(source.offsets);
+                scales = new Dictionary<string, Vector2>(source.scales);
+            }
+        }
+
+        public Texture mainTexture { get; set; }
+
+        public void SetTextureOffset(string name, Vector2 value)
+        {
+            offsets[name] = value;
+        }
+
+        public void SetTextureScale(string name, Vector2 value)
+        {
+            scales[name] = value;
+        }
+    }
+
+    public sealed class AudioClip : Object
+    {
+    }
+
+    public class TextAsset : Object
+    {
+        readonly string content;
+
+        public TextAsset() : this("")
+        {
+        }
+
+        public TextAsset(string text)
+        {
+            content = text;
+        }
+
+        public string text
+        {
+            get { return content; }
+        }
+    }
+
+    public sealed class Resources
+    {
+        /// <summary>Text from Resources/&lt;path&gt;.* beside this assembly; other assets are blank placeholders.</summary>
+        public static T Load<T>(string path) where T : Object
+        {
+            Type type = typeof(T);
+            if (type.IsAssignableFrom(typeof(TextAsset)))
+            {
+                string folder = Path.Combine(Path.GetDirectoryName(typeof(Resources).Assembly.Location), "Resources");
+                string dir = Path.GetDirectoryName(Path.Combine(folder, path));
+                if (Directory.Exists(dir))
+                {
+                    foreach (string file in Directory.GetFiles(dir, Path.GetFileName(path) + ".*"))
+                    {
+                        return (T)(Object)new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
+                    }
+                }
+                if (type == typeof(TextAsset))
+                {
+                    return null;
+                }
+            }
+            if (type == typeof(GameObject))
+            {
+                GameObject prefab = new GameObject(Path.GetFileName(path));
+                EngineLoop.Unregister(prefab);
+                prefab.standsForPrefab = true;
+                return (T)(Object)prefab;
+            }
+            if (type == typeof(Texture2D))
+            {
+                return (T)(Object)new Texture2D(8, 8) { name = Path.GetFileName(path) };
+            }
+            if (type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null)
+            {
+                return null;
+            }
+            T asset = (T)Activator.CreateInstance(type);
+            asset.name = Path.GetFileName(path);
+            return asset;
+        }
+
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            return new AsyncOperation();
+        }
+    }
+}

@@ -1,0 +1,80 @@
+// Stand-in for the Unity engine's components that only keep values here: AudioSource (plays
+// nothing), Animator, Renderer, MeshRenderer; and the webcam (one device, no picture).
+namespace UnityEngine
+{
+    public sealed class AudioSource : Behaviour
+    {
+        public AudioClip clip { get; set; }
+        public bool loop { get; set; }
+        public bool mute { get; set; }
+        public float pitch { get; set; } = 1;
+        public float volume { get; set; } = 1;
+        public bool isPlaying { get; private set; }
+
+        public void Play()
+        {
+            isPlaying = true;
+        }
+
+        public void PlayOneShot(AudioClip clip)
+        {
+        }
+
+        public void Stop()
+        {
+            isPlaying = false;
+        }
+    }
+
+    public class Animator : Behaviour
+    {
+    }
+
+    public class Renderer : Component
+    {
+        Material shared;
+
+        public Material material
+        {
+            get { return shared ?? (shared = new Material()); }
+            set { shared = value; }
+        }
+    }
+
+    public class MeshRenderer : Renderer
+    {
+    }
+
+    public struct WebCamDevice
+    {
+        public string name { get; internal set; }
+    }
+
+    public sealed class WebCamTexture : Texture
+    {
+        public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight)
+        {
+            this.deviceName = deviceName;
+            width = requestedWidth;
+            height = requestedHeight;
+        }
+
+        public static WebCamDevice[] devices
+        {
+            get { return new[] { new WebCamDevice { name = "Camera" } }; }
+        }
+
+        public string deviceName { get; private set; }
+        public bool isPlaying { get; private set; }
+
+        public int videoRotationAngle
+        {
+            get { return 0; }
+        }
+
+        public void Play()
+        {
+            isPlaying = true;
+        }
+    }
+}
