@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's assets (Texture, Texture2D, Sprite, Material, AudioClip,
+// Stand-in for the Unity engine's assets (Texture, Texture2D, Sprite, Material, Font, AudioClip,
 // TextAsset) and Resources. Art and sound are blank placeholders named after their path; text
 // assets are read from the Resources folder copied next to this assembly (src/Resources).
 using System;
@@ -44,6 +44,36 @@ namespace UnityEngine
                 texture.height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
             }
             return texture;
+        }
+
+        Color[] pixels;
+
+        /// <summary>The pixels set on this texture; a loaded image's pixels read as blank.</summary>
+        public Color[] GetPixels()
+        {
+            return GetPixels(0, 0, width, height);
+        }
+
+        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
+        {
+            Color[] block = new Color[Math.Max(blockWidth * blockHeight, 0)];
+            if (pixels != null)
+            {
+                for (int row = 0; row < blockHeight; row++)
+                {
+                    Array.Copy(pixels, (y + row) * width + x, block, row * blockWidth, blockWidth);
+                }
+            }
+            return block;
+        }
+
+        public void SetPixels(Color[] colors)
+        {
+            pixels = colors;
+        }
+
+        public void Apply()
+        {
         }
 
         /// <summary>The image's bytes as they were loaded, or blank pixels for a made texture.</summary>
@@ -95,6 +125,10 @@ namespace UnityEngine
         {
             scales[name] = value;
         }
+    }
+
+    public class Font : Object
+    {
     }
 
     public sealed class AudioClip : Object
@@ -160,6 +194,12 @@ namespace UnityEngine
             T asset = (T)Activator.CreateInstance(type);
             asset.name = Path.GetFileName(path);
             return asset;
+        }
+
+        /// <summary>The sub-assets of a sprite sheet: none, as its art is a blank placeholder.</summary>
+        public static Object[] LoadAll(string path)
+        {
+            return new Object[0];
         }
 
         public static AsyncOperation UnloadUnusedAssets()

@@ -34,6 +34,11 @@ namespace UnityEngine
             return Values.TryGetValue(key, out JsonElement v) && v.ValueKind == JsonValueKind.Number ? v.GetInt32() : 0;
         }
 
+        public static int GetInt(string key, int defaultValue)
+        {
+            return Values.TryGetValue(key, out JsonElement v) && v.ValueKind == JsonValueKind.Number ? v.GetInt32() : defaultValue;
+        }
+
         public static string GetString(string key)
         {
             return Values.TryGetValue(key, out JsonElement v) && v.ValueKind == JsonValueKind.String ? v.GetString() : "";

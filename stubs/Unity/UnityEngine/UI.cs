@@ -129,6 +129,7 @@ namespace UnityEngine.UI
             set { this.value = value ?? ""; }
         }
 
+        public Font font { get; set; }
         public int fontSize { get; set; } = 14;
         public bool resizeTextForBestFit { get; set; }
     }

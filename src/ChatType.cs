@@ -1,0 +1,8 @@
+namespace EnumData
+{
+    public enum ChatType
+    {
+        player,
+        system
+    }
+}

@@ -1,0 +1,10 @@
+namespace EnumData
+{
+    public enum ColorTextType
+    {
+        white,
+        gold,
+        lightGold,
+        green
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// A game's button on the Game Selection screen.
+/// </summary>
+public class GameSelection : MonoBehaviour
+{
+    GameAvailableData data;
+
+    public void Init(GameAvailableData gameData)
+    {
+        data = gameData;
+    }
+}

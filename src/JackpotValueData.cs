@@ -1,0 +1,6 @@
+[System.Serializable]
+public class JackpotValueData
+{
+	public int currencyId;
+	public long jackpotValue;
+}

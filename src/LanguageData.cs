@@ -1,0 +1,6 @@
+[System.Serializable]
+public class LanguageData
+{
+	public int id;
+	public string name;
+}

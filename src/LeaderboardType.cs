@@ -1,0 +1,10 @@
+namespace EnumData
+{
+    public enum LeaderboardType
+    {
+        richest,
+        totalWin,
+        playTime,
+        biggestWin
+    }
+}

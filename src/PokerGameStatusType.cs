@@ -1,0 +1,11 @@
+namespace EnumData
+{
+    /// <summary>
+    /// Cast from the table's game status.
+    /// </summary>
+    public enum PokerGameStatusType
+    {
+        finish,
+        active
+    }
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class PokerProfileCustomizeDealerData
+{
+	public int dealerID;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class PokerProfileCustomizeTableData
+{
+	public int tableID;
+}

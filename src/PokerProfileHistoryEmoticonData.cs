@@ -1,0 +1,6 @@
+[System.Serializable]
+public class PokerProfileHistoryEmoticonData
+{
+	public int receivedEmoticonImageID;
+	public int emoticonUsedCounter;
+}

@@ -1,0 +1,9 @@
+namespace EnumData
+{
+    public enum PokerType
+    {
+        regular,
+        sit_n_go,
+        tournament
+    }
+}

@@ -1,0 +1,8 @@
+namespace EnumData
+{
+    public enum PopupState
+    {
+        off,
+        on
+    }
+}

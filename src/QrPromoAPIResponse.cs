@@ -1,0 +1,5 @@
+public class QrPromoAPIResponse : APIResponse
+{
+	public int status;
+	public string message;
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class RankIconData
+{
+	public int id;
+	public string name;
+}
