@@ -804,18 +804,32 @@ namespace UnityEngine
             }
         }
 
+        static bool IsSerializableClass(Type type)
+        {
+            return type.IsClass && !type.IsAbstract && type.IsDefined(typeof(SerializableAttribute), false)
+                && !IsObjectType(type) && !typeof(Delegate).IsAssignableFrom(type)
+                && (type.Namespace == null || !type.Namespace.StartsWith("System", StringComparison.Ordinal))
+                && type.GetConstructor(Type.EmptyTypes) != null;
+        }
+
         static void FillReferences(Component owner)
         {
-            foreach (FieldInfo field in SerializedFields(owner.GetType()))
+            FillFields(owner, owner, 0);
+        }
+
+        /// <summary>Fills the serialized fields of a script, or of a [Serializable] class it holds (7 levels deep, as Unity).</summary>
+        static void FillFields(object target, Component owner, int depth)
+        {
+            foreach (FieldInfo field in SerializedFields(target.GetType()))
             {
                 Type type = field.FieldType;
-                object value = field.GetValue(owner);
+                object value = field.GetValue(target);
                 Type item = type.IsArray ? type.GetElementType() : ListItemType(type);
                 if (IsObjectType(type))
                 {
                     if (value == null)
                     {
-                        field.SetValue(owner, Make(type, owner, field.Name));
+                        field.SetValue(target, Make(type, owner, field.Name));
                     }
                 }
                 else if (item != null)
@@ -823,20 +837,34 @@ namespace UnityEngine
                     if (value == null)
                     {
                         value = type.IsArray ? Array.CreateInstance(item, 0) : Activator.CreateInstance(type);
-                        field.SetValue(owner, value);
+                        field.SetValue(target, value);
                     }
                     IList list = (IList)value;
-                    for (int i = 0; i < list.Count && IsObjectType(item); i++)
+                    for (int i = 0; i < list.Count; i++)
                     {
-                        if (list[i] == null)
+                        if (IsObjectType(item) && list[i] == null)
                         {
                             list[i] = Make(item, owner, field.Name + " " + i);
+                        }
+                        else if (IsSerializableClass(item) && depth < 7)
+                        {
+                            list[i] = list[i] ?? Activator.CreateInstance(item);
+                            FillFields(list[i], owner, depth + 1);
                         }
                     }
                 }
                 else if (type == typeof(string) && value == null)
                 {
-                    field.SetValue(owner, "");
+                    field.SetValue(target, "");
+                }
+                else if (IsSerializableClass(type) && depth < 7)
+                {
+                    if (value == null)
+                    {
+                        value = Activator.CreateInstance(type);
+                        field.SetValue(target, value);
+                    }
+                    FillFields(value, owner, depth + 1);
                 }
             }
         }
@@ -976,10 +1004,16 @@ namespace UnityEngine
                 Array copy = (Array)array.Clone();
                 for (int i = 0; i < copy.Length; i++)
                 {
-                    if (copy.GetValue(i) is Object item && map.TryGetValue(item, out Object mapped))
-                    {
-                        copy.SetValue(mapped, i);
-                    }
+                    copy.SetValue(Remap(copy.GetValue(i), map), i);
+                }
+                return copy;
+            }
+            if (value != null && IsSerializableClass(value.GetType()))
+            {
+                object copy = Activator.CreateInstance(value.GetType());
+                foreach (FieldInfo f in SerializedFields(value.GetType()))
+                {
+                    f.SetValue(copy, Remap(f.GetValue(value), map));
                 }
                 return copy;
             }
@@ -988,7 +1022,7 @@ namespace UnityEngine
                 IList copy = (IList)Activator.CreateInstance(value.GetType());
                 foreach (object item in list)
                 {
-                    copy.Add(item is Object ? Remap(item, map) : item);
+                    copy.Add(Remap(item, map));
                 }
                 return copy;
             }
