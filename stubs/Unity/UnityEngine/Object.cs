@@ -23,11 +23,9 @@ namespace UnityEngine
 
         public static bool operator ==(Object x, Object y)
         {
-            bool xNull = (object)x == null || x.destroyed;
-            bool yNull = (object)y == null || y.destroyed;
-            if (xNull || yNull)
+            if ((object)x == null || (object)y == null)
             {
-                return xNull && yNull;
+                return ((object)x == null || x.destroyed) && ((object)y == null || y.destroyed);
             }
             return ReferenceEquals(x, y);
         }
