@@ -75,6 +75,8 @@ public static class Program
 
     static readonly object logLock = new object();
 
+    public static CancellationToken stopping;
+
     public static void Main(string[] args)
     {
         string port = Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
@@ -89,6 +91,7 @@ public static class Program
         WebApplication app = builder.Build();
         app.UseWebSockets();
         app.Run(Answer);
+        stopping = app.Lifetime.ApplicationStopping;
         app.Start();
 
         Log("listening on " + app.Urls.First() + "/");
@@ -289,7 +292,7 @@ sealed class TableConnection
         {
             while (socket.State == WebSocketState.Open)
             {
-                WebSocketReceiveResult result = await socket.ReceiveAsync(buffer, CancellationToken.None);
+                WebSocketReceiveResult result = await socket.ReceiveAsync(buffer, Program.stopping);
                 if (result.MessageType == WebSocketMessageType.Close)
                 {
                     break;
@@ -305,7 +308,7 @@ sealed class TableConnection
                 }
             }
         }
-        catch (WebSocketException)
+        catch (Exception exception) when (exception is WebSocketException || exception is OperationCanceledException)
         {
         }
         closed.Cancel();
