@@ -213,29 +213,30 @@ namespace SocketIO
 			});
 			opened.ConnectAsync().ContinueWith(task =>
 			{
-				if (task.IsFaulted)
+				if (task.IsFaulted && Lost(opened))
 				{
 					Debug.Log("socket.io: cannot connect to " + address + ": " + task.Exception.GetBaseException().Message);
-					Lost(opened);
 				}
 			});
 			return opened;
 		}
 
-		// The connection ended from the other side, or never opened: the next Connect opens a new one.
-		void Lost(SocketIOClient.SocketIO lost)
+		// The connection ended from the other side, or never opened: the next Connect opens a new
+		// one. False when the game had already closed it.
+		bool Lost(SocketIOClient.SocketIO lost)
 		{
 			lock (sendLock)
 			{
 				if (lost != client)
 				{
-					return;
+					return false;
 				}
 				client = null;
 				transportOpen = false;
 				received.Enqueue(new SocketIOEvent("close"));
 			}
 			Task.Run(lost.Dispose);
+			return true;
 		}
 
 		// Called under sendLock: emits go out one after another, in the order the game made them.
