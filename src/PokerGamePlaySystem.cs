@@ -486,7 +486,13 @@ public class PokerGamePlaySystem : MonoBehaviour
     /// </summary>
     public void SetActiveBetSession(int currentPlayer)
     {
-        StopAllTimer();
+        CancelInvoke("TurnTimeOut");
+        // Stopping the local player's timer ends it and empties the bar SetPlayerTimer fills; as
+        // it also stops the sounds, it is left alone between other players' turns.
+        if (turnPlayerId == StaticData.playerId || currentPlayer == StaticData.playerId)
+        {
+            pokerUI.SetPlayerTimerStop();
+        }
         turnPlayerId = currentPlayer;
 
         pokerUI.turnAllProfileGlowOff();
@@ -532,17 +538,10 @@ public class PokerGamePlaySystem : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// The local player's timer is stopped only when it runs, since stopping it also stops the
-    /// sound effects.
-    /// </summary>
     public void StopAllTimer()
     {
         CancelInvoke("TurnTimeOut");
-        if (turnPlayerId == StaticData.playerId)
-        {
-            pokerUI.SetPlayerTimerStop();
-        }
+        pokerUI.SetPlayerTimerStop();
         turnPlayerId = 0;
     }
 
@@ -606,7 +605,10 @@ public class PokerGamePlaySystem : MonoBehaviour
         setFoldValueTemp(playerAction.fold);
         setAllInValueTemp(playerAction.all_in);
 
-        if (playerAction.nextPlayerId != 0)
+        // Choices all -1 leave the next player no move (as for a blind the server posts), so no
+        // turn starts for them.
+        bool isNoMoveOpen = callValueTemp == -1 && allInValueTemp == -1 && minRaiseValueTemp == -1 && maxRaiseValueTemp == -1;
+        if (playerAction.nextPlayerId != 0 && !isNoMoveOpen)
         {
             SetActiveBetSession(playerAction.nextPlayerId);
         }
@@ -768,7 +770,7 @@ public class PokerGamePlaySystem : MonoBehaviour
             ShowPlayerChip(playerId, data.playerChips);
         }
 
-        pokerUI.SetWinnerAnnouncement(true, GetPlayerNameById(playerId) + " wins " + GlobalUtility.CurrencyFormater(winningPot) + " " + combination);
+        pokerUI.SetWinnerAnnouncement(true, (GetPlayerNameById(playerId) + " wins " + GlobalUtility.CurrencyFormater(winningPot) + " " + combination).TrimEnd());
         if (playerId == StaticData.playerId && isSit)
         {
             pokerUI.winAnimation.ShowWinAnimation(GetCardCombination(combination));
@@ -842,12 +844,12 @@ public class PokerGamePlaySystem : MonoBehaviour
 
     public void HistoryPlayerWin(int playerId, long winningPot, string combination)
     {
-        pokerUI.SetHistory(GetPlayerNameById(playerId) + " wins " + GlobalUtility.CurrencyFormater(winningPot) + " " + combination);
+        pokerUI.SetHistory((GetPlayerNameById(playerId) + " wins " + GlobalUtility.CurrencyFormater(winningPot) + " " + combination).TrimEnd());
     }
 
     public void HistoryJackpotWin(int playerId, long jackpotValue, string combination)
     {
-        pokerUI.SetHistory(GetPlayerNameById(playerId) + " wins the jackpot " + GlobalUtility.CurrencyFormater(jackpotValue) + " " + combination);
+        pokerUI.SetHistory((GetPlayerNameById(playerId) + " wins the jackpot " + GlobalUtility.CurrencyFormater(jackpotValue) + " " + combination).TrimEnd());
     }
 
     /// <summary>
