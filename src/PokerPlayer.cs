@@ -10,6 +10,7 @@ using DG.Tweening;
 /// </summary>
 public class PokerPlayer : MonoBehaviour {
 	public Button btnSitHere;
+	public Text txtSitHere;
 	public Image profilePicture;
 	public Image iconGlow;
 	public Image iconDealer;
@@ -36,6 +37,7 @@ public class PokerPlayer : MonoBehaviour {
 	public void Init(int i)
 	{
 		seatIndex = i;
+		txtSitHere.text = "Sit here";
 		playerChipPosition = playerChip.transform.position;
 		playerChip.SetActive(false);
 		SetPlayerData(null, false);
@@ -55,6 +57,7 @@ public class PokerPlayer : MonoBehaviour {
 		playerData = data;
 
 		btnSitHere.gameObject.SetActive(!isTaken && isShowSitHere);
+		txtSitHere.gameObject.SetActive(!isTaken && isShowSitHere);
 		profilePicture.gameObject.SetActive(isTaken);
 		txtName.gameObject.SetActive(isTaken);
 		txtChip.gameObject.SetActive(isTaken);
