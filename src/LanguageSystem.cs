@@ -17,7 +17,7 @@ public class LanguageSystem : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Only logs the language that is currently selected.
+	/// Logs the language that is currently selected, stores it for LanguageManager and goes on.
 	/// </summary>
 	public void Btn_OK () {
 		//SET LANGUAGE BISA DILIHAT DARI SINI
@@ -30,6 +30,8 @@ public class LanguageSystem : MonoBehaviour {
 		} else if (StaticData.language == EnumData.LanguageType.chinese_simple) {
 			Debug.Log("dari System : che_simple");
 		}
+		PlayerPrefs.SetInt("choosenLanguage", (int)StaticData.language);
+		ChangeScene();
 	}
 
 	private void Btn_API () {
