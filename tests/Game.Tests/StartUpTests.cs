@@ -94,19 +94,38 @@ public class StartUpTests
 
     public class StoredSession
     {
-        [Fact]
-        public void GoesPastLoginToTheLobby()
+        /// <summary>A first run signs in as a guest, which stores the session; the next run starts with it.</summary>
+        static void RunAgainWithASession(GameRun run)
         {
-            using GameRun run = ChooseLanguage(new GameRun(), "Btn_ENG");
+            ChooseLanguage(run, "Btn_ENG");
             run.WaitForScene("Login");
             run.Send("tap LoginSystem.Btn_Guest", "tap LoginSystem.Btn_OK");
             run.WaitForOutput("Scene 'Create Character' couldn't be loaded");
             run.StopPlayer();
-
             ChooseLanguage(run, "Btn_ENG");
+        }
+
+        [Fact]
+        public void GoesPastLoginToTheLobby()
+        {
+            using GameRun run = new GameRun();
+            RunAgainWithASession(run);
 
             run.WaitForOutput("Scene 'Lobby' couldn't be loaded");
             run.WaitForServer("POST axhCheckSession.php");
+        }
+
+        [Fact]
+        public void WithoutACharacterWarnsAndGoesToCreateCharacter()
+        {
+            using GameRun run = new GameRun();
+            run.Reply("axhCheckSession.php", json => json.Replace("\"avatarCreated\": 1", "\"avatarCreated\": 0"));
+            RunAgainWithASession(run);
+
+            run.WaitForScreen("Please create your character first.");
+            run.Send("tap PokerGlobalSingleButton.BtnSingle");
+
+            run.WaitForOutput("Scene 'Create Character' couldn't be loaded");
         }
     }
 }
