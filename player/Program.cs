@@ -89,7 +89,7 @@ public static class Program
         }
         catch (Exception e)
         {
-            Console.Error.WriteLine(line + ": " + (e is TargetInvocationException ? e.InnerException : e));
+            Console.Error.WriteLine(line + ": " + (e is TargetInvocationException ? e.InnerException.ToString() : e.Message));
         }
         return true;
     }
