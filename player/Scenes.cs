@@ -4,6 +4,7 @@
 // filled by the engine stand-in (EngineLoop.cs). Application.LoadLevel(name) builds the block of
 // that name.
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class Scenes
 {
@@ -43,6 +44,18 @@ public static class Scenes
         {
             scene.Add<LoginSystem>();
             scene.Add<LoginMultilanguage>();
+        });
+
+        EngineLoop.AddScene("Lobby", scene =>
+        {
+            scene.Add<LobbySystem>();
+            scene.Add<LobbyChat>();
+            scene.Add<LobbyDaily>();
+            scene.Add<LobbyReward>();
+            scene.Add<LobbyEvent>();
+            scene.Add<LobbyMultiLanguage>();
+            scene.Add<HUDSystem>();
+            scene.Add<SingleSpritesheetAnimation>(animation => animation.gameObject.AddComponent<Image>());
         });
     }
 

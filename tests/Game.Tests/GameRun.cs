@@ -80,6 +80,29 @@ public sealed class GameRun : IDisposable
         });
     }
 
+    /// <summary>
+    /// Starts the player and brings it to the Lobby as a returning player gets there: the language
+    /// choice (English), Loading, Login, a log-in with e-mail (axhLoginEmail.php, an account with
+    /// the e-mail linked), and, unless told not to, "No" to the first visit's tutorial offer, after
+    /// which the Lobby claims the daily reward.
+    /// </summary>
+    public void StartInLobby(bool answerTutorialOffer = true)
+    {
+        StartPlayer();
+        WaitForScene("Language Selection");
+        Send("tap LanguageSystem.Btn_ENG", "tap LanguageSystem.Btn_OK");
+        WaitForScene("Login");
+        Send("tap LoginSystem.Btn_Ixmezo", "tap IxmezoRegister.Btn_Login",
+            "type IxmezoLogin.loginEmail alice@example.com", "type IxmezoLogin.loginPassword secret", "tap IxmezoLogin.Btn_Login");
+        WaitForScene("Lobby");
+        if (answerTutorialOffer)
+        {
+            WaitForScreen("Do you want to see the tutorial?");
+            Send("tap PokerGlobalConfirm.BtnNo");
+            WaitForServer("POST axhClaimDailyLogin.php");
+        }
+    }
+
     /// <summary>Sends the player commands, one a line (show, tap, type, key escape, wait, quit).</summary>
     public void Send(params string[] commands)
     {

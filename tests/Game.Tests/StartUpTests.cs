@@ -111,7 +111,7 @@ public class StartUpTests
             using GameRun run = new GameRun();
             RunAgainWithASession(run);
 
-            run.WaitForOutput("Scene 'Lobby' couldn't be loaded");
+            run.WaitForScene("Lobby");
             run.WaitForServer("POST axhCheckSession.php");
         }
 
