@@ -57,12 +57,104 @@ public static class Scenes
             scene.Add<HUDSystem>();
             scene.Add<SingleSpritesheetAnimation>(animation => animation.gameObject.AddComponent<Image>());
         });
+
+        EngineLoop.AddScene("Table Selection Regular", scene =>
+        {
+            scene.Add<TableSelectRegularSystem>();
+            scene.Add<TableSelectRegularMultiLanguage>();
+        });
+
+        EngineLoop.AddScene("Table Selection Sit & Go", scene =>
+        {
+            scene.Add<SitAndGoLobbySystem>();
+            // The entry confirmation is the popup's own object, hidden until a table is chosen.
+            scene.Add<SitAndGoTableSelectionPopup>(popup =>
+            {
+                popup.confirm = popup.gameObject;
+                popup.listConfirmCurrentChip.AddRange(new SitAndGoCurrentChipUI[3]);
+                popup.gameObject.SetActive(false);
+            });
+        });
+
+        // The table: PokerSystem, PokerGameplaySocketManager and PokerGamePlaySystem on one object,
+        // the table's popups hidden under it, the local player's frame and menus under playerMenu.
+        EngineLoop.AddScene("Poker", scene =>
+        {
+            PokerSystem table = scene.Add<PokerSystem>(system =>
+            {
+                system.listParentSeat.AddRange(new Transform[7]);
+                system.listParentPlay.AddRange(new Transform[7]);
+                system.listParentWinEffect.AddRange(new Transform[7]);
+                system.listCardTable.AddRange(new Image[5]);
+                system.listCardTableCover.AddRange(new Image[5]);
+                system.gameObject.AddComponent<PokerGameplaySocketManager>();
+                system.gameObject.AddComponent<PokerGamePlaySystem>();
+            });
+            table.playerMenu = Child(table, "playerMenu", false);
+            table.playerMenuAuto = Child(table.playerMenu, "playerMenuAuto", false);
+            table.playerMenuManual = Child(table.playerMenu, "playerMenuManual", false);
+            table.txtPlayerChip = Child(table.playerMenu, "txtPlayerChip", true).AddComponent<Text>();
+            table.txtPlayerChip.gameObject.AddComponent<TextMoneyAnimation>();
+            table.txtMenuManualCallChip = Child(table.playerMenuManual, "txtMenuManualCallChip", true).AddComponent<Text>();
+            table.popUpRaise = Child(table, "popUpRaise", false);
+            table.txtRaiseChip = Child(table.popUpRaise, "txtRaiseChip", true).AddComponent<Text>();
+            table.popUpSetting = Child(table, "popUpSetting", false);
+            table.txtSound = Child(table.popUpSetting, "txtSound", true).AddComponent<Text>();
+            table.txtMusic = Child(table.popUpSetting, "txtMusic", true).AddComponent<Text>();
+            table.soundTog = Child(table.popUpSetting, "soundTog", true).AddComponent<Toggle>();
+            table.musicTog = Child(table.popUpSetting, "musicTog", true).AddComponent<Toggle>();
+            table.popUpHistory = Child(table, "popUpHistory", false);
+            table.parentHistory = Child(table.popUpHistory, "parentHistory", true).transform;
+            table.popUpHands = Child(table, "popUpHands", false);
+            table.popUpShop = Child(table, "popUpShop", false);
+            Under(table.playerMenu, scene.Add<PokerIngamePlayerFrame>(), true);
+            Under(table.popUpHands, scene.Add<PokerIngameHands>(), true);
+            PokerIngameShop shop = scene.Add<PokerIngameShop>();
+            Under(table.popUpShop, shop, true);
+            PokerShopConvert convert = scene.Add<PokerShopConvert>();
+            Under(shop, convert, true);
+            Under(convert, scene.Add<PokerShopConvertConfirm>(), false);
+            Under(table.gameObject, scene.Add<PokerIngameConfirm>(), false);
+            Under(table.gameObject, scene.Add<PokerIngameProfile>(), false);
+            Under(table.gameObject, scene.Add<PokerIngameEmotRectangular>(), false);
+            Under(table.gameObject, scene.Add<PokerIngameEmotRound>(round =>
+            {
+                round.listGift.AddRange(new EmotRound[3]);
+                round.listItem.AddRange(new EmotRound[3]);
+            }), false);
+            scene.Add<PokerIngameCard>(card =>
+            {
+                card.listCardContainer.AddRange(new Transform[14]);
+                card.listCardPlayerSit.AddRange(new Transform[2]);
+            });
+            scene.Add<WinAnimationManager>();
+            scene.Add<PokerMultiLanguage>();
+        });
     }
 
     /// <summary>Puts the script's object under the parent's, shown or hidden, as the scene file lays them out.</summary>
     static void Under(Component parent, Component child, bool active)
     {
+        Under(parent.gameObject, child, active);
+    }
+
+    static void Under(GameObject parent, Component child, bool active)
+    {
         child.transform.SetParent(parent.transform);
         child.gameObject.SetActive(active);
+    }
+
+    /// <summary>A new object of the scene under the parent's, shown or hidden, for a field the scene file lays out there.</summary>
+    static GameObject Child(Component parent, string name, bool active)
+    {
+        return Child(parent.gameObject, name, active);
+    }
+
+    static GameObject Child(GameObject parent, string name, bool active)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.SetParent(parent.transform);
+        child.SetActive(active);
+        return child;
     }
 }

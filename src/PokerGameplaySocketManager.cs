@@ -3308,8 +3308,9 @@ public class PokerGameplaySocketManager : MonoBehaviour
 		StaticData.apiSession = loginAPIResponse.sessionId;
 		StaticData.playerId = loginAPIResponse.userId;
 		StaticData.userName = loginAPIResponse.inGameName;
-		StaticData.listStaticCurrency = loginAPIResponse.listCurrency;
+		StaticData.listStaticCurrency[0].value = loginAPIResponse.listCurrency[0].value;
 		
+		isLogginIn = false;
 		JoinAGame();
 	}
 	

@@ -977,7 +977,7 @@ public class PokerSystem : MonoBehaviour
             {
                 listPlayer[toPosition].iconGift.sprite = AssetManager.instance.LoadSprite(emotData.keywordEmoSprite);
                 listPlayer[toPosition].iconGift.enabled = true;
-                SetPlayerItemStay(toPosition, iconEmot.sprite, true);
+                SetPlayerItemStay(toPosition, listPlayer[toPosition].iconGift.sprite, true);
             }
         }
     }

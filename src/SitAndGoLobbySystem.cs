@@ -113,3 +113,51 @@ public class SitAndGoTableSelectionPopup : MonoBehaviour
 		}
 	}
 }
+
+/// <summary>
+/// The Sit & Go table selection screen: lists the tables; a table's entry confirmation takes the
+/// player to its Sit & Go, where the server seats them.
+/// </summary>
+public class SitAndGoLobbySystem : MonoBehaviour
+{
+	public SitAndGoTableSelectionPopup tableConfirm;
+	public GameObject prefabTable;
+	public Transform parentTable;
+
+	void Start ()
+	{
+		ListGameAPI.Instance.SendRequest (CreateListTable);
+	}
+
+	void Update ()
+	{
+		if (Input.GetKeyDown (KeyCode.Escape) && !GlobalSystem.instance.isLoading) {
+			SceneUtility.BackToPreviousScene ();
+		}
+	}
+
+	void CreateListTable (List<GameTableData> listTable)
+	{
+		for (int i = 0; listTable != null && i < listTable.Count; i++) {
+			GameObject table = Instantiate (prefabTable) as GameObject;
+			table.transform.SetParent (parentTable);
+			table.transform.localScale = Vector3.one;
+			table.GetComponent<ListRegular> ().Init (listTable [i], SelectTable);
+		}
+	}
+
+	/// <summary>
+	/// A table whose fee the balance can't pay is refused, as on the regular tables.
+	/// </summary>
+	void SelectTable (GameTableData data, bool isSuccess)
+	{
+		if (!isSuccess) {
+			GlobalSystem.instance.SetPopupSingleBtn ("Notice", "Your chips are not enough for this table", null);
+			return;
+		}
+		tableConfirm.ShowTableConfirm (data, () => {
+			StaticData.zoneIdSNG = data.zoneID;
+			SceneUtility.ChangeScene ("Poker");
+		});
+	}
+}
