@@ -10,6 +10,11 @@ public static class Scenes
 {
     public static void Register()
     {
+        // The billing plug-in's settings, as the project holds them: the products the store sells
+        // (their ids are the server's SKU numbers) and the prices it shows for them.
+        UM_InAppPurchaseManager.InAppProducts.Add(new UM_InAppProduct { id = "com.example.poker.diamond_10", AndroidId = "com.example.poker.diamond_10", LocalizedPrice = "$1.00" });
+        UM_InAppPurchaseManager.InAppProducts.Add(new UM_InAppProduct { id = "com.example.poker.diamond_50", AndroidId = "com.example.poker.diamond_50", LocalizedPrice = "$5.00" });
+
         // The first scene. GlobalSystem keeps its object, with the objects under it, across scenes.
         EngineLoop.AddScene("Splash", scene =>
         {
@@ -130,6 +135,48 @@ public static class Scenes
             scene.Add<WinAnimationManager>();
             scene.Add<PokerMultiLanguage>();
         });
+
+        // The shop, opened on its convert tab; the buy tab's rows are clones of the shop's row
+        // prefab under parentList. Each popup's labels sit in it, the fail panel beside the
+        // confirm popup, which hides before the panel shows.
+        EngineLoop.AddScene("Shop Big", scene =>
+        {
+            ShopSystem system = scene.Add<ShopSystem>();
+            PokerIngameShop shop = scene.Add<PokerIngameShop>();
+            shop.frameBuyChip = Child(shop, "frameBuyChip", false);
+            shop.parentList = Child(shop.frameBuyChip, "parentList").transform;
+            shop.frameConvert = Child(shop, "frameConvert");
+            shop.titleBuy = Child(shop, "titleBuy").AddComponent<Text>();
+            shop.titleConvert = Child(shop, "titleConvert").AddComponent<Text>();
+            PokerShopConvert convert = scene.Add<PokerShopConvert>();
+            Under(shop.frameConvert.transform, convert, true);
+            convert.btnConvertLeft = Child(convert, "btnConvertLeft", false);
+            convert.btnConvertRight = Child(convert, "btnConvertRight", false);
+            convert.btnConvertLeftCover = Child(convert, "btnConvertLeftCover");
+            convert.btnConvertRightCover = Child(convert, "btnConvertRightCover");
+            PokerShopConvertConfirm confirm = scene.Add<PokerShopConvertConfirm>();
+            Under(system, confirm, false);
+            confirm.popFail = Child(system, "popFail", false);
+            PokerShopSuccess success = scene.Add<PokerShopSuccess>();
+            Under(system, success, false);
+            Under(system, scene.Add<HistoryDataList>(), false);
+
+            ShopMultiLanguage labels = scene.Add<ShopMultiLanguage>();
+            labels.pokershopTitleBuy = shop.titleBuy;
+            labels.shopTitleConvert = shop.titleConvert;
+            labels.shopBtnConvertL = Child(convert.btnConvertLeft, "shopBtnConvertL").AddComponent<Text>();
+            labels.shopBtnConvertR = Child(convert.btnConvertRight, "shopBtnConvertR").AddComponent<Text>();
+            labels.shopBtnConvertCoverL = Child(convert.btnConvertLeftCover, "shopBtnConvertCoverL").AddComponent<Text>();
+            labels.shopBtnConvertCoverR = Child(convert.btnConvertRightCover, "shopBtnConvertCoverR").AddComponent<Text>();
+            labels.pokershopAskConvert = Child(confirm, "pokershopAskConvert").AddComponent<Text>();
+            labels.pokerBtnYes = Child(confirm, "pokerBtnYes").AddComponent<Text>();
+            labels.pokerConfirmBtnNo = Child(confirm, "pokerConfirmBtnNo").AddComponent<Text>();
+            labels.shopConvertFail = Child(confirm.popFail, "shopConvertFail").AddComponent<Text>();
+            labels.btnOk = Child(success, "btnOk").AddComponent<Text>();
+            labels.shopConvertSucc = Child(success, "shopConvertSucc").AddComponent<Text>();
+            scene.Add<HUDSystem>();
+            scene.Add<SingleSpritesheetAnimation>(animation => animation.gameObject.AddComponent<Image>());
+        });
     }
 
     /// <summary>Puts the script's object under the parent's, shown or hidden, as the scene file lays them out.</summary>
@@ -145,12 +192,12 @@ public static class Scenes
     }
 
     /// <summary>A new object of the scene under the parent's, shown or hidden, for a field the scene file lays out there.</summary>
-    static GameObject Child(Component parent, string name, bool active)
+    static GameObject Child(Component parent, string name, bool active = true)
     {
         return Child(parent.gameObject, name, active);
     }
 
-    static GameObject Child(GameObject parent, string name, bool active)
+    static GameObject Child(GameObject parent, string name, bool active = true)
     {
         GameObject child = new GameObject(name);
         child.transform.SetParent(parent.transform);

@@ -1984,6 +1984,7 @@ public class GlobalSystem : MonoBehaviour
         if (result.isSuccess)
         {
             Debug.Log("UM_InAppPurchaseManager Connected");
+            UpdateShopData();
         }
         else
         {

@@ -184,6 +184,9 @@ public class LobbySystem : MonoBehaviour
 	{
 		Debug.Log("Lobby Shop Enable Initial: " + StaticData.initialData.isShopEnable);
 		Debug.Log("Lobby Shop Enable : " + StaticData.isShopEnable);
+		// GlobalSystem.Start runs SetupIAP before Loading has read the shop flag; the store is
+		// set up here once, until its products have filled the shop.
+		if (!StaticData.isShopUpdatedByServer) GlobalSystem.instance.SetupIAP ();
 	}
 
 	public void LoadPhotoProfile() {

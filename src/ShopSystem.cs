@@ -1,18 +1,42 @@
 using UnityEngine;
 
 /// <summary>
-/// Controller of the Shop Big scene. Its buy list is the scene's PokerIngameShop list.
+/// Controller of the Shop Big scene. Its buy list is the scene's PokerIngameShop list; its popups
+/// are the convert confirm (with its fail panel) and the convert success.
 /// </summary>
 public class ShopSystem : MonoBehaviour
 {
     public static ShopSystem instance;
 
     public PokerIngameShop shop;
+    public PokerShopConvertConfirm convertConfirm;
+    public PokerShopSuccess success;
     public GameObject overlayPopup;
 
     void Start()
     {
         instance = this;
+    }
+
+    void Update()
+    {
+        // Escape is ignored while loading. An open popup is closed first; only with no popup does
+        // Escape leave the shop.
+        if (Input.GetKeyDown(KeyCode.Escape) && !GlobalSystem.instance.isLoading)
+        {
+            if (StaticData.popupState == EnumData.PopupState.on)
+            {
+                convertConfirm.gameObject.SetActive(false);
+                convertConfirm.popFail.SetActive(false);
+                success.gameObject.SetActive(false);
+                GlobalSystem.instance.CloseAllPopup();
+                SetPopUpOverlay(false);
+            }
+            else
+            {
+                SceneUtility.BackToPreviousScene();
+            }
+        }
     }
 
     /// <summary>

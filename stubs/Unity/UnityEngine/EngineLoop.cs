@@ -902,19 +902,25 @@ namespace UnityEngine
             return asset;
         }
 
+        /// <summary>The first live object of the type, one of the loaded scene before one kept from an earlier scene.</summary>
         static Object FindLive(Type type)
         {
+            Object kept = null;
             foreach (GameObject go in objects)
             {
                 foreach (Component c in go.components)
                 {
                     if (type.IsInstanceOfType(c) && c.IsAlive)
                     {
-                        return c;
+                        if (!go.transform.root.gameObject.keptOnLoad)
+                        {
+                            return c;
+                        }
+                        kept = kept ?? c;
                     }
                 }
             }
-            return null;
+            return kept;
         }
 
         // ---- Instantiate ----
