@@ -186,7 +186,9 @@ public class LobbySystem : MonoBehaviour
 		Debug.Log("Lobby Shop Enable : " + StaticData.isShopEnable);
 		// GlobalSystem.Start runs SetupIAP before Loading has read the shop flag; the store is
 		// set up here once, until its products have filled the shop.
-		if (!StaticData.isShopUpdatedByServer) GlobalSystem.instance.SetupIAP ();
+		if(!StaticData.isShopUpdatedByServer) {
+			GlobalSystem.instance.SetupIAP ();
+		}
 	}
 
 	public void LoadPhotoProfile() {

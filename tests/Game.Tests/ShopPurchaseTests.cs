@@ -34,8 +34,9 @@ public class ShopPurchaseTests
     }
 
     /// <summary>
-    /// The shop as a signed-in player opens it: the shop flag and SKUs Loading read (one the store
-    /// does not sell), the store set up as the Lobby sets it up, then the buy tab.
+    /// The shop as a signed-in player opens it (the shop flag and SKUs Loading reads, one of them not
+    /// sold by the store; the store set up as the Lobby sets it up), then one tap on its only row
+    /// while the test has the store answer paid.
     /// </summary>
     [Fact]
     public void PaidPurchaseSendsTheReceiptSetsTheServersDiamondsOnOkAndStartsTheTenSecondDelay()
