@@ -51,6 +51,11 @@ public class ShopPurchaseTests
                 EngineLoop.Start("Splash");
                 EngineLoop.RunFrame();
             }
+            if (GlobalSystem.instance.listIconCurrency.Count == 0)
+            {
+                // Made by another test's scene: the first scene file holds one icon set per currency.
+                GlobalSystem.instance.listIconCurrency.AddRange(new[] { new IconCurrency(), new IconCurrency(), new IconCurrency() });
+            }
             StaticData.isShopEnable = true;
             StaticData.apiSession = "s-1001";
             StaticData.listStaticCurrency[2].value = 10;
@@ -77,9 +82,10 @@ public class ShopPurchaseTests
                 UM_InAppPurchaseManager.SetPurchasesPaid(false);
             }
             float tapped = Time.time;
-            RunUntil(() => popup.gameObject.activeInHierarchy, "the purchase popup");
+            RunUntil(() => popup.txtMessage.text.StartsWith("You have bought"), "the purchase popup");
 
             Assert.Equal("You have bought 10 Diamond", popup.txtMessage.text);
+            Assert.True(popup.gameObject.activeInHierarchy);
             string sent = server.WaitForServer("POST axhBuyChip.php");
             Assert.Contains("skuNumber=com.example.poker.diamond_10 transactionStatus=1 receiptNo={\"orderId\":\"GPA.", sent);
             Assert.Contains("\"productId\":\"com.example.poker.diamond_10\"", sent);
