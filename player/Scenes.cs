@@ -53,14 +53,45 @@ public static class Scenes
 
         EngineLoop.AddScene("Lobby", scene =>
         {
-            scene.Add<LobbySystem>();
-            scene.Add<LobbyChat>();
-            scene.Add<LobbyDaily>();
-            scene.Add<LobbyReward>();
-            scene.Add<LobbyEvent>();
-            scene.Add<LobbyMultiLanguage>();
-            scene.Add<HUDSystem>();
-            scene.Add<SingleSpritesheetAnimation>(animation => animation.gameObject.AddComponent<Image>());
+            // Its popups and panels start hidden; the labels a job shows sit in them.
+            LobbySystem lobby = scene.Add<LobbySystem>();
+            lobby.overlay = Child(lobby, "overlay", false);
+            lobby.popupJackpot = Child(lobby, "popupJackpot", false);
+            lobby.jackpotTextChipSilver = Child(lobby.popupJackpot, "jackpotTextChipSilver").AddComponent<Text>();
+            lobby.jackpotTextChipGold = Child(lobby.popupJackpot, "jackpotTextChipGold").AddComponent<Text>();
+            lobby.jackpotTextChipDiamond = Child(lobby.popupJackpot, "jackpotTextChipDiamond").AddComponent<Text>();
+            lobby.parentJackpotHand = Child(lobby.popupJackpot, "parentJackpotHand").transform;
+            lobby.popupEvent = Child(lobby, "popupEvent", false);
+            lobby.panelDailyLogin = Child(lobby.popupEvent, "panelDailyLogin", false);
+            lobby.panelEvent = Child(lobby.popupEvent, "panelEvent", false);
+            lobby.popupGuest = Child(lobby, "popupGuest", false);
+            lobby.popupPromo = Child(lobby, "popupPromo", false);
+            lobby.popupReview = Child(lobby, "popupReview", false);
+            lobby.panelTeaser = Child(lobby, "panelTeaser", false);
+            lobby.panelBanner = Child(lobby, "panelBanner", false);
+            lobby.textBanner = Child(lobby.panelBanner, "textBanner").AddComponent<Text>();
+            lobby.chipBagGameobj = Child(lobby, "chipBagGameobj", false);
+            lobby.timerChipBag = Child(lobby.chipBagGameobj, "timerChipBag").AddComponent<Text>();
+            // The jackpot hand row: a prefab, so under a hidden holder; its five card images.
+            JackpotHand jackpotHand = scene.Add<JackpotHand>(row => row.cards = new Image[5]);
+            Under(Child(lobby, "prefabs", false), jackpotHand, true);
+            lobby.prefabJackpotHand = jackpotHand.gameObject;
+
+            LobbyChat chat = scene.Add<LobbyChat>();
+            chat.panelChat = Child(chat, "panelChat", false);
+            chat.panelChatGlobal = Child(chat.panelChat, "panelChatGlobal", true);
+            chat.panelChatSystem = Child(chat.panelChat, "panelChatSystem", false);
+            lobby.parentChatGlobal = chat.panelChatGlobal.transform;
+            lobby.parentChatSystem = chat.panelChatSystem.transform;
+
+            Under(lobby.panelDailyLogin, scene.Add<LobbyDaily>(), true);
+            scene.Add<LobbyReward>().gameObject.SetActive(false);
+            LobbyEvent lobbyEvent = scene.Add<LobbyEvent>();
+            Under(lobby.popupEvent, lobbyEvent, true);
+            lobbyEvent.textEvent = Child(lobby.panelEvent, "textEvent").AddComponent<Text>();
+            LobbyMultiLanguage labels = scene.Add<LobbyMultiLanguage>();
+            labels.popupGuestWarningContent = Child(lobby.popupGuest, "popupGuestWarningContent").AddComponent<Text>();
+            AddHUD(scene);
         });
 
         EngineLoop.AddScene("Table Selection Regular", scene =>
@@ -177,6 +208,31 @@ public static class Scenes
             scene.Add<HUDSystem>();
             scene.Add<SingleSpritesheetAnimation>(animation => animation.gameObject.AddComponent<Image>());
         });
+
+        EngineLoop.AddScene("Setting", scene =>
+        {
+            MainSettingSystem setting = scene.Add<MainSettingSystem>();
+            setting.popUpFAQ = Child(setting, "popUpFAQ", false);
+            setting.popUpRedeemFail = Child(setting, "popUpRedeemFail", false);
+            SettingMultiLanguage labels = scene.Add<SettingMultiLanguage>();
+            labels.faq = Child(setting.popUpFAQ, "faq").AddComponent<Text>();
+            labels.settingRedeemFail = Child(setting.popUpRedeemFail, "settingRedeemFail").AddComponent<Text>();
+            AddHUD(scene);
+        });
+
+        // Only the tutorial's labels: its controller is not in the code.
+        EngineLoop.AddScene("Poker Tutorial", scene =>
+        {
+            scene.Add<PokerTutoMultiLanguage>();
+            scene.Add<LobbyReward>().gameObject.SetActive(false);
+        });
+    }
+
+    /// <summary>The top bar: balances, signal, back and setting buttons; its chip animations play on an image.</summary>
+    static void AddHUD(SceneBuilder scene)
+    {
+        scene.Add<HUDSystem>();
+        scene.Add<SingleSpritesheetAnimation>(animation => animation.gameObject.AddComponent<Image>());
     }
 
     /// <summary>Puts the script's object under the parent's, shown or hidden, as the scene file lays them out.</summary>

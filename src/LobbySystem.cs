@@ -518,7 +518,7 @@ public class LobbySystem : MonoBehaviour
 		int currentTime = (maxRemaining - remaining);
 
 		if(currentTime >= (halfMax * 2)) {
-			if(currentTime == ((halfMax * 2) - 2)) {
+			if(currentTime == (halfMax * 2)) {
 				chipBagAlpha.SetActive(false);
 				chipBagGlow.SetActive(true);
 			}
@@ -613,9 +613,7 @@ public class LobbySystem : MonoBehaviour
 			request.formData.AddField("memberId", apiValues[0].encrypted);
 			request.formData.AddField("ivMemberId", apiValues[0].iv);
 		} else {
-			// Without encryption this sends the API session as memberId, while the encrypted
-			// branch sends the player id.
-			request.formData.AddField("memberId", StaticData.apiSession);
+			request.formData.AddField("memberId", StaticData.playerId);
 		}
 
 		apiValues.Clear();

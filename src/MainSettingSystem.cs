@@ -72,7 +72,7 @@ public class MainSettingSystem : MonoBehaviour
 	void Start()
 	{
 		GS = GlobalSystem.instance;
-		LoadVideo();
+		LoadUrl();
 		SetToggleStatus();
 		SetPopUpDefaultCondition();
 	}

@@ -83,8 +83,9 @@ public sealed class GameRun : IDisposable
     /// <summary>
     /// Starts the player and brings it to the Lobby as a returning player gets there: the language
     /// choice (English), Loading, Login, a log-in with e-mail (axhLoginEmail.php, an account with
-    /// the e-mail linked), and, unless told not to, "No" to the first visit's tutorial offer, after
-    /// which the Lobby claims the daily reward.
+    /// the e-mail linked), then "No" to the first visit's tutorial offer, after which the Lobby has
+    /// claimed and shows the day's reward. Told not to answer the offer, it returns as soon as the
+    /// Lobby has started its checks (axhRoomToLobby.php).
     /// </summary>
     public void StartInLobby(bool answerTutorialOffer = true)
     {
@@ -94,12 +95,15 @@ public sealed class GameRun : IDisposable
         WaitForScene("Login");
         Send("tap LoginSystem.Btn_Ixmezo", "tap IxmezoRegister.Btn_Login",
             "type IxmezoLogin.loginEmail alice@example.com", "type IxmezoLogin.loginPassword secret", "tap IxmezoLogin.Btn_Login");
-        WaitForScene("Lobby");
         if (answerTutorialOffer)
         {
             WaitForScreen("Do you want to see the tutorial?");
             Send("tap PokerGlobalConfirm.BtnNo");
-            WaitForServer("POST axhClaimDailyLogin.php");
+            WaitForScreen("LobbyReward/txtReward");
+        }
+        else
+        {
+            WaitForServer("POST axhRoomToLobby.php");
         }
     }
 
