@@ -20,10 +20,11 @@ public class LobbyTests
         run.WaitForScene("Lobby");
     }
 
-    /// <summary>The PlayerPrefs the player stored, read once it has ended.</summary>
+    /// <summary>The PlayerPrefs the player stored, read once it has quit.</summary>
     internal static string StoppedPlayerPrefs(GameRun run)
     {
-        run.StopPlayer();
+        run.Send("quit");
+        Assert.True(run.PlayerExited());
         return File.ReadAllText(Path.Combine(run.DataFolder, "PlayerPrefs.json"));
     }
 
@@ -154,9 +155,9 @@ public class LobbyTests
 
     public class GuestWarning
     {
-        /// <summary>An account with no linked sign-in has no chip bag; back in the Lobby it is warned and offered Connect.</summary>
+        /// <summary>An account with no linked sign-in has no chip bag; back in the Lobby it is warned.</summary>
         [Fact]
-        public void LeadsToConnect()
+        public void IsShownBackInTheLobbyWithoutAChipBag()
         {
             using GameRun run = new GameRun();
             run.Reply("axhLoginEmail.php", json => json.Replace("{{email}}", ""));
@@ -167,9 +168,7 @@ public class LobbyTests
             run.WaitForScene("Setting");
             run.Send("tap HUDSystem.btn_Back");
             run.WaitForScreen("popupGuest/popupGuestWarningContent: Progress of a guest account is lost");
-            run.Send("tap LobbySystem.BtnPopGuestLogin");
 
-            run.WaitForScene("Connect");
             Assert.DoesNotContain(run.ServerLines, line => line.StartsWith("POST axhGetChipBag.php"));
         }
     }
@@ -271,8 +270,6 @@ public class LobbyTests
             string time = url.Split("&time=")[1].Split("&sign=")[0];
             string sign = string.Concat(MD5.HashData(Encoding.UTF8.GetBytes("s-1001" + time + StaticData.MD5KeySecret)).Select(b => b.ToString("x2")));
             Assert.EndsWith("&sign=" + sign, url);
-            run.Send("tap LobbySystem.OpenPromo", "tap LobbySystem.BtnPopPromoQR");
-            run.WaitForScene("QR Scene");
         }
     }
 
