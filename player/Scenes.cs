@@ -205,8 +205,7 @@ public static class Scenes
             labels.shopConvertFail = Child(confirm.popFail, "shopConvertFail").AddComponent<Text>();
             labels.btnOk = Child(success, "btnOk").AddComponent<Text>();
             labels.shopConvertSucc = Child(success, "shopConvertSucc").AddComponent<Text>();
-            scene.Add<HUDSystem>();
-            scene.Add<SingleSpritesheetAnimation>(animation => animation.gameObject.AddComponent<Image>());
+            AddHUD(scene);
         });
 
         EngineLoop.AddScene("Setting", scene =>
