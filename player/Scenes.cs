@@ -45,10 +45,45 @@ public static class Scenes
             });
         });
 
+        // The guest warning and the SMS verification panel hold their own labels, so they hide with them.
         EngineLoop.AddScene("Login", scene =>
         {
+            LoginSystem login = scene.Add<LoginSystem>();
+            LoginMultilanguage labels = scene.Add<LoginMultilanguage>();
+            login.popupGuestWarning = Child(login, "popupGuestWarning", false);
+            login.guestPopWarningTitle = Child(login.popupGuestWarning, "guestPopWarningTitle", true).AddComponent<Text>();
+            login.guestPopWarningContent = Child(login.popupGuestWarning, "guestPopWarningContent", true).AddComponent<Text>();
+            labels.globalTitleWarning = Child(login.popupGuestWarning, "globalTitleWarning", true).AddComponent<Text>();
+            labels.PopupGuestWarningContent = Child(login.popupGuestWarning, "PopupGuestWarningContent", true).AddComponent<Text>();
+            labels.btnOk = Child(login.popupGuestWarning, "btnOk", true).AddComponent<Text>();
+            labels.loginGuestWarningCancel = Child(login.popupGuestWarning, "loginGuestWarningCancel", true).AddComponent<Text>();
+            login.popupVerification = Child(login, "popupVerification", false);
+            login.verificationCode = Child(login.popupVerification, "verificationCode", true).AddComponent<InputField>();
+            login.verifResendCover = Child(login.popupVerification, "verifResendCover", false);
+            login.verifResendText = Child(login.verifResendCover, "verifResendText", true).AddComponent<Text>();
+            login.verifPopTextInfo = Child(login.popupVerification, "verifPopTextInfo", true).AddComponent<Text>();
+            labels.loginPopupVerifBtnOk = Child(login.popupVerification, "loginPopupVerifBtnOk", true).AddComponent<Text>();
+            labels.loginPopupVerifBtnResend = Child(login.popupVerification, "loginPopupVerifBtnResend", true).AddComponent<Text>();
+            labels.loginPopupVerifTitle = Child(login.popupVerification, "loginPopupVerifTitle", true).AddComponent<Text>();
+            labels.loginVerifPhone = Child(login.popupVerification, "loginVerifPhone", true).AddComponent<Text>();
+        });
+
+        // The link buttons' scene; the e-mail link form is the prefab LoginSystem spawns.
+        EngineLoop.AddScene("Connect", scene =>
+        {
             scene.Add<LoginSystem>();
-            scene.Add<LoginMultilanguage>();
+        });
+
+        // A guest gets no referral field: its label and placeholder hide with it. The reward popup opens on Init.
+        EngineLoop.AddScene("Create Character", scene =>
+        {
+            CreateCharacterSystem create = scene.Add<CreateCharacterSystem>();
+            CreateCharacterMultiLanguage labels = scene.Add<CreateCharacterMultiLanguage>();
+            scene.Add<LobbyReward>().gameObject.SetActive(false);
+            create.fieldReferralCode = Child(create, "fieldReferralCode", true).AddComponent<InputField>();
+            labels.createcharPlaceholderFriendCode = Child(create.fieldReferralCode, "createcharPlaceholderFriendCode", true).AddComponent<Text>();
+            create.textReferalCode = Child(create, "textReferalCode", true);
+            labels.createcharReferralCode = Child(create.textReferalCode, "createcharReferralCode", true).AddComponent<Text>();
         });
 
         EngineLoop.AddScene("Lobby", scene =>

@@ -235,7 +235,7 @@ public class CreateCharacterSystem : MonoBehaviour {
 		GlobalSystem.instance.ShowLoadingRotation(false);
 		if(response.isError) {
 			Debug.Log("ERROR UPLOADING FILE-" + response.errorMessage);
-			GlobalSystem.instance.SetPopupSingleBtn(string.Empty, "login_error_upload", null);
+			GlobalSystem.instance.SetPopupSingleBtnMultiLanguage(string.Empty, "login_error_upload", "btn_ok", null);
 		} else {
 			CreateCharacterAPIResponse jsonResult = (CreateCharacterAPIResponse)response;
 			
@@ -394,7 +394,7 @@ public class CreateCharacterSystem : MonoBehaviour {
 				if(fieldReferralCode.text.Length == 8) {
 					UploadDataToServer();
 				} else {
-					GlobalSystem.instance.SetPopupSingleBtnMultiLanguage("global_title_whoops","Tlogin_referral_code_fail","btn_ok", null);
+					GlobalSystem.instance.SetPopupSingleBtnMultiLanguage("global_title_whoops","login_referral_code_fail","btn_ok", null);
 					
 					fieldReferralCode.text = string.Empty;
 				}

@@ -52,6 +52,7 @@ public class IxmezoEmailLink : MonoBehaviour
 
 	public void Btn_Link()
 	{
+		checkEmailString = false;
 		// Any empty field stops here with the "fill all fields" popup.
 		if (!string.IsNullOrEmpty (userEmail.text) && !string.IsNullOrEmpty (linkPassword.text) && !string.IsNullOrEmpty (linkConfirmPassword.text)) {
 			for (int i = 0; i < userEmail.text.Length; i++) {

@@ -1683,7 +1683,7 @@ public class LoginSystem : MonoBehaviour
         res.status = APIUtility.GetInt(data, "status");
         res.message = APIUtility.GetString(data, "message");
 
-        if (res.status == 2)
+        if (res.status == 1 || res.status == 2)
         {
             res.sessionId = APIUtility.GetString(data, "sessionId");
             res.playerId = APIUtility.GetInt(data, "playerId");
@@ -2514,7 +2514,7 @@ public class LoginSystem : MonoBehaviour
         res.status = APIUtility.GetInt(data, "status");
         res.message = APIUtility.GetString(data, "message");
 
-        if (res.status == 2)
+        if (res.status == 1 || res.status == 2)
         {
             res.sessionId = APIUtility.GetString(data, "sessionId");
             res.playerId = APIUtility.GetInt(data, "playerId");
@@ -3215,7 +3215,7 @@ public class LoginSystem : MonoBehaviour
                     "global_title_whoops",
                     "fail_login",
                     string.Empty,
-                    GoogleLinkSDK);
+                    FBLinkSDK);
                 return;
             }
 
@@ -3274,7 +3274,7 @@ public class LoginSystem : MonoBehaviour
         res.status = APIUtility.GetInt(data, "status");
         res.message = APIUtility.GetString(data, "message");
 
-        if (res.status == 2)
+        if (res.status == 1 || res.status == 2)
         {
             res.sessionId = APIUtility.GetString(data, "sessionId");
             res.playerId = APIUtility.GetInt(data, "playerId");

@@ -66,18 +66,24 @@ public sealed class GameRun : IDisposable
         File.WriteAllText(Path.Combine(folder, "replies", name + ".json"), edit(File.Exists(original) ? File.ReadAllText(original) : ""));
     }
 
-    public void StartPlayer()
+    /// <summary>Starts the player; each "NAME=value" sets one more environment variable (e.g. GAME_FB_USER).</summary>
+    public void StartPlayer(params string[] environment)
     {
         lock (playerLines)
         {
             playerLines.Clear();
         }
-        player = Launch("player/Player.dll", playerLines, new Dictionary<string, string>
+        Dictionary<string, string> variables = new Dictionary<string, string>
         {
             ["GAME_DATA"] = DataFolder,
             ["GAME_SERVER_PORT"] = Port.ToString(),
             ["GAME_HOSTS"] = "api.gameserver.example=127.0.0.1:" + Port,
-        });
+        };
+        foreach (string variable in environment)
+        {
+            variables[variable.Substring(0, variable.IndexOf('='))] = variable.Substring(variable.IndexOf('=') + 1);
+        }
+        player = Launch("player/Player.dll", playerLines, variables);
     }
 
     /// <summary>

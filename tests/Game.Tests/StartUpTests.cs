@@ -100,7 +100,7 @@ public class StartUpTests
             ChooseLanguage(run, "Btn_ENG");
             run.WaitForScene("Login");
             run.Send("tap LoginSystem.Btn_Guest", "tap LoginSystem.Btn_OK");
-            run.WaitForOutput("Scene 'Create Character' couldn't be loaded");
+            run.WaitForScene("Create Character");
             run.StopPlayer();
             ChooseLanguage(run, "Btn_ENG");
         }
@@ -125,7 +125,7 @@ public class StartUpTests
             run.WaitForScreen("Please create your character first.");
             run.Send("tap PokerGlobalSingleButton.BtnSingle");
 
-            run.WaitForOutput("Scene 'Create Character' couldn't be loaded");
+            run.WaitForScene("Create Character");
         }
     }
 }

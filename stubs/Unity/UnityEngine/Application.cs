@@ -213,10 +213,12 @@ namespace UnityEngine
             get { return user; }
         }
 
+        // On Android the social platform is Google Play Games: the sign-in is the Google Play stand-in's.
         class LocalUser : SocialPlatforms.ILocalUser
         {
             public void Authenticate(Action<bool> callback)
             {
+                GooglePlayManager.Instance.SignIn();
                 callback?.Invoke(true);
             }
         }
