@@ -155,9 +155,9 @@ public class LobbyTests
 
     public class GuestWarning
     {
-        /// <summary>An account with no linked sign-in has no chip bag; back in the Lobby it is warned.</summary>
+        /// <summary>An account with no linked sign-in has no chip bag; back in the Lobby it is warned and offered Connect.</summary>
         [Fact]
-        public void IsShownBackInTheLobbyWithoutAChipBag()
+        public void LeadsToConnect()
         {
             using GameRun run = new GameRun();
             run.Reply("axhLoginEmail.php", json => json.Replace("{{email}}", ""));
@@ -168,7 +168,9 @@ public class LobbyTests
             run.WaitForScene("Setting");
             run.Send("tap HUDSystem.btn_Back");
             run.WaitForScreen("popupGuest/popupGuestWarningContent: Progress of a guest account is lost");
+            run.Send("tap LobbySystem.BtnPopGuestLogin");
 
+            run.WaitForScene("Connect");
             Assert.DoesNotContain(run.ServerLines, line => line.StartsWith("POST axhGetChipBag.php"));
         }
     }

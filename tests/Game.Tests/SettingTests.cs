@@ -145,4 +145,17 @@ public class SettingTests
             Assert.True(run.PlayerExited());
         }
     }
+
+    public class ProfileAndConnect
+    {
+        [Fact]
+        public void OpenTheirScenes()
+        {
+            using GameRun run = StartInSetting();
+
+            run.Send("tap MainSettingSystem.Btn_LoginWith");
+
+            run.WaitForScene("Connect");
+        }
+    }
 }
