@@ -3,6 +3,7 @@
 // inspector values its jobs need, as the scene file would hold them. References left null are
 // filled by the engine stand-in (EngineLoop.cs). Application.LoadLevel(name) builds the block of
 // that name.
+using CielaSpike.Unity.Barcode;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -109,7 +110,8 @@ public static class Scenes
             lobby.timerChipBag = Child(lobby.chipBagGameobj, "timerChipBag").AddComponent<Text>();
             // The jackpot hand row: a prefab, so under a hidden holder; its five card images.
             JackpotHand jackpotHand = scene.Add<JackpotHand>(row => row.cards = new Image[5]);
-            Under(Child(lobby, "prefabs", false), jackpotHand, true);
+            GameObject prefabs = Child(lobby, "prefabs", false);
+            Under(prefabs, jackpotHand, true);
             lobby.prefabJackpotHand = jackpotHand.gameObject;
 
             LobbyChat chat = scene.Add<LobbyChat>();
@@ -127,6 +129,142 @@ public static class Scenes
             LobbyMultiLanguage labels = scene.Add<LobbyMultiLanguage>();
             labels.popupGuestWarningContent = Child(lobby.popupGuest, "popupGuestWarningContent").AddComponent<Text>();
             AddHUD(scene);
+
+            // The event popup's achievement panel. Its rows and their reward panel are prefabs; a row
+            // replaces the "Panel Reward" clone by name and hides the panel of that name.
+            LobbyAchievement achievements = scene.Add<LobbyAchievement>(panel => panel.panelReward = Child(panel, "Panel Reward"));
+            Under(lobby.popupEvent, achievements, false);
+            lobby.panelAchievement = achievements.gameObject;
+            PanelReward panelReward = scene.Add<PanelReward>();
+            panelReward.gameObject.name = "Panel Reward";
+            Under(prefabs, panelReward, true);
+            ListAchievementTitle titleRow = scene.Add<ListAchievementTitle>(row => row.panelRewardPrefab = panelReward.gameObject);
+            Under(prefabs, titleRow, true);
+            achievements.achievementTitlePrefab = titleRow.gameObject;
+            ListAchievementCoins coinRow = scene.Add<ListAchievementCoins>(row => row.panelRewardPrefab = panelReward.gameObject);
+            Under(prefabs, coinRow, true);
+            achievements.achievementCoinsPrefab = coinRow.gameObject;
+        });
+
+        // The list of title and coin achievements, the chosen row's reward panel (its claim buttons
+        // show the claim state) and the claim's reward animation.
+        EngineLoop.AddScene("Achievement", scene =>
+        {
+            AchievementMultiLanguage labels = scene.Add<AchievementMultiLanguage>();
+            scene.Add<AchievementSystem>(achievements =>
+            {
+                achievements.rewardContainer = Child(achievements, "rewardContainer", false);
+                achievements.rewardClaimOn = Child(achievements.rewardContainer, "rewardClaimOn", false);
+                labels.achievementBtnClaim = Child(achievements.rewardClaimOn, "achievementBtnClaim").AddComponent<Text>();
+                achievements.rewardClaimOff = Child(achievements.rewardContainer, "rewardClaimOff", false);
+                labels.achievementBtnClaimInactive = Child(achievements.rewardClaimOff, "achievementBtnClaimInactive").AddComponent<Text>();
+            });
+            AddHUD(scene);
+        });
+
+        // The inbox: its rows or the empty view, and the popup that reads, writes and claims a mail.
+        EngineLoop.AddScene("Mail", scene =>
+        {
+            MailMultiLanguage labels = scene.Add<MailMultiLanguage>();
+            scene.Add<MailSystem>(mail =>
+            {
+                mail.mailUnavailable = Child(mail, "mailUnavailable", false);
+                labels.mailUnavailble = Child(mail.mailUnavailable, "mailUnavailble").AddComponent<Text>();
+                mail.mailAvailable = Child(mail, "mailAvailable", false);
+                mail.parentMail = Child(mail.mailAvailable, "parentMail").transform;
+            });
+            scene.Add<MailPopUp>(popup =>
+            {
+                popup.openMail = Child(popup, "openMail", false);
+                popup.txtMailSender = Child(popup.openMail, "txtMailSender").AddComponent<Text>();
+                popup.txtMailContent = Child(popup.openMail, "txtMailContent").AddComponent<Text>();
+                popup.claimButton = Child(popup.openMail, "claimButton").AddComponent<Button>();
+                labels.btnClaim = Child(popup.claimButton.gameObject, "btnClaim").AddComponent<Text>();
+                popup.writeMail = Child(popup, "writeMail", false);
+                popup.inputFieldMailTitle = Child(popup.writeMail, "inputFieldMailTitle").AddComponent<InputField>();
+                popup.inputFieldMailContent = Child(popup.writeMail, "inputFieldMailContent").AddComponent<InputField>();
+            });
+            AddHUD(scene);
+        });
+
+        // Four rankings from one call; the tabs are one toggle group whose changes call InitToogle.
+        EngineLoop.AddScene("Leaderboard", scene =>
+        {
+            LeaderboardMultiLanguage labels = scene.Add<LeaderboardMultiLanguage>();
+            scene.Add<LeaderboardSystem>(board =>
+            {
+                Toggle[] tabs = Tabs(board, board.InitToogle, "togRichest", "togWinRatio", "togPlayTime", "togBiggestWin");
+                board.togRichest = tabs[0];
+                board.togWinRatio = tabs[1];
+                board.togPlayTime = tabs[2];
+                board.togBiggestWin = tabs[3];
+                board.noRecords = Child(board, "noRecords", false);
+                labels.laederboardNoRecords = Child(board.noRecords, "laederboardNoRecords").AddComponent<Text>();
+            });
+        });
+
+        // The record, history and customize tabs are the panels of their scripts, switched by one
+        // toggle group whose changes call ToggleSubtitute. The frames are the scene's data: the
+        // first is for sale, the second in use.
+        EngineLoop.AddScene("Profile Player", scene =>
+        {
+            PlayerProfileRecordSystem record = scene.Add<PlayerProfileRecordSystem>();
+            PlayerProfileHistorySystem history = scene.Add<PlayerProfileHistorySystem>();
+            PlayerProfileCustomizeSystem customize = scene.Add<PlayerProfileCustomizeSystem>(system =>
+            {
+                system.CustomizeList = new PokerProfileCustomizeAllListData();
+                system.CustomizeList.FrameList.Add(new PokerProfileCustomizeFrameData { frameID = 0, isNeedToBuy = true });
+                system.CustomizeList.FrameList.Add(new PokerProfileCustomizeFrameData { frameID = 1, inUsing = true });
+            });
+            ProfileCustomizeFrameConfirm confirm = scene.Add<ProfileCustomizeFrameConfirm>();
+            scene.Add<PlayerProfileSystem>(profile =>
+            {
+                Toggle[] tabs = Tabs(profile, profile.ToggleSubtitute, "togRecord", "togHistory", "togCustomize");
+                profile.togRecord = tabs[0];
+                profile.togHistory = tabs[1];
+                profile.togCustomize = tabs[2];
+                profile.panelRecord = record.gameObject;
+                profile.panelHistory = history.gameObject;
+                profile.panelCustomize = customize.gameObject;
+                profile.popBuyConfirm = confirm.gameObject;
+                profile.popListFrame = Child(profile, "popListFrame", false);
+                confirm.popFrame = profile.popListFrame;
+            });
+            history.gameObject.SetActive(false);
+            customize.gameObject.SetActive(false);
+            confirm.gameObject.SetActive(false);
+            scene.Add<ProfileMultiLanguage>();
+            AddHUD(scene);
+        });
+
+        // The referral code and the reward tiers, which are the scene's data.
+        EngineLoop.AddScene("Invite", scene =>
+        {
+            scene.Add<InviteSystem>(invite =>
+            {
+                invite.listInviteShow.Add(new InviteData { inviteRequirement = "1 friend", inviteReward = "5", rewardCurrencyId = EnumData.CurrencyType.diamond });
+                invite.listInviteShow.Add(new InviteData { inviteRequirement = "5 friends", inviteReward = "30", rewardCurrencyId = EnumData.CurrencyType.diamond });
+            });
+            scene.Add<InviteMultiLanguage>();
+        });
+
+        // The scanner looks its decoder up on its own object.
+        EngineLoop.AddScene("QR Scene", scene =>
+        {
+            scene.Add<BarcodeControllerSystem>(scanner => scanner.gameObject.AddComponent<WebCamDecoder>());
+            scene.Add<QRMultiLanguage>();
+        });
+
+        EngineLoop.AddScene("Game Type", scene =>
+        {
+            scene.Add<GameTypeSelectionSystem>();
+            scene.Add<GameTypeMultiLanguage>();
+        });
+
+        EngineLoop.AddScene("Game Selection", scene =>
+        {
+            scene.Add<GameSelectionSystem>();
+            scene.Add<GameSelectionMultiLanguage>();
         });
 
         EngineLoop.AddScene("Table Selection Regular", scene =>
@@ -293,5 +431,20 @@ public static class Scenes
         child.transform.SetParent(parent.transform);
         child.SetActive(active);
         return child;
+    }
+
+    /// <summary>Tab toggles of one group under the script's object, the first on; each change calls the method, as the scene file wires them.</summary>
+    static Toggle[] Tabs(Component owner, UnityEngine.Events.UnityAction changed, params string[] names)
+    {
+        ToggleGroup group = owner.gameObject.AddComponent<ToggleGroup>();
+        Toggle[] tabs = new Toggle[names.Length];
+        for (int i = 0; i < names.Length; i++)
+        {
+            tabs[i] = Child(owner, names[i]).AddComponent<Toggle>();
+            tabs[i].isOn = i == 0;
+            tabs[i].group = group;
+            tabs[i].onValueChanged.AddListener(on => changed());
+        }
+        return tabs;
     }
 }

@@ -447,7 +447,7 @@ public class AchievementSystem : MonoBehaviour
                 {
                     coinImageDiamondSmall.gameObject.SetActive(true);
                 }
-                else if (tempResponse.reward >= 25000 && tempResponse.reward < 25000)
+                else if (tempResponse.reward >= 25000 && tempResponse.reward < 50000)
                 {
                     coinImageDiamondMedium.gameObject.SetActive(true);
                 }

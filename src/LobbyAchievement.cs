@@ -831,7 +831,7 @@ public class LobbyAchievement : MonoBehaviour
 					if (resp.reward >= 0 && resp.reward < 25000) {
 						
 						coinImageDiamondSmall.gameObject.SetActive (true);
-					} else if (resp.reward >= 25000 && resp.reward < 25000) {
+					} else if (resp.reward >= 25000 && resp.reward < 50000) {
 						
 						coinImageDiamondMedium.gameObject.SetActive (true);
 					} else {
@@ -894,7 +894,7 @@ public class LobbyAchievement : MonoBehaviour
 					if (resp.reward >= 0 && resp.reward < 25000) {
 						
 						coinImageDiamondSmall.gameObject.SetActive (true);
-					} else if (resp.reward >= 25000 && resp.reward < 25000) {
+					} else if (resp.reward >= 25000 && resp.reward < 50000) {
 						
 						coinImageDiamondMedium.gameObject.SetActive (true);
 					} else {

@@ -20,9 +20,6 @@ public class ProfileCustomizeTitleList : MonoBehaviour {
 		toggleThis.group = parentGameObj.GetComponent<ToggleGroup>();
 		titleText.text = data.titleName;
 		Debug.Log (titleText.text);
-		// Setting isOn here can fire ToggleSelected before idTitle and badgeUrl are set, so
-		// chosenTitle may get the values of the previous Init.
-		toggleThis.isOn = data.inUsing;
 		idTitle = data.titleID;
 		achievementId = data.achievementId;
 		Debug.Log ("Inited achievement id : " + achievementId);
@@ -40,6 +37,7 @@ public class ProfileCustomizeTitleList : MonoBehaviour {
 			}
 		}
 		badgeUrl = data.titleImageUrl;
+		toggleThis.isOn = data.inUsing;
 		this.gameObject.SetActive(true);
 		Debug.Log("init Title -> ID : " + idTitle + " Name :" + data.titleName);
 	}

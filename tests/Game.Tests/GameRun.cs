@@ -42,6 +42,9 @@ public sealed class GameRun : IDisposable
     public readonly string DataFolder;
     public readonly int Port;
 
+    /// <summary>Variables each start of the player gets (e.g. GAME_CAMERA_TEXT for a run through StartInLobby).</summary>
+    public readonly Dictionary<string, string> PlayerEnvironment = new Dictionary<string, string>();
+
     /// <summary>Starts the server stand-in; the player starts with StartPlayer.</summary>
     public GameRun()
     {
@@ -73,7 +76,7 @@ public sealed class GameRun : IDisposable
         {
             playerLines.Clear();
         }
-        Dictionary<string, string> variables = new Dictionary<string, string>
+        Dictionary<string, string> variables = new Dictionary<string, string>(PlayerEnvironment)
         {
             ["GAME_DATA"] = DataFolder,
             ["GAME_SERVER_PORT"] = Port.ToString(),
@@ -143,6 +146,12 @@ public sealed class GameRun : IDisposable
     public string WaitForServer(string text)
     {
         return WaitFor(serverLines, line => line.Contains(text), "\"" + text + "\" in the server's log");
+    }
+
+    /// <summary>Waits until that many lines of the server's log hold the text (e.g. a call made again).</summary>
+    public void WaitForServer(string text, int times)
+    {
+        WaitFor(serverLines, line => ServerLines.Count(other => other.Contains(text)) >= times, times + " lines with \"" + text + "\" in the server's log");
     }
 
     public string[] ServerLines
