@@ -294,26 +294,6 @@ public class LobbyTests
         }
     }
 
-    public class Hud
-    {
-        /// <summary>Setting and back; a currency button opens the shop with that currency.</summary>
-        [Fact]
-        public void ButtonsGoToSettingBackAndToTheShop()
-        {
-            using GameRun run = new GameRun();
-            run.StartInLobby();
-
-            run.Send("tap HUDSystem.btn_Setting");
-            run.WaitForScene("Setting");
-            run.Send("tap HUDSystem.btn_Back");
-            run.WaitForScene("Lobby");
-            run.Send("tap HUDSystem.btn_Gold");
-
-            run.WaitForScene("Shop Big");
-            Assert.Contains("\"chip_type\":\"gold\"", StoppedPlayerPrefs(run));
-        }
-    }
-
     public class LostConnection
     {
         /// <summary>Three failed pings show the reconnect text; a ping that answers hides it and checks the lobby again.</summary>

@@ -57,20 +57,30 @@ public class SettingTests
 
     public class GiftCode
     {
-        /// <summary>An empty code opens the fail panel and sends nothing; a code is redeemed for the new balances.</summary>
+        /// <summary>An empty code opens the fail panel and sends nothing; a code pasted from the clipboard (the Invite's copied one) is redeemed for the new balances.</summary>
         [Fact]
         public void IsRedeemedForTheNewBalances()
         {
-            using GameRun run = StartInSetting();
+            using GameRun run = new GameRun();
+            run.StartInLobby();
+            run.Send("tap LobbySystem.OpenInvite");
+            run.WaitForScreen("InviteSystem/referralCodePlayer: AB12CD34");
+            run.Send("tap InviteSystem.CopyReferralText");
+            run.WaitForScreen("Your referral code was copied.");
+            run.Send("tap PokerGlobalSingleButton.BtnSingle", "key escape");
+            run.WaitForScene("Lobby");
+            run.Send("tap HUDSystem.btn_Setting");
+            run.WaitForScene("Setting");
 
             run.Send("tap MainSettingSystem.Btn_OpenRedeem", "tap MainSettingSystem.Btn_RedeemSend");
             run.WaitForScreen("popUpRedeemFail/settingRedeemFail: Please enter a gift code.");
-            run.Send("tap MainSettingSystem.Btn_RedeemFailClose", "type MainSettingSystem.fieldRedeem GIFT2024", "tap MainSettingSystem.Btn_RedeemSend");
+            run.Send("tap MainSettingSystem.Btn_RedeemFailClose", "tap MainSettingSystem.Btn_RedeemPaste");
+            run.WaitForScreen("MainSettingSystem/fieldRedeem: AB12CD34");
+            run.Send("tap MainSettingSystem.Btn_RedeemSend");
 
             string screen = run.WaitForScreen("You got 5000 Silver chips!");
             Assert.Contains("HUDSystem/silver: <color=#FFCA43>25,000</color>", screen);
-            Assert.Single(run.ServerLines, line => line.StartsWith("POST axhGiftCode.php"));
-            run.WaitForServer("POST axhGiftCode.php session_id=s-1001 member_id=1001 serial_code=GIFT2024 ");
+            Assert.Equal("POST axhGiftCode.php session_id=s-1001 member_id=1001 serial_code=AB12CD34 ", Assert.Single(run.ServerLines, line => line.StartsWith("POST axhGiftCode.php")).Split("platformId")[0]);
         }
     }
 
@@ -153,6 +163,10 @@ public class SettingTests
         {
             using GameRun run = StartInSetting();
 
+            run.Send("tap MainSettingSystem.Btn_Profile");
+            run.WaitForScene("Profile Player");
+            run.Send("tap HUDSystem.btn_Back");
+            run.WaitForScene("Setting");
             run.Send("tap MainSettingSystem.Btn_LoginWith");
 
             run.WaitForScene("Connect");
