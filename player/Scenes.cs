@@ -320,8 +320,11 @@ public static class Scenes
             Under(table.popUpHands, scene.Add<PokerIngameHands>(), true);
             PokerIngameShop shop = scene.Add<PokerIngameShop>();
             Under(table.popUpShop, shop, true);
+            shop.frameBuyChip = Child(shop, "frameBuyChip", false);
+            shop.parentList = Child(shop.frameBuyChip, "parentList").transform;
+            shop.frameConvert = Child(shop, "frameConvert");
             PokerShopConvert convert = scene.Add<PokerShopConvert>();
-            Under(shop, convert, true);
+            Under(shop.frameConvert, convert, true);
             Under(convert, scene.Add<PokerShopConvertConfirm>(), false);
             Under(table.gameObject, scene.Add<PokerIngameConfirm>(), false);
             Under(table.gameObject, scene.Add<PokerIngameProfile>(), false);

@@ -10,15 +10,27 @@ public class PokerTests
 {
     const string ManualCall = "playerMenuManual/txtMenuManualCallChip: <color=#FFCA43>";
 
-    /// <summary>From the Lobby to the regular table "Beginner", channel 3, joined.</summary>
-    static GameRun AtRegularTable()
+    /// <summary>From the Lobby through Game Type to the list of that type's tables.</summary>
+    static void ShowTables(GameRun run, string gameTypeButton)
     {
-        GameRun run = new GameRun();
-        run.StartInLobby(false);
         run.Send("tap LobbySystem.OpenPlay");
         run.WaitForScene("Game Type");
-        run.Send("tap GameTypeSelectionSystem.Btn_REG");
+        run.Send("tap GameTypeSelectionSystem." + gameTypeButton);
         run.WaitForScreen("tableName: Beginner");
+    }
+
+    /// <summary>From a log-in to the regular table "Beginner", channel 3, joined.</summary>
+    static GameRun AtRegularTable(GameRun run = null)
+    {
+        run = run ?? new GameRun();
+        run.StartInLobby(false);
+        ShowTables(run, "Btn_REG");
+        return EnterTable(run);
+    }
+
+    /// <summary>From the regular table selection to the table's channel 3, joined.</summary>
+    static GameRun EnterTable(GameRun run)
+    {
         run.Send("tap ListRegular.btnSelf");
         run.WaitForScreen("textChannelName: Channel 3");
         run.Send("tap ListChannelRegular.BtnSelf");
@@ -72,10 +84,7 @@ public class PokerTests
             using GameRun run = new GameRun();
             run.Reply("axhOpenGame.php", json => json.Replace("\"buyin\": 500,", "\"buyin\": 50000,"));
             run.StartInLobby(false);
-            run.Send("tap LobbySystem.OpenPlay");
-            run.WaitForScene("Game Type");
-            run.Send("tap GameTypeSelectionSystem.Btn_REG");
-            run.WaitForScreen("buyIn: 50000");
+            ShowTables(run, "Btn_REG");
             run.Send("tap ListRegular.btnSelf");
 
             run.WaitForScreen("Your chips are not enough for this table");
@@ -88,10 +97,7 @@ public class PokerTests
     {
         GameRun run = new GameRun();
         run.StartInLobby(false);
-        run.Send("tap LobbySystem.OpenPlay");
-        run.WaitForScene("Game Type");
-        run.Send("tap GameTypeSelectionSystem.Btn_SITnGO");
-        run.WaitForScreen("tableName: Beginner");
+        ShowTables(run, "Btn_SITnGO");
         run.Send("tap ListRegular.btnSelf");
         run.WaitForScreen("SitAndGoTableSelectionPopup/txtConfirmSmallBlind: <color=#FFFFFF>5</color>");
         run.Send("tap SitAndGoTableSelectionPopup.BtnTableConfirmEnter");
@@ -172,10 +178,7 @@ public class PokerTests
             run.WaitForServer("socket in poker exit table");
             run.WaitForServer("POST axhReceiveCoin.php memberId=1001");
 
-            run.Send("tap ListRegular.btnSelf");
-            run.WaitForScreen("textChannelName: Channel 3");
-            run.Send("tap ListChannelRegular.BtnSelf");
-            run.WaitForScreen("txtGameID: 555");
+            EnterTable(run);
             run.Send("tap PokerSystem.BtnSettingLobby");
             run.WaitForScreen("PokerIngameConfirm/txtConfirm: Do you want to go back to the lobby?");
             run.Send("tap PokerIngameConfirm.BtnYes");
@@ -232,14 +235,8 @@ public class PokerTests
             run.StartInLobby(false);
             run.Send("tap LobbySystem.OpenJackpot");
             run.WaitForServer("POST axhJackpotDetail.php");
-            run.Send("tap LobbySystem.OpenPlay");
-            run.WaitForScene("Game Type");
-            run.Send("tap GameTypeSelectionSystem.Btn_REG");
-            run.WaitForScreen("tableName: Beginner");
-            run.Send("tap ListRegular.btnSelf");
-            run.WaitForScreen("textChannelName: Channel 3");
-            run.Send("tap ListChannelRegular.BtnSelf");
-            run.WaitForScreen("txtGameID: 555");
+            ShowTables(run, "Btn_REG");
+            EnterTable(run);
 
             run.Send("tap PokerSystem.BtnSetting", "tap PokerSystem.BtnSettingHands");
             run.WaitForScreen("PokerIngameHands/jackpotRoyal: WIN 50% JACKPOT");
@@ -259,13 +256,15 @@ public class PokerTests
     {
         /// <summary>
         /// Standing, the silver button opens the shop on the converter: 1,000 silver shows the
-        /// gold it gives, and the confirmed conversion shows what was received and the new
-        /// balance.
+        /// gold it gives, and the confirmed conversion what was received and the new balances.
+        /// On the buy tab a pack is bought, which the store answers unpaid.
         /// </summary>
         [Fact]
-        public void ConvertsSilverIntoGold()
+        public void ConvertsSilverIntoGoldAndBuysUnpaid()
         {
-            using GameRun run = AtRegularTable();
+            using GameRun run = new GameRun();
+            run.Reply("axhConvertChips.php", json => "{\"status\":1,\"playerCoin\":[{\"currencyID\":1,\"chip\":14000},{\"currencyID\":2,\"chip\":110},{\"currencyID\":3,\"chip\":10}]}");
+            AtRegularTable(run);
             run.Send("tap PokerSystem.BtnCurrencySilver", "type PokerShopConvert.txtChipOrigin 1000", "tap PokerShopConvert.inputChipOrigin");
             run.WaitForScreen("PokerShopConvert/txtChipValueLeft: 10\n");
             run.Send("tap PokerShopConvert.converLeft");
@@ -274,7 +273,13 @@ public class PokerTests
             run.WaitForScreen("PokerShopSuccess/chipValue: 10\n");
             run.WaitForServer("POST axhConvertChips.php memberId=1001 originCurId=1 resultCurId=2 value=1000");
             run.Send("tap PokerShopSuccess.btnOK");
-            run.WaitForScreen("PokerSystem/txtChipSilver: 25,000");
+            Assert.Contains("PokerSystem/txtChipGold: 110", run.WaitForScreen("PokerSystem/txtChipSilver: 14,000"));
+
+            run.Send("tap PokerSystem.BtnCurrencyDiamond", "type PokerIngameShop.togConvert false", "type PokerIngameShop.togBuy true", "tap PokerIngameShop.toggleBuyChip");
+            run.WaitForScreen("frameBuyChip/parentList/prefabBuyChip(Clone)/txtValue: $1.00");
+            run.Send("tap ButtonBuyChip.btn_PressShopScene");
+            run.WaitForScreen("Transaction canceled.");
+            Assert.DoesNotContain(run.ServerLines, line => line.StartsWith("POST axhBuyChip.php"));
         }
     }
 
