@@ -302,18 +302,18 @@ public static class Scenes
             table.playerMenu = Child(table, "playerMenu", false);
             table.playerMenuAuto = Child(table.playerMenu, "playerMenuAuto", false);
             table.playerMenuManual = Child(table.playerMenu, "playerMenuManual", false);
-            table.txtPlayerChip = Child(table.playerMenu, "txtPlayerChip", true).AddComponent<Text>();
+            table.txtPlayerChip = Child(table.playerMenu, "txtPlayerChip").AddComponent<Text>();
             table.txtPlayerChip.gameObject.AddComponent<TextMoneyAnimation>();
-            table.txtMenuManualCallChip = Child(table.playerMenuManual, "txtMenuManualCallChip", true).AddComponent<Text>();
+            table.txtMenuManualCallChip = Child(table.playerMenuManual, "txtMenuManualCallChip").AddComponent<Text>();
             table.popUpRaise = Child(table, "popUpRaise", false);
-            table.txtRaiseChip = Child(table.popUpRaise, "txtRaiseChip", true).AddComponent<Text>();
+            table.txtRaiseChip = Child(table.popUpRaise, "txtRaiseChip").AddComponent<Text>();
             table.popUpSetting = Child(table, "popUpSetting", false);
-            table.txtSound = Child(table.popUpSetting, "txtSound", true).AddComponent<Text>();
-            table.txtMusic = Child(table.popUpSetting, "txtMusic", true).AddComponent<Text>();
-            table.soundTog = Child(table.popUpSetting, "soundTog", true).AddComponent<Toggle>();
-            table.musicTog = Child(table.popUpSetting, "musicTog", true).AddComponent<Toggle>();
+            table.txtSound = Child(table.popUpSetting, "txtSound").AddComponent<Text>();
+            table.txtMusic = Child(table.popUpSetting, "txtMusic").AddComponent<Text>();
+            table.soundTog = Child(table.popUpSetting, "soundTog").AddComponent<Toggle>();
+            table.musicTog = Child(table.popUpSetting, "musicTog").AddComponent<Toggle>();
             table.popUpHistory = Child(table, "popUpHistory", false);
-            table.parentHistory = Child(table.popUpHistory, "parentHistory", true).transform;
+            table.parentHistory = Child(table.popUpHistory, "parentHistory").transform;
             table.popUpHands = Child(table, "popUpHands", false);
             table.popUpShop = Child(table, "popUpShop", false);
             Under(table.playerMenu, scene.Add<PokerIngamePlayerFrame>(), true);
@@ -326,10 +326,10 @@ public static class Scenes
             PokerShopConvert convert = scene.Add<PokerShopConvert>();
             Under(shop.frameConvert, convert, true);
             Under(convert, scene.Add<PokerShopConvertConfirm>(), false);
-            Under(table.gameObject, scene.Add<PokerIngameConfirm>(), false);
-            Under(table.gameObject, scene.Add<PokerIngameProfile>(), false);
-            Under(table.gameObject, scene.Add<PokerIngameEmotRectangular>(), false);
-            Under(table.gameObject, scene.Add<PokerIngameEmotRound>(round =>
+            Under(table, scene.Add<PokerIngameConfirm>(), false);
+            Under(table, scene.Add<PokerIngameProfile>(), false);
+            Under(table, scene.Add<PokerIngameEmotRectangular>(), false);
+            Under(table, scene.Add<PokerIngameEmotRound>(round =>
             {
                 round.listGift.AddRange(new EmotRound[3]);
                 round.listItem.AddRange(new EmotRound[3]);
