@@ -147,7 +147,7 @@ public class SitAndGoLobbySystem : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A table whose fee the balance can't pay is refused, as on the regular tables.
+	/// A table whose buy-in the balance can't pay is refused, as on the regular tables.
 	/// </summary>
 	void SelectTable (GameTableData data, bool isSuccess)
 	{
