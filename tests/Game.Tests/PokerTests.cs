@@ -299,4 +299,28 @@ public class PokerTests
             run.WaitForScreen("playerMenu/txtPlayerChip: 490");
         }
     }
+
+    public class GuestLogInAtTheTable
+    {
+        /// <summary>
+        /// A log-in answered without a session: the table logs in as a guest first, then joins at
+        /// once; back in the Lobby all three balances are fetched again.
+        /// </summary>
+        [Fact]
+        public void JoinsAfterItAndKeepsTheThreeBalances()
+        {
+            using GameRun run = new GameRun();
+            run.Reply("axhLoginEmail.php", json => json.Replace("\"sessionId\": \"s-1001\"", "\"sessionId\": \"\""));
+            run.Reply("axhReceiveCoin.php", json => json.Replace("\"coin_gold\": 100", "\"coin_gold\": 200"));
+            AtRegularTable(run);
+            run.WaitForServer("POST axhLoginGuest.php");
+            run.WaitForServer("socket in join poker game {\"zoneId\":\"12\",\"channel\":\"3\",\"gameId\":\"0\",\"sessionId\":\"s-1001\"");
+            // Joined before the join's 5-second time-out, which would say "Whoops".
+            Assert.DoesNotContain("PokerGlobalSingleButton/txtNotice: Whoops", run.WaitForScreen("txtGameID: 555"));
+
+            run.Send("tap PokerSystem.BtnSettingLobby", "tap PokerIngameConfirm.BtnYes");
+            run.WaitForScene("Lobby");
+            run.WaitForScreen("HUDSystem/gold: <color=#FFCA43>200</color>");
+        }
+    }
 }
