@@ -183,7 +183,7 @@ public class PokerTests
             run.WaitForScreen("PokerIngameConfirm/txtConfirm: Do you want to go back to the lobby?");
             run.Send("tap PokerIngameConfirm.BtnYes");
             run.WaitForScene("Lobby");
-            Assert.Matches("HUDSystem/silver: .*15,000", run.WaitForScreen("HUDSystem/silver"));
+            run.WaitForScreen("HUDSystem/silver: <color=#FFCA43>15,000</color>");
         }
     }
 
@@ -273,7 +273,8 @@ public class PokerTests
             run.WaitForScreen("PokerShopSuccess/chipValue: 10\n");
             run.WaitForServer("POST axhConvertChips.php memberId=1001 originCurId=1 resultCurId=2 value=1000");
             run.Send("tap PokerShopSuccess.btnOK");
-            Assert.Contains("PokerSystem/txtChipGold: 110", run.WaitForScreen("PokerSystem/txtChipSilver: 14,000"));
+            run.WaitForScreen("PokerSystem/txtChipSilver: 14,000");
+            run.WaitForScreen("PokerSystem/txtChipGold: 110");
 
             run.Send("tap PokerSystem.BtnCurrencyDiamond", "type PokerIngameShop.togConvert false", "type PokerIngameShop.togBuy true", "tap PokerIngameShop.toggleBuyChip");
             run.WaitForScreen("frameBuyChip/parentList/prefabBuyChip(Clone)/txtValue: $1.00");
