@@ -119,7 +119,7 @@ public static class Program
     {
         string[] names = target.Split('.');
         MonoBehaviour script = Script(names[0]);
-        MethodInfo method = script.GetType().GetMethods().FirstOrDefault(m => m.Name == names[1] && m.GetParameters().Length == args.Length);
+        MethodInfo method = script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(m => m.Name == names[1] && m.GetParameters().Length == args.Length);
         if (method == null)
         {
             throw new ArgumentException("no public method " + target + " with " + args.Length + " parameters");
