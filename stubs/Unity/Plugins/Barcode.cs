@@ -15,9 +15,6 @@ namespace CielaSpike.Unity.Barcode
 
 	public enum QrCodeErrorCorrectionLevel
 	{
-		L,
-		M,
-		Q,
 		H
 	}
 

@@ -12,14 +12,12 @@ namespace UnityEngine
         OSXWebPlayer = 3,
         WindowsWebPlayer = 5,
         IPhonePlayer = 8,
-        Android = 11,
         LinuxPlayer = 13
     }
 
     public enum UserAuthorization
     {
-        WebCam = 1,
-        Microphone = 2
+        WebCam = 1
     }
 
     public class AsyncOperation : YieldInstruction
@@ -114,17 +112,10 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float maximumDeltaTime { get; set; } = 0.3333333f;
 
-        static readonly System.Diagnostics.Stopwatch sinceStartup = System.Diagnostics.Stopwatch.StartNew();
-
-        public static float realtimeSinceStartup
-        {
-            get { return (float)sinceStartup.Elapsed.TotalSeconds; }
-        }
     }
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27
     }
 
@@ -142,11 +133,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message)
-        {
-            Console.WriteLine(message == null ? "Null" : message.ToString());
-        }
-
-        public static void LogWarning(object message)
         {
             Console.WriteLine(message == null ? "Null" : message.ToString());
         }
@@ -200,8 +186,6 @@ namespace UnityEngine
 
     public sealed class GUIContent
     {
-        public string text;
-        public Texture image;
     }
 
     public static class Social

@@ -9,8 +9,7 @@ namespace UnityEngine
 {
     public enum TextureFormat
     {
-        RGB24 = 3,
-        RGBA32 = 4
+        RGB24 = 3
     }
 
     public class Texture : Object
@@ -138,10 +137,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly string content;
-
-        public TextAsset() : this("")
-        {
-        }
 
         public TextAsset(string text)
         {

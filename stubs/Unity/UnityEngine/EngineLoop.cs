@@ -9,7 +9,6 @@
 //   EngineLoop.RunFrame();             // one frame at Application.targetFrameRate; false once quit
 //   EngineLoop.Run(2.5f);              // frames for 2.5 real seconds (or until Application.Quit)
 //   EngineLoop.PressKey(KeyCode.Escape);   // Input.GetKeyDown is true during the next frame
-//   EngineLoop.HasQuit                 // Application.Quit was called
 //   EngineLoop.FindScript("LoginSystem")   // the scene's object of that script (active first)
 //   EngineLoop.ShownComponents()       // active Text, InputField and Toggle, in tree order (`show`)
 //   EngineLoop.PathOf(transform)       // "Root/Child/Leaf"
@@ -80,11 +79,6 @@ namespace UnityEngine
 
         internal static string loadedScene = "";
         internal static bool quitRequested;
-
-        public static bool HasQuit
-        {
-            get { return quitRequested; }
-        }
 
         public static void AddScene(string name, Action<SceneBuilder> build)
         {
@@ -611,11 +605,6 @@ namespace UnityEngine
             invokes.RemoveAll(i => i.owner == (object)owner && (methodName == null || i.methodName == methodName));
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-        {
-            return invokes.Exists(i => i.owner == (object)owner && (methodName == null || i.methodName == methodName));
-        }
-
         static void RunInvokes()
         {
             foreach (InvokeEntry entry in invokes.ToArray())
@@ -986,7 +975,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     bool serialized = (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false);
-                    if (f.IsInitOnly || (!engine && !serialized) || typeof(Events.UnityEventBase).IsAssignableFrom(f.FieldType))
+                    if (f.IsInitOnly || (!engine && !serialized))
                     {
                         continue;
                     }

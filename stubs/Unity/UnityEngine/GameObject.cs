@@ -14,10 +14,6 @@ namespace UnityEngine
         internal bool keptOnLoad;
         internal bool standsForPrefab;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -30,11 +26,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return ownTransform; }
-        }
-
-        public GameObject gameObject
-        {
-            get { return this; }
         }
 
         public bool activeSelf
@@ -92,38 +83,10 @@ namespace UnityEngine
             return AddedByPrefab<T>();
         }
 
-        public T[] GetComponents<T>()
-        {
-            List<T> found = new List<T>();
-            foreach (Component c in components)
-            {
-                if (c is T t && c.IsAlive)
-                {
-                    found.Add(t);
-                }
-            }
-            return found.ToArray();
-        }
-
         public T GetComponentInChildren<T>()
         {
             T found = FindInChildren<T>(this);
             return found != null ? found : AddedByPrefab<T>();
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = ownTransform; t != null; t = t.parent)
-            {
-                foreach (Component c in t.gameObject.components)
-                {
-                    if (c is T found && c.IsAlive)
-                    {
-                        return found;
-                    }
-                }
-            }
-            return default(T);
         }
 
         static T FindInChildren<T>(GameObject go)

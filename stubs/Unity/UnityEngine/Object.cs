@@ -107,11 +107,6 @@ namespace UnityEngine
         {
             return owner.GetComponent<T>();
         }
-
-        public T GetComponentInChildren<T>()
-        {
-            return owner.GetComponentInChildren<T>();
-        }
     }
 
     public class Behaviour : Component
