@@ -6,11 +6,9 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.Collections.Specialized;
 using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Threading.Tasks;
-using System.Web;
 using SocketIOClient.Common;
 using UnityEngine;
 
@@ -163,24 +161,15 @@ namespace SocketIO
 			Close();
 		}
 
-		// ws://host:port/path/?EIO=4&transport=websocket: the package takes the host, and the
-		// path, the protocol version, the transport and any other query value as options.
+		// ws://host:port/socket.io/?EIO=4&transport=websocket, the game's one address: the package
+		// takes the host, and the path and the transport as options (Engine.IO 4 is its default).
 		SocketIOClient.SocketIO Open(string address)
 		{
 			Uri uri = new Uri(address);
-			NameValueCollection query = HttpUtility.ParseQueryString(uri.Query);
 			SocketIOClient.SocketIOOptions options = new SocketIOClient.SocketIOOptions();
 			options.Path = uri.AbsolutePath.TrimEnd('/');
-			options.EIO = query["EIO"] == "3" ? EngineIO.V3 : EngineIO.V4;
-			options.Transport = query["transport"] == "polling" ? TransportProtocol.Polling : TransportProtocol.WebSocket;
-			query.Remove("EIO");
-			query.Remove("transport");
-			if (query.Count > 0)
-			{
-				options.Query = query;
-			}
-			string scheme = uri.Scheme == "wss" || uri.Scheme == "https" ? "https://" : "http://";
-			SocketIOClient.SocketIO opened = new SocketIOClient.SocketIO(new Uri(scheme + uri.Authority), options);
+			options.Transport = TransportProtocol.WebSocket;
+			SocketIOClient.SocketIO opened = new SocketIOClient.SocketIO(new Uri("http://" + uri.Authority), options);
 
 			opened.OnConnected += (sender, args) =>
 			{
