@@ -130,7 +130,6 @@ namespace UnityEngine
             double now = clock.Elapsed.TotalSeconds;
             float realDelta = (float)Math.Min(now - lastFrameStart, Time.maximumDeltaTime);
             lastFrameStart = now;
-            Time.unscaledDeltaTime = realDelta;
             Time.deltaTime = realDelta * Time.timeScale;
             Time.time += Time.deltaTime;
 

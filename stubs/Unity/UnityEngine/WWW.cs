@@ -23,7 +23,6 @@ namespace UnityEngine
 
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
             Task.Run(async () =>
             {
                 try
@@ -37,8 +36,6 @@ namespace UnityEngine
                 done = true;
             });
         }
-
-        public string url { get; private set; }
 
         public bool isDone
         {
