@@ -9,11 +9,9 @@ namespace UnityEngine
         public bool mute { get; set; }
         public float pitch { get; set; } = 1;
         public float volume { get; set; } = 1;
-        public bool isPlaying { get; private set; }
 
         public void Play()
         {
-            isPlaying = true;
         }
 
         public void PlayOneShot(AudioClip clip)
@@ -22,7 +20,6 @@ namespace UnityEngine
 
         public void Stop()
         {
-            isPlaying = false;
         }
     }
 
@@ -54,7 +51,6 @@ namespace UnityEngine
     {
         public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight)
         {
-            this.deviceName = deviceName;
             width = requestedWidth;
             height = requestedHeight;
         }
@@ -64,7 +60,6 @@ namespace UnityEngine
             get { return new[] { new WebCamDevice { name = "Camera" } }; }
         }
 
-        public string deviceName { get; private set; }
         public bool isPlaying { get; private set; }
 
         public int videoRotationAngle
