@@ -95,9 +95,6 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-        readonly Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
-
         public Material()
         {
         }
@@ -108,8 +105,6 @@ namespace UnityEngine
             {
                 name = source.name;
                 mainTexture = source.mainTexture;
-                offsets = new Dictionary<string, Vector2>(source.offsets);
-                scales = new Dictionary<string, Vector2>(source.scales);
             }
         }
 
@@ -117,12 +112,10 @@ namespace UnityEngine
 
         public void SetTextureOffset(string name, Vector2 value)
         {
-            offsets[name] = value;
         }
 
         public void SetTextureScale(string name, Vector2 value)
         {
-            scales[name] = value;
         }
     }
 
