@@ -34,7 +34,7 @@
 // without editing the repository. Files are read at each request.
 //
 // socket.io: Engine.IO 4 over WebSocket at /socket.io/ on the same port: the open packet, a
-// ping every 10 s, the namespace connect (40 -> 40{"sid":...}) and events (42[...]).
+// ping every 10 s, the connect (40 -> 40{"sid":...}) and events (42[...]).
 // The table is scripted by replies/socket/<event>.json, one file per event the client emits:
 // a JSON list of turns, each a list of {"event": name, "data": {...}, "delay": seconds}. The n-th
 // time the client emits that event on a connection, turn n is sent (the last turn again once
@@ -272,7 +272,6 @@ sealed class TableConnection
     readonly Dictionary<string, int> counts = new Dictionary<string, int>();
     readonly Dictionary<string, string> known = new Dictionary<string, string>();
     readonly CancellationTokenSource closed = new CancellationTokenSource();
-    string space = "";
 
     public TableConnection(WebSocket socket)
     {
@@ -329,50 +328,20 @@ sealed class TableConnection
 
     async Task Receive(string packet)
     {
-        if (packet == "2")
+        if (packet.StartsWith("40"))
         {
-            await Send("3");
-            return;
+            Program.Log("socket connect " + sid);
+            await Send("40{\"sid\":\"" + sid + "\"}");
         }
-        if (!packet.StartsWith("4") || packet.Length < 2)
-        {
-            return;
-        }
-
-        char type = packet[1];
-        string rest = packet.Substring(2);
-        string packetSpace = "";
-        if (rest.StartsWith("/"))
-        {
-            int comma = rest.IndexOf(',');
-            packetSpace = comma < 0 ? rest + "," : rest.Substring(0, comma + 1);
-            rest = comma < 0 ? "" : rest.Substring(comma + 1);
-        }
-
-        if (type == '0')
-        {
-            space = packetSpace;
-            Program.Log("socket connect " + sid + (space == "" ? "" : " " + space.TrimEnd(',')));
-            await Send("40" + space + "{\"sid\":\"" + sid + "\"}");
-        }
-        else if (type == '1')
+        else if (packet.StartsWith("41"))
         {
             Program.Log("socket disconnect " + sid);
         }
-        else if (type == '2')
+        else if (packet.StartsWith("42"))
         {
-            int start = rest.IndexOf('[');
-            if (start < 0)
-            {
-                return;
-            }
-            JsonArray items = JsonNode.Parse(rest.Substring(start)) as JsonArray;
+            JsonArray items = JsonNode.Parse(packet.Substring(packet.IndexOf('['))) as JsonArray;
             string name = items[0].GetValue<string>();
             JsonNode data = items.Count > 1 ? items[1] : new JsonObject();
-            if (data is JsonValue text && text.TryGetValue(out string json) && json.TrimStart().StartsWith("{"))
-            {
-                data = JsonNode.Parse(json);
-            }
             Program.Log("socket in " + name + " " + data.ToJsonString());
             Play(name, data as JsonObject);
         }
@@ -440,7 +409,7 @@ sealed class TableConnection
                     await Task.Delay(TimeSpan.FromSeconds(delay), closed.Token);
                 }
                 Program.Log("socket out " + name + " " + data);
-                await Send("42" + space + "[" + JsonSerializer.Serialize(name) + "," + data + "]");
+                await Send("42[" + JsonSerializer.Serialize(name) + "," + data + "]");
             }
         }
         catch (OperationCanceledException)
