@@ -2,7 +2,6 @@
 // TextAsset) and Resources. Art and sound are blank placeholders named after their path; text
 // assets are read from the Resources folder copied next to this assembly (src/Resources).
 using System;
-using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine

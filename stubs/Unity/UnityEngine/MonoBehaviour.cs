@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.MonoBehaviour and its coroutines): the base of the
 // game's scripts. The frame loop (EngineLoop) calls their messages, coroutines and Invokes.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.Object, Component, Behaviour): the base of every
 // engine object and script. A destroyed object compares equal to null, as in Unity.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

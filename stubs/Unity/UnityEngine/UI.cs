@@ -1,7 +1,6 @@
 // Stand-in for Unity's UI (UnityEngine.UI), events (UnityEngine.Events) and drag interfaces
 // (UnityEngine.EventSystems): the components keep the values the scripts set and read; nothing
 // is drawn. Setting Toggle.isOn to a new value fires onValueChanged; a ToggleGroup keeps one on.
-using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
 
