@@ -28,9 +28,10 @@ public class PokerTests
         return EnterTable(run);
     }
 
-    /// <summary>From the regular table selection to the table's channel 3, joined.</summary>
+    /// <summary>From the regular table selection, once its list has come, to the table's channel 3, joined.</summary>
     static GameRun EnterTable(GameRun run)
     {
+        run.WaitForScreen("tableName: Beginner");
         run.Send("tap ListRegular.btnSelf");
         run.WaitForScreen("textChannelName: Channel 3");
         run.Send("tap ListChannelRegular.BtnSelf");
