@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's PlayerPrefs: the values live in PlayerPrefs.json in
-// Application.persistentDataPath (the GAME_DATA folder), written on every change.
+// Application.persistentDataPath (the GAME_DATA folder), written on every change: to a new file
+// that then replaces the old one, so a player stopped mid-write leaves the last whole file.
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -57,7 +58,8 @@ namespace UnityEngine
         static void Set(string key, JsonElement value)
         {
             Values[key] = value;
-            File.WriteAllText(FilePath, JsonSerializer.Serialize(values));
+            File.WriteAllText(FilePath + ".new", JsonSerializer.Serialize(values));
+            File.Move(FilePath + ".new", FilePath, true);
         }
     }
 }
