@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's WWW and WWWForm: real HTTP through HttpClient. A form makes a
 // POST (urlencoded, or multipart when it holds binary data); a file:/// URL reads the file. Like a
 // device's hosts file, GAME_HOSTS ("name=127.0.0.1:port,...") sends a named host to this machine.
+// As in Unity, a request is seen done only from the start of a frame after the one that made it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -33,7 +34,7 @@ namespace UnityEngine
                 {
                     failure = e.InnerException?.Message ?? e.Message;
                 }
-                done = true;
+                EngineLoop.RunOnFrameLoop(() => done = true);
             });
         }
 
