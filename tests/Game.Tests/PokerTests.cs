@@ -235,7 +235,7 @@ public class PokerTests
             using GameRun run = new GameRun();
             run.StartInLobby(false);
             run.Send("tap LobbySystem.OpenJackpot");
-            run.WaitForServer("POST axhJackpotDetail.php");
+            run.WaitForScreen("JackpotHand(Clone)/jackpotDescription: WIN 50% JACKPOT");
             ShowTables(run, "Btn_REG");
             EnterTable(run);
 
