@@ -20,12 +20,10 @@ public class IxmezoLogin : MonoBehaviour
 
 	System.Action closePopup;
 	System.Action loginEmailAction;
-	System.Action forgotPassword;
 
 	public void Init(System.Action actClosePopup, System.Action actLoginEmail, System.Action actForgotPassword) {
 		closePopup = actClosePopup;
 		loginEmailAction = actLoginEmail;
-		forgotPassword = actForgotPassword;
 
 		LanguageManager.instance.SafeTranslateText(loginTitle, "login_title_login");
 		LanguageManager.instance.SafeTranslateText(loginPlaceholderEmail, "login_placeholder_email");
@@ -38,16 +36,6 @@ public class IxmezoLogin : MonoBehaviour
 	{
 		closePopup();
 		Destroy(gameObject);
-	}
-
-	/// <summary>
-	/// Does nothing when no forgot-password action was given.
-	/// </summary>
-	public void Btn_ForgotPassword()
-	{
-		if (forgotPassword != null) {
-			forgotPassword();
-		}
 	}
 
 	public void Btn_Login()
