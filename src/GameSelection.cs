@@ -5,10 +5,7 @@ using UnityEngine;
 /// </summary>
 public class GameSelection : MonoBehaviour
 {
-    GameAvailableData data;
-
     public void Init(GameAvailableData gameData)
     {
-        data = gameData;
     }
 }
