@@ -33,9 +33,6 @@ public class PokerIngameEmotRectangular : MonoBehaviour {
 
 	public void BtnEmot(EmoticonData eData)
 	{
-		if(emot != null)
-		{
-			emot(eData, player);
-		}
+		emot(eData, player);
 	}
 }
