@@ -381,7 +381,6 @@ public class PokerGamePlaySystem : MonoBehaviour
             if (listActivePlayerId.Contains(listPlayerData[i].playerID))
             {
                 pokerUI.SetOtherPlayerUIGameBegin(seatIndex);
-                pokerUI.SetOtherPlayerStatus(seatIndex, EnumData.PokerPlayerActionType.empty, listPlayerData[i].playerID);
             }
             else
             {
