@@ -913,17 +913,12 @@ namespace UnityEngine
 
         // ---- Instantiate ----
 
-        internal static Object Clone(Object original)
+        internal static GameObject Clone(GameObject source)
         {
-            if ((object)original == null)
+            if ((object)source == null)
             {
                 throw new ArgumentException("The Object you want to instantiate is null.");
             }
-            if (!(original is GameObject) && !(original is Component))
-            {
-                return original.CloneAsset();
-            }
-            GameObject source = original as GameObject ?? ((Component)original).gameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject copy = CopyTree(source, map);
             copy.name = source.name + "(Clone)";
@@ -938,7 +933,7 @@ namespace UnityEngine
             {
                 WakeTree(copy);
             }
-            return map[original];
+            return copy;
         }
 
         static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map)

@@ -54,13 +54,6 @@ namespace UnityEngine
             return name + " (" + GetType().Name + ")";
         }
 
-        internal virtual Object CloneAsset()
-        {
-            Object copy = (Object)MemberwiseClone();
-            copy.destroyed = false;
-            return copy;
-        }
-
         /// <summary>Destroys the object (a GameObject with its children) at the end of the frame.</summary>
         public static void Destroy(Object obj)
         {
@@ -76,9 +69,9 @@ namespace UnityEngine
             }
         }
 
-        public static T Instantiate<T>(T original) where T : Object
+        public static GameObject Instantiate(GameObject original)
         {
-            return (T)EngineLoop.Clone(original);
+            return EngineLoop.Clone(original);
         }
     }
 
