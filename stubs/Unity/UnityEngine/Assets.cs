@@ -147,7 +147,7 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object
         {
             Type type = typeof(T);
-            if (type.IsAssignableFrom(typeof(TextAsset)))
+            if (type == typeof(TextAsset))
             {
                 string folder = Path.Combine(Path.GetDirectoryName(typeof(Resources).Assembly.Location), "Resources");
                 string dir = Path.GetDirectoryName(Path.Combine(folder, path));
@@ -158,10 +158,7 @@ namespace UnityEngine
                         return (T)(Object)new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
                     }
                 }
-                if (type == typeof(TextAsset))
-                {
-                    return null;
-                }
+                return null;
             }
             if (type == typeof(GameObject))
             {
@@ -169,14 +166,6 @@ namespace UnityEngine
                 EngineLoop.Unregister(prefab);
                 prefab.standsForPrefab = true;
                 return (T)(Object)prefab;
-            }
-            if (type == typeof(Texture2D))
-            {
-                return (T)(Object)new Texture2D(8, 8) { name = Path.GetFileName(path) };
-            }
-            if (type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null)
-            {
-                return null;
             }
             T asset = (T)Activator.CreateInstance(type);
             asset.name = Path.GetFileName(path);
