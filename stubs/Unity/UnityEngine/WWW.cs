@@ -138,9 +138,9 @@ namespace UnityEngine
             }
             foreach (var file in files)
             {
-                ByteArrayContent part = new ByteArrayContent(file.contents ?? new byte[0]);
-                part.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue(string.IsNullOrEmpty(file.mimeType) ? "application/octet-stream" : file.mimeType);
-                multipart.Add(part, file.field, string.IsNullOrEmpty(file.fileName) ? file.field + ".dat" : file.fileName);
+                ByteArrayContent part = new ByteArrayContent(file.contents);
+                part.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue(file.mimeType);
+                multipart.Add(part, file.field, file.fileName);
             }
             return multipart;
         }
