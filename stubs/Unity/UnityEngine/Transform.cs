@@ -29,7 +29,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentTransform; }
-            set { SetParent(value); }
         }
 
         public Transform root
@@ -70,15 +69,7 @@ namespace UnityEngine
                 return;
             }
             bool wasActive = gameObject.activeInHierarchy;
-            if (parentTransform != null)
-            {
-                parentTransform.children.Remove(this);
-            }
-            parentTransform = parent;
-            if (parent != null)
-            {
-                parent.children.Add(this);
-            }
+            SetParentQuiet(parent);
             if (wasActive != gameObject.activeInHierarchy)
             {
                 EngineLoop.ActiveChanged(gameObject, !wasActive);
