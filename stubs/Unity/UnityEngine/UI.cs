@@ -115,7 +115,6 @@ namespace UnityEngine.UI
         public Image image
         {
             get { return targetImage ?? (targetImage = gameObject.GetComponent<Image>() ?? gameObject.AddComponent<Image>()); }
-            set { targetImage = value; }
         }
     }
 
@@ -153,7 +152,7 @@ namespace UnityEngine.UI
             get { return on; }
             set
             {
-                if (on == value || (!value && toggleGroup != null && !toggleGroup.allowSwitchOff && toggleGroup.OnlyOn(this)))
+                if (on == value || (!value && toggleGroup != null && toggleGroup.OnlyOn(this)))
                 {
                     return;
                 }
@@ -170,8 +169,6 @@ namespace UnityEngine.UI
     public class ToggleGroup : UIBehaviour
     {
         internal readonly List<Toggle> toggles = new List<Toggle>();
-
-        public bool allowSwitchOff { get; set; }
 
         internal bool OnlyOn(Toggle toggle)
         {
@@ -214,13 +211,11 @@ namespace UnityEngine.UI
         public RectTransform content
         {
             get { return contentTransform ?? (contentTransform = Child("Content")); }
-            set { contentTransform = value; }
         }
 
         public RectTransform viewport
         {
             get { return viewportTransform ?? (viewportTransform = Child("Viewport")); }
-            set { viewportTransform = value; }
         }
 
         public bool horizontal { get; set; } = true;
