@@ -20,7 +20,7 @@ namespace UnityEngine
         WebCam = 1
     }
 
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         public bool isDone
         {

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's components that only keep values here: AudioSource (plays
-// nothing), Animator, Renderer, MeshRenderer; and the webcam (one device, no picture).
+// nothing), Animator, MeshRenderer; and the webcam (one device, no picture).
 namespace UnityEngine
 {
     public sealed class AudioSource : Behaviour
@@ -27,19 +27,14 @@ namespace UnityEngine
     {
     }
 
-    public class Renderer : Component
+    public class MeshRenderer : Component
     {
         Material shared;
 
         public Material material
         {
             get { return shared ?? (shared = new Material()); }
-            set { shared = value; }
         }
-    }
-
-    public class MeshRenderer : Renderer
-    {
     }
 
     public struct WebCamDevice
