@@ -32,7 +32,7 @@ namespace UnityEngine
 
         public static int GetInt(string key)
         {
-            return Values.TryGetValue(key, out JsonElement v) && v.ValueKind == JsonValueKind.Number ? v.GetInt32() : 0;
+            return GetInt(key, 0);
         }
 
         public static int GetInt(string key, int defaultValue)
