@@ -30,7 +30,6 @@ namespace UnityEngine
 
     public sealed class Application
     {
-        static int frameRate = 30;
         static string dataPath;
 
         public static bool isMobilePlatform
@@ -46,11 +45,7 @@ namespace UnityEngine
         public static bool runInBackground { get; set; }
 
         /// <summary>The frame loop's rate: 30 until a script sets it.</summary>
-        public static int targetFrameRate
-        {
-            get { return frameRate; }
-            set { frameRate = value; }
-        }
+        public static int targetFrameRate { get; set; } = 30;
 
         public static int loadedLevel
         {

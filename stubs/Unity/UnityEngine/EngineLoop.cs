@@ -121,8 +121,7 @@ namespace UnityEngine
             {
                 return false;
             }
-            int rate = Application.targetFrameRate > 0 ? Application.targetFrameRate : 30;
-            double wait = lastFrameStart + 1.0 / rate - clock.Elapsed.TotalSeconds;
+            double wait = lastFrameStart + 1.0 / Application.targetFrameRate - clock.Elapsed.TotalSeconds;
             if (wait > 0)
             {
                 Thread.Sleep(TimeSpan.FromSeconds(wait));
