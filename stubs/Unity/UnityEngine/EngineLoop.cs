@@ -12,7 +12,6 @@
 //   EngineLoop.FindScript("LoginSystem")   // the scene's object of that script (active first)
 //   EngineLoop.ShownComponents()       // active Text, InputField and Toggle, in tree order (`show`)
 //   EngineLoop.PathOf(transform)       // "Root/Child/Leaf"
-//   EngineLoop.LiveObjects()           // every GameObject not destroyed, in creation order
 //   EngineLoop.RunOnFrameLoop(action)  // thread-safe: runs the action at the start of the next frame
 //
 // Each frame: posted actions, FixedUpdate (every Time.fixedDeltaTime), Start (before a script's
@@ -165,7 +164,8 @@ namespace UnityEngine
             return !quitRequested;
         }
 
-        public static IList<GameObject> LiveObjects()
+        /// <summary>Every GameObject not destroyed, in creation order.</summary>
+        internal static IList<GameObject> LiveObjects()
         {
             return objects.ToArray();
         }
