@@ -63,12 +63,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component
         {
-            return (T)AddComponent(typeof(T));
-        }
-
-        public Component AddComponent(Type componentType)
-        {
-            return EngineLoop.AddComponent(this, componentType, false);
+            return (T)EngineLoop.AddComponent(this, typeof(T), false);
         }
 
         public T GetComponent<T>()
