@@ -437,7 +437,7 @@ public static class Scenes
     }
 
     /// <summary>Tab toggles of one group under the script's object, the first on; each change calls the method, as the scene file wires them.</summary>
-    static Toggle[] Tabs(Component owner, UnityEngine.Events.UnityAction changed, params string[] names)
+    static Toggle[] Tabs(Component owner, System.Action changed, params string[] names)
     {
         ToggleGroup group = owner.gameObject.AddComponent<ToggleGroup>();
         Toggle[] tabs = new Toggle[names.Length];
