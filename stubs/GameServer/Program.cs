@@ -111,18 +111,10 @@ public static class Program
         HttpRequest request = context.Request;
         string path = request.Path.Value ?? "/";
 
-        if (path.StartsWith("/socket.io"))
+        if (path.StartsWith("/socket.io") && context.WebSockets.IsWebSocketRequest)
         {
-            if (context.WebSockets.IsWebSocketRequest)
-            {
-                WebSocket socket = await context.WebSockets.AcceptWebSocketAsync();
-                await new TableConnection(socket).Run();
-            }
-            else
-            {
-                Log(request.Method + " " + path + request.QueryString + " refused: socket.io is served over WebSocket only");
-                context.Response.StatusCode = 400;
-            }
+            WebSocket socket = await context.WebSockets.AcceptWebSocketAsync();
+            await new TableConnection(socket).Run();
             return;
         }
 
