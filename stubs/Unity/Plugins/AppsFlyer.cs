@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public class AppsFlyer : MonoBehaviour
+public static class AppsFlyer
 {
 	public static void setAppsFlyerKey(string key)
 	{

@@ -47,7 +47,7 @@ namespace CielaSpike.Unity.Barcode
 	{
 		public static IBarcodeEncoder GetEncoder(BarcodeType type, EncodeOptions options = null)
 		{
-			return new Encoder(options ?? (type == BarcodeType.QR_CODE ? new QrCodeEncodeOptions() : new EncodeOptions()));
+			return new Encoder(options ?? new EncodeOptions());
 		}
 	}
 

@@ -8,15 +8,7 @@ using System.Collections.Generic;
 using SA.Common.Pattern;
 using UnityEngine;
 
-public interface UM_InAppClient
-{
-	event Action<UM_BillingConnectionResult> OnServiceConnected;
-	event Action<UM_PurchaseResult> OnPurchaseFinished;
-
-	void Connect();
-}
-
-public class UM_InAppPurchaseManager : Singleton<UM_InAppPurchaseManager>, UM_InAppClient
+public class UM_InAppPurchaseManager : Singleton<UM_InAppPurchaseManager>
 {
 	static bool purchasesPaid;
 
@@ -29,7 +21,7 @@ public class UM_InAppPurchaseManager : Singleton<UM_InAppPurchaseManager>, UM_In
 		purchasesPaid = paid;
 	}
 
-	public static UM_InAppClient Client
+	public static UM_InAppPurchaseManager Client
 	{
 		get { return Instance; }
 	}

@@ -41,7 +41,7 @@ public class UM_GameServiceManager : Singleton<UM_GameServiceManager>
 	}
 }
 
-public class GooglePlayConnection : Singleton<GooglePlayConnection>
+public static class GooglePlayConnection
 {
 	public static event Action<GooglePlayConnectionResult> ActionConnectionResultReceived;
 

@@ -25,11 +25,6 @@ namespace SocketIO
 			this.name = name;
 			this.data = data;
 		}
-
-		public override string ToString()
-		{
-			return "[SocketIOEvent: name=" + name + ", data=" + data + "]";
-		}
 	}
 
 	public class SocketIOComponent : MonoBehaviour
