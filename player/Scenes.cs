@@ -52,21 +52,21 @@ public static class Scenes
             LoginSystem login = scene.Add<LoginSystem>();
             LoginMultilanguage labels = scene.Add<LoginMultilanguage>();
             login.popupGuestWarning = Child(login, "popupGuestWarning", false);
-            login.guestPopWarningTitle = Child(login.popupGuestWarning, "guestPopWarningTitle", true).AddComponent<Text>();
-            login.guestPopWarningContent = Child(login.popupGuestWarning, "guestPopWarningContent", true).AddComponent<Text>();
-            labels.globalTitleWarning = Child(login.popupGuestWarning, "globalTitleWarning", true).AddComponent<Text>();
-            labels.PopupGuestWarningContent = Child(login.popupGuestWarning, "PopupGuestWarningContent", true).AddComponent<Text>();
-            labels.btnOk = Child(login.popupGuestWarning, "btnOk", true).AddComponent<Text>();
-            labels.loginGuestWarningCancel = Child(login.popupGuestWarning, "loginGuestWarningCancel", true).AddComponent<Text>();
+            login.guestPopWarningTitle = Child(login.popupGuestWarning, "guestPopWarningTitle").AddComponent<Text>();
+            login.guestPopWarningContent = Child(login.popupGuestWarning, "guestPopWarningContent").AddComponent<Text>();
+            labels.globalTitleWarning = Child(login.popupGuestWarning, "globalTitleWarning").AddComponent<Text>();
+            labels.PopupGuestWarningContent = Child(login.popupGuestWarning, "PopupGuestWarningContent").AddComponent<Text>();
+            labels.btnOk = Child(login.popupGuestWarning, "btnOk").AddComponent<Text>();
+            labels.loginGuestWarningCancel = Child(login.popupGuestWarning, "loginGuestWarningCancel").AddComponent<Text>();
             login.popupVerification = Child(login, "popupVerification", false);
-            login.verificationCode = Child(login.popupVerification, "verificationCode", true).AddComponent<InputField>();
+            login.verificationCode = Child(login.popupVerification, "verificationCode").AddComponent<InputField>();
             login.verifResendCover = Child(login.popupVerification, "verifResendCover", false);
-            login.verifResendText = Child(login.verifResendCover, "verifResendText", true).AddComponent<Text>();
-            login.verifPopTextInfo = Child(login.popupVerification, "verifPopTextInfo", true).AddComponent<Text>();
-            labels.loginPopupVerifBtnOk = Child(login.popupVerification, "loginPopupVerifBtnOk", true).AddComponent<Text>();
-            labels.loginPopupVerifBtnResend = Child(login.popupVerification, "loginPopupVerifBtnResend", true).AddComponent<Text>();
-            labels.loginPopupVerifTitle = Child(login.popupVerification, "loginPopupVerifTitle", true).AddComponent<Text>();
-            labels.loginVerifPhone = Child(login.popupVerification, "loginVerifPhone", true).AddComponent<Text>();
+            login.verifResendText = Child(login.verifResendCover, "verifResendText").AddComponent<Text>();
+            login.verifPopTextInfo = Child(login.popupVerification, "verifPopTextInfo").AddComponent<Text>();
+            labels.loginPopupVerifBtnOk = Child(login.popupVerification, "loginPopupVerifBtnOk").AddComponent<Text>();
+            labels.loginPopupVerifBtnResend = Child(login.popupVerification, "loginPopupVerifBtnResend").AddComponent<Text>();
+            labels.loginPopupVerifTitle = Child(login.popupVerification, "loginPopupVerifTitle").AddComponent<Text>();
+            labels.loginVerifPhone = Child(login.popupVerification, "loginVerifPhone").AddComponent<Text>();
         });
 
         // The link buttons' scene; the e-mail link form is the prefab LoginSystem spawns.
@@ -81,10 +81,10 @@ public static class Scenes
             CreateCharacterSystem create = scene.Add<CreateCharacterSystem>();
             CreateCharacterMultiLanguage labels = scene.Add<CreateCharacterMultiLanguage>();
             scene.Add<LobbyReward>().gameObject.SetActive(false);
-            create.fieldReferralCode = Child(create, "fieldReferralCode", true).AddComponent<InputField>();
-            labels.createcharPlaceholderFriendCode = Child(create.fieldReferralCode, "createcharPlaceholderFriendCode", true).AddComponent<Text>();
-            create.textReferalCode = Child(create, "textReferalCode", true);
-            labels.createcharReferralCode = Child(create.textReferalCode, "createcharReferralCode", true).AddComponent<Text>();
+            create.fieldReferralCode = Child(create, "fieldReferralCode").AddComponent<InputField>();
+            labels.createcharPlaceholderFriendCode = Child(create.fieldReferralCode, "createcharPlaceholderFriendCode").AddComponent<Text>();
+            create.textReferalCode = Child(create, "textReferalCode");
+            labels.createcharReferralCode = Child(create.textReferalCode, "createcharReferralCode").AddComponent<Text>();
         });
 
         EngineLoop.AddScene("Lobby", scene =>
@@ -116,7 +116,7 @@ public static class Scenes
 
             LobbyChat chat = scene.Add<LobbyChat>();
             chat.panelChat = Child(chat, "panelChat", false);
-            chat.panelChatGlobal = Child(chat.panelChat, "panelChatGlobal", true);
+            chat.panelChatGlobal = Child(chat.panelChat, "panelChatGlobal");
             chat.panelChatSystem = Child(chat.panelChat, "panelChatSystem", false);
             lobby.parentChatGlobal = chat.panelChatGlobal.transform;
             lobby.parentChatSystem = chat.panelChatSystem.transform;
@@ -356,7 +356,7 @@ public static class Scenes
             shop.titleBuy = Child(shop, "titleBuy").AddComponent<Text>();
             shop.titleConvert = Child(shop, "titleConvert").AddComponent<Text>();
             PokerShopConvert convert = scene.Add<PokerShopConvert>();
-            Under(shop.frameConvert.transform, convert, true);
+            Under(shop.frameConvert, convert, true);
             convert.btnConvertLeft = Child(convert, "btnConvertLeft", false);
             convert.btnConvertRight = Child(convert, "btnConvertRight", false);
             convert.btnConvertLeftCover = Child(convert, "btnConvertLeftCover");
