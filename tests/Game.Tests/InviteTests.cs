@@ -39,13 +39,9 @@ public class InviteTests
         {
             using GameRun run = new GameRun();
             run.StartInLobby();
-            run.StopPlayer();
             run.Reply("axhCheckSession.php", json => json.Replace("alice@example.com", ""));
             run.Reply("axhGetReferralCode.php", json => json.Replace("AB12CD34", ""));
-            run.StartPlayer();
-            run.WaitForScene("Language Selection");
-            run.Send("tap LanguageSystem.Btn_ENG", "tap LanguageSystem.Btn_OK");
-            run.WaitForScene("Lobby");
+            LobbyTests.RunAgain(run);
             run.Send("tap LobbySystem.OpenInvite");
 
             run.WaitForScreen("InviteSystem/referralCodePlayer: --------");
