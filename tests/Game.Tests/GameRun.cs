@@ -42,7 +42,7 @@ public sealed class GameRun : IDisposable
     public readonly string DataFolder;
     public readonly int Port;
 
-    /// <summary>Variables each start of the player gets (e.g. GAME_CAMERA_TEXT for a run through StartInLobby).</summary>
+    /// <summary>Variables each start of the player gets (e.g. GAME_FB_USER, GAME_CAMERA_TEXT).</summary>
     public readonly Dictionary<string, string> PlayerEnvironment = new Dictionary<string, string>();
 
     /// <summary>Starts the server stand-in; the player starts with StartPlayer.</summary>
@@ -69,8 +69,8 @@ public sealed class GameRun : IDisposable
         File.WriteAllText(Path.Combine(folder, "replies", name + ".json"), edit(File.Exists(original) ? File.ReadAllText(original) : ""));
     }
 
-    /// <summary>Starts the player; each "NAME=value" sets one more environment variable (e.g. GAME_FB_USER).</summary>
-    public void StartPlayer(params string[] environment)
+    /// <summary>Starts the player on DataFolder and the server, with PlayerEnvironment.</summary>
+    public void StartPlayer()
     {
         lock (playerLines)
         {
@@ -82,10 +82,6 @@ public sealed class GameRun : IDisposable
             ["GAME_SERVER_PORT"] = Port.ToString(),
             ["GAME_HOSTS"] = "api.gameserver.example=127.0.0.1:" + Port,
         };
-        foreach (string variable in environment)
-        {
-            variables[variable.Substring(0, variable.IndexOf('='))] = variable.Substring(variable.IndexOf('=') + 1);
-        }
         player = Launch("player/Player.dll", playerLines, variables);
     }
 

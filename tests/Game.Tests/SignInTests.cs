@@ -10,10 +10,10 @@ using Xunit;
 public class SignInTests
 {
     /// <summary>A first run up to the Login screen, with the first install's welcome closed.</summary>
-    static GameRun AtLogin(params string[] environment)
+    static GameRun AtLogin(GameRun run = null)
     {
-        GameRun run = new GameRun();
-        run.StartPlayer(environment);
+        run = run ?? new GameRun();
+        run.StartPlayer();
         run.WaitForScene("Language Selection");
         run.Send("tap LanguageSystem.Btn_ENG", "tap LanguageSystem.Btn_OK");
         run.WaitForScreen("txtMessage: Welcome!");
@@ -195,7 +195,9 @@ public class SignInTests
         [Fact]
         public void ANewPlayerCreatesACharacterWithTheFacebookName()
         {
-            using GameRun run = AtLogin("GAME_FB_USER=100002:Fiona Facebook");
+            using GameRun run = new GameRun();
+            run.PlayerEnvironment["GAME_FB_USER"] = "100002:Fiona Facebook";
+            AtLogin(run);
             run.Send("tap LoginSystem.Btn_Facebook");
 
             run.WaitForScreen("CreateCharacterSystem/fieldNickname: Fiona");
