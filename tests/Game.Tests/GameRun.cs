@@ -49,7 +49,7 @@ public sealed class GameRun : IDisposable
     public GameRun()
     {
         DataFolder = Path.Combine(folder, "data");
-        Directory.CreateDirectory(Path.Combine(folder, "replies/socket"));
+        Directory.CreateDirectory(Path.Combine(folder, "replies"));
         server = Launch("stubs/GameServer/GameServer.dll", serverLines, new Dictionary<string, string>
         {
             ["GAME_SERVER_PORT"] = "0",
@@ -60,8 +60,8 @@ public sealed class GameRun : IDisposable
     }
 
     /// <summary>
-    /// Answers the API (e.g. "axhInitial.php", or "socket/poker seat") with the edited text of its
-    /// reply file in stubs/GameServer/replies, from now on.
+    /// Answers the API (e.g. "axhInitial.php") with the edited text of its reply file in
+    /// stubs/GameServer/replies, from now on.
     /// </summary>
     public void Reply(string name, Func<string, string> edit)
     {
