@@ -4,8 +4,9 @@
 // executed between frames, so the game runs on while none arrives. At the end of input the game
 // runs on until Application.Quit. Commands, one a line:
 //   show                        the scene's name, then every active Text, InputField and Toggle
-//   tap Script.Method [args…]   calls that public method on the scene's object of that script
-//   type Script.field text…     sets that InputField's text (a Toggle's: true or false)
+//   tap Script.Method [args…]   calls that public method on the scene's object of that script;
+//                               Script#N names its N-th object (from 1, in show's order)
+//   type Script.field text…     sets that InputField's text (a Toggle's: true or false); Script#N as in tap
 //   key escape                  presses Escape for one frame
 //   wait seconds                lets frames run
 //   quit                        ends
@@ -105,9 +106,11 @@ public static class Program
         Console.WriteLine("end of screen");
     }
 
+    /// <summary>The scene's object of the script: "Script", or "Script#N" for the N-th that show lists.</summary>
     static MonoBehaviour Script(string name)
     {
-        MonoBehaviour script = EngineLoop.FindScript(name);
+        string[] parts = name.Split('#');
+        MonoBehaviour script = EngineLoop.FindScript(parts[0], parts.Length > 1 ? int.Parse(parts[1]) : 1);
         if (script == null)
         {
             throw new ArgumentException("no " + name + " in scene " + Application.loadedLevelName);

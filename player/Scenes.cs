@@ -84,6 +84,8 @@ public static class Scenes
             create.fieldReferralCode = Child(create, "fieldReferralCode").AddComponent<InputField>();
             labels.createcharPlaceholderFriendCode = Child(create.fieldReferralCode, "createcharPlaceholderFriendCode").AddComponent<Text>();
             create.textReferalCode = Child(create, "textReferalCode");
+            create.profilePicture = Child(create, "profilePicture").AddComponent<Image>();
+            create.profilePicture.sprite = BlankPicture();
             labels.createcharReferralCode = Child(create.textReferalCode, "createcharReferralCode").AddComponent<Text>();
         });
 
@@ -217,7 +219,7 @@ public static class Scenes
                 system.CustomizeList.FrameList.Add(new PokerProfileCustomizeFrameData { frameID = 1, inUsing = true });
             });
             ProfileCustomizeFrameConfirm confirm = scene.Add<ProfileCustomizeFrameConfirm>();
-            scene.Add<PlayerProfileSystem>(profile =>
+            PlayerProfileSystem profileSystem = scene.Add<PlayerProfileSystem>(profile =>
             {
                 Toggle[] tabs = Tabs(profile, profile.ToggleSubtitute, "togRecord", "togHistory", "togCustomize");
                 profile.togRecord = tabs[0];
@@ -229,11 +231,27 @@ public static class Scenes
                 profile.popBuyConfirm = confirm.gameObject;
                 profile.popListFrame = Child(profile, "popListFrame", false);
                 confirm.popFrame = profile.popListFrame;
+                profile.popListTitle = Child(profile, "popListTitle", false);
+                profile.popEditProfile = Child(profile, "popEditProfile", false);
+                // Each popup's contents sit in it: the edit fields, the title rows of both tabs, the frame rows, their labels.
+                record.EditPhoto = Child(profile.popEditProfile, "EditPhoto").AddComponent<Image>();
+                record.EditPhoto.sprite = BlankPicture();
+                record.EditUsername = Child(profile.popEditProfile, "EditUsername").AddComponent<InputField>();
+                record.titleBadgePopUp = Child(profile.popEditProfile, "titleBadgePopUp").AddComponent<Image>();
+                record.titleNamePopUp = Child(profile.popEditProfile, "titleNamePopUp").AddComponent<Text>();
+                record.parentListTitle = Child(profile.popListTitle, "parentListTitle").transform;
+                customize.parentListTitle = record.parentListTitle;
+                customize.parentListFrame = Child(profile.popListFrame, "parentListFrame").transform;
             });
             history.gameObject.SetActive(false);
             customize.gameObject.SetActive(false);
             confirm.gameObject.SetActive(false);
-            scene.Add<ProfileMultiLanguage>();
+            ProfileMultiLanguage labels = scene.Add<ProfileMultiLanguage>();
+            labels.btnOkFrame = Child(profileSystem.popListFrame, "btnOkFrame").AddComponent<Text>();
+            labels.achievementEditTitle = Child(profileSystem.popListTitle, "achievementEditTitle").AddComponent<Text>();
+            labels.btnOkTitle = Child(profileSystem.popListTitle, "btnOkTitle").AddComponent<Text>();
+            labels.profileBtnChngProfile = Child(profileSystem.popEditProfile, "profileBtnChngProfile").AddComponent<Text>();
+            labels.btnOkProfile = Child(profileSystem.popEditProfile, "btnOkProfile").AddComponent<Text>();
             AddHUD(scene);
         });
 
@@ -315,17 +333,22 @@ public static class Scenes
             table.popUpHistory = Child(table, "popUpHistory", false);
             table.parentHistory = Child(table.popUpHistory, "parentHistory").transform;
             table.popUpHands = Child(table, "popUpHands", false);
-            table.popUpShop = Child(table, "popUpShop", false);
             Under(table.playerMenu, scene.Add<PokerIngamePlayerFrame>(), true);
             Under(table.popUpHands, scene.Add<PokerIngameHands>(), true);
+            // The shop is the table's shop popup; its convert confirm and fail panel sit beside it.
             PokerIngameShop shop = scene.Add<PokerIngameShop>();
-            Under(table.popUpShop, shop, true);
+            Under(table, shop, false);
+            table.popUpShop = shop.gameObject;
             shop.frameBuyChip = Child(shop, "frameBuyChip", false);
             shop.parentList = Child(shop.frameBuyChip, "parentList").transform;
             shop.frameConvert = Child(shop, "frameConvert");
             PokerShopConvert convert = scene.Add<PokerShopConvert>();
             Under(shop.frameConvert, convert, true);
-            Under(convert, scene.Add<PokerShopConvertConfirm>(), false);
+            convert.popShop = shop.gameObject;
+            PokerShopConvertConfirm confirm = scene.Add<PokerShopConvertConfirm>();
+            Under(table, confirm, false);
+            confirm.popShop = shop.gameObject;
+            confirm.popFail = Child(table, "popFail", false);
             Under(table, scene.Add<PokerIngameConfirm>(), false);
             Under(table, scene.Add<PokerIngameProfile>(), false);
             Under(table, scene.Add<PokerIngameEmotRectangular>(), false);
@@ -340,7 +363,7 @@ public static class Scenes
                 card.listCardPlayerSit.AddRange(new Transform[2]);
             });
             scene.Add<WinAnimationManager>();
-            scene.Add<PokerMultiLanguage>();
+            scene.Add<PokerMultiLanguage>().shopConvertFail = Child(confirm.popFail, "shopConvertFail").AddComponent<Text>();
         });
 
         // The shop, opened on its convert tab; the buy tab's rows are clones of the shop's row
@@ -389,8 +412,12 @@ public static class Scenes
             MainSettingSystem setting = scene.Add<MainSettingSystem>();
             setting.popUpFAQ = Child(setting, "popUpFAQ", false);
             setting.popUpRedeemFail = Child(setting, "popUpRedeemFail", false);
+            setting.buttonLogIn = Child(setting, "buttonLogIn");
+            setting.buttonLogOut = Child(setting, "buttonLogOut");
             SettingMultiLanguage labels = scene.Add<SettingMultiLanguage>();
             labels.faq = Child(setting.popUpFAQ, "faq").AddComponent<Text>();
+            labels.settingBtnLogin = Child(setting.buttonLogIn, "settingBtnLogin").AddComponent<Text>();
+            labels.settingBtnLogout = Child(setting.buttonLogOut, "settingBtnLogout").AddComponent<Text>();
             labels.settingRedeemFail = Child(setting.popUpRedeemFail, "settingRedeemFail").AddComponent<Text>();
             AddHUD(scene);
         });
@@ -403,11 +430,18 @@ public static class Scenes
         });
     }
 
-    /// <summary>The top bar: balances, signal, back and setting buttons; its chip animations play on an image.</summary>
+    /// <summary>The top bar: balances, signal, back and setting buttons, their sound hooks; its chip animations play on an image.</summary>
     static void AddHUD(SceneBuilder scene)
     {
         scene.Add<HUDSystem>();
+        scene.Add<ButtonSoundEffect>();
         scene.Add<SingleSpritesheetAnimation>(animation => animation.gameObject.AddComponent<Image>());
+    }
+
+    /// <summary>A blank placeholder for the default picture the scene file gives an image.</summary>
+    static Sprite BlankPicture()
+    {
+        return Sprite.Create(new Texture2D(128, 128), new Rect(0, 0, 128, 128), new Vector2());
     }
 
     /// <summary>Puts the script's object under the parent's, shown or hidden, as the scene file lays them out.</summary>

@@ -1,12 +1,15 @@
 using System;
+using System.Collections.Generic;
+
+using CasinoMiniJSON;
 
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
 /// Form that changes a phone login's password. With every field filled and the new passwords
-/// matching it stores the number and passwords in LoginSystem and hands itself to the validate
-/// action, which closes it.
+/// matching it stores the number and passwords in LoginSystem and posts the change; when the
+/// server takes it, it hands itself to the validate action, which closes it.
 /// </summary>
 public class IxmezoPhoneChange : MonoBehaviour
 {
@@ -49,7 +52,67 @@ public class IxmezoPhoneChange : MonoBehaviour
 			LoginSystem.instance.mobileNoLogin = phoneNumber.text;
 			LoginSystem.instance.verifCodeLogin = oldPassword.text;
 			LoginSystem.instance.newPassword = newPassword.text;
-			validatePhoneChangePass(gameObject);
+			SendChangePassword();
 		}
+	}
+
+	void SendChangePassword()
+	{
+		GlobalSystem.instance.ShowLoadingRotation(true);
+
+		APIRequest request = new APIRequest();
+		request.apiName = "axhChangePassword.php";
+
+		if (NetworkConfig.IsUsingEncryption) {
+			SecurityEncryptionData mobileNo = SecurityEncryptionUtility.Encrypt(phoneNumber.text);
+			SecurityEncryptionData oldPass = SecurityEncryptionUtility.Encrypt(oldPassword.text);
+			SecurityEncryptionData newPass = SecurityEncryptionUtility.Encrypt(newPassword.text);
+
+			request.formData.AddField("mobileNo", mobileNo.encrypted);
+			request.formData.AddField("oldPassword", oldPass.encrypted);
+			request.formData.AddField("newPassword", newPass.encrypted);
+
+			request.formData.AddField("ivMobileNo", mobileNo.iv);
+			request.formData.AddField("ivOldPassword", oldPass.iv);
+			request.formData.AddField("ivNewPassword", newPass.iv);
+		} else {
+			request.formData.AddField("mobileNo", phoneNumber.text);
+			request.formData.AddField("oldPassword", oldPassword.text);
+			request.formData.AddField("newPassword", newPassword.text);
+		}
+
+		request.callback = ChangePasswordCallback;
+		request.parser = ChangePasswordResponseParser;
+
+		StartCoroutine(CoreAPI.instance.SendRequestToServer(request));
+	}
+
+	void ChangePasswordCallback(APIResponse response)
+	{
+		GlobalSystem.instance.ShowLoadingRotation(false);
+
+		if (response.isError) {
+			GlobalSystem.instance.SetPopupSingleBtnMultiLanguage(string.Empty, response.errorMessage, "btn_ok");
+			return;
+		}
+
+		ChangePasswordAPIResponse res = (ChangePasswordAPIResponse)response;
+		if (res.status == 1) {
+			validatePhoneChangePass(gameObject);
+		} else {
+			GlobalSystem.instance.SetPopupSingleBtnMultiLanguage(string.Empty, res.message, "btn_ok");
+		}
+	}
+
+	APIResponse ChangePasswordResponseParser(string jsonText)
+	{
+		ChangePasswordAPIResponse res = new ChangePasswordAPIResponse();
+
+		Dictionary<string, object> data = Json.Deserialize(jsonText) as Dictionary<string, object>;
+
+		res.status = APIUtility.GetInt(data, "status");
+		res.message = APIUtility.GetString(data, "message");
+
+		return res;
 	}
 }

@@ -887,6 +887,7 @@ public class LobbySystem : MonoBehaviour
 	public void OpenStore()
 	{
 		StaticData.clickedCurrency = EnumData.CurrencyType.silver;
+		PlayerPrefs.SetString("chip_type", ""+EnumData.CurrencyType.silver);
 		SceneUtility.ChangeScene("Shop Big");
 	}
 

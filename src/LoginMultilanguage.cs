@@ -40,9 +40,7 @@ public class LoginMultilanguage : MonoBehaviour {
 		LanguageManager.instance.SafeTranslateText(loginPopupVerifBtnOk, "login_popup_verif_btn_ok");
 		LanguageManager.instance.SafeTranslateText(loginPopupVerifBtnResend, "login_popup_verif_btn_resend");
 		LanguageManager.instance.SafeTranslateText(loginPopupVerifTitle, "login_popup_verif_title");
-		// The same label and key are set twice here, and loginVerifPhone is never translated in
-		// this method.
-		LanguageManager.instance.SafeTranslateText(loginPopupVerifTitle, "login_popup_verif_title");
+		LanguageManager.instance.SafeTranslateText(loginVerifPhone, "login_verif_phone");
 		LanguageManager.instance.SafeTranslateText(globalTitleWarning, "global_title_warning");
 		LanguageManager.instance.SafeTranslateText(PopupGuestWarningContent, "popup_guest_warning_content");
 		LanguageManager.instance.SafeTranslateText(btnOk, "btn_ok");

@@ -75,6 +75,7 @@ public class MainSettingSystem : MonoBehaviour
 		LoadUrl();
 		SetToggleStatus();
 		SetPopUpDefaultCondition();
+		SetButtonLog();
 	}
 
 	// dummy for language testing

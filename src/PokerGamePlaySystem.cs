@@ -638,7 +638,8 @@ public class PokerGamePlaySystem : MonoBehaviour
 
     /// <summary>
     /// Takes the action pre-selected in the auto menu: call any (call, else check, else all in),
-    /// check (when open), check or fold, fold. False when none applies.
+    /// check (when open), check or fold, fold. False when none applies. A pre-selection is used
+    /// once: after it is sent, the choice goes back to none.
     /// </summary>
     private bool TakeAutoAction()
     {
@@ -671,6 +672,8 @@ public class PokerGamePlaySystem : MonoBehaviour
         // fold 4, all in 5.
         socketManager.setActionType((int)action);
         socketManager.SendAction(action, 0);
+        pokerUI.autoAction = EnumData.PokerAutoActionType.empty;
+        pokerUI.ChangeAutoAction();
         return true;
     }
 

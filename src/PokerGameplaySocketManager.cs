@@ -2197,6 +2197,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 
                     seatPosition = aux.seatPosition;
 					pokerGameplay.isSit = true;
+					UpdateJackpot();
 					// A newly seated player's chips come from the buy-in in the reply, not from
 					// the seat list.
 					long chip = buyIn;
@@ -2247,14 +2248,14 @@ public class PokerGameplaySocketManager : MonoBehaviour
 			int seatPlayerId = APIUtility.GetInt(data, "playerId");
 			
 			// Status 3 flags a disconnect only when the table has no players; status 4 shows a
-			// plain seat-failed popup.
+			// seat-failed popup.
 			if(status == 3 && pokerGameplay.TotalPlayer <= 0)
 			{
 				GlobalSystem.instance.SetFlagDisconnect();
             }
             else if (status == 4)
 			{
-				GlobalSystem.instance.SetPopupSingleBtn ("global_title_whoops", "poker_seat_fail", null);
+				GlobalSystem.instance.SetPopupSingleBtnMultiLanguage ("global_title_whoops", "poker_seat_fail");
 			}
 			else
 			{
@@ -3119,7 +3120,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 	void KickToLobby(SocketIOEvent e)
 	{
 		Debug.Log("Kicked : ");
-		GlobalSystem.instance.SetPopupSingleBtn("global_title_whoops", "poker_kick_player", null);
+		GlobalSystem.instance.SetPopupSingleBtnMultiLanguage("global_title_whoops", "poker_kick_player");
 		
 		SceneUtility.ChangeScene ("Lobby");
 	}
@@ -3185,6 +3186,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
         }
 
         StaticData.jackpotData = tempJackpotData;
+        pokerUI.hands.Init();
     }
     public APIResponse JackpotPopupDetailsResponseParser(string jsonText)
     {

@@ -31,7 +31,7 @@ public class PokerGlobalSingleButton : MonoBehaviour
 
     /// <summary>
     /// The texts are language keywords; content fills the message's {0}, {1}... A text that is no
-    /// keyword is shown as it is.
+    /// keyword is shown as it is; with no button key the button reads OK ("btn_ok").
     /// </summary>
     public void InitMultiLanguage(string noticeText, string singleText, string btnText, Action actSingle, params string[] content)
     {
@@ -40,7 +40,7 @@ public class PokerGlobalSingleButton : MonoBehaviour
 
         LanguageManager.instance.SafeTranslateText(txtNotice, noticeText);
         LanguageManager.instance.SafeTranslateFormattedText(txtMessage, singleText, content);
-        LanguageManager.instance.SafeTranslateText(txtButton, btnText);
+        LanguageManager.instance.SafeTranslateText(txtButton, string.IsNullOrEmpty(btnText) ? "btn_ok" : btnText);
     }
 
     public void BtnSingle()

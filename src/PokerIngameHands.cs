@@ -29,7 +29,6 @@ public class PokerIngameHands : MonoBehaviour {
 	/// </summary>
 	private void UpdateJackpotInfo(JackpotData data)
 	{
-		Debug.Log("SEND API WHEN INTO ROOM - REFRESH LIST WHEN OPEN POP, AND ATTACH IT");
 		this.ClearText();
 		List<JackpotCardData> jackpotCardData = data.jackpotCardDataList;
 		int count = jackpotCardData.Count;

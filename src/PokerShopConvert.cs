@@ -42,8 +42,8 @@ public class PokerShopConvert : MonoBehaviour {
 		instance = this;
 		ResetConvert ();
 		// Outside the "Poker" scene the panel opens on the currency that was clicked; the labels
-		// are then rewritten from the saved "chip_type" preference, which may differ from that
-		// currency.
+		// are then rewritten from the saved "chip_type" preference, which every way into the shop
+		// saves with that currency.
 		if (SceneManager.GetActiveScene ().name != "Poker"){
 			Init ((int)StaticData.clickedCurrency);
 			if (PlayerPrefs.GetString ("chip_type") == "" + EnumData.CurrencyType.silver) {

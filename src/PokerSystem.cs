@@ -1276,6 +1276,7 @@ public class PokerSystem : MonoBehaviour
         SetPopUpDefaultCondition();
         popUpHands.SetActive(true);
         hands.Init();
+        PokerGameplaySocketManager.instance.UpdateJackpot();
         SetPopUpOverlay(true, true);
         StaticData.popupState = EnumData.PopupState.on;
 

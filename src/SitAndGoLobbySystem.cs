@@ -157,6 +157,7 @@ public class SitAndGoLobbySystem : MonoBehaviour
 		}
 		tableConfirm.ShowTableConfirm (data, () => {
 			StaticData.zoneIdSNG = data.zoneID;
+			StaticData.selectedTableData = data;
 			SceneUtility.ChangeScene ("Poker");
 		});
 	}

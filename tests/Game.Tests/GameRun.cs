@@ -60,12 +60,13 @@ public sealed class GameRun : IDisposable
     }
 
     /// <summary>
-    /// Answers the API (e.g. "axhInitial.php") with the edited text of its reply file in
-    /// stubs/GameServer/replies, from now on.
+    /// Answers the API (e.g. "axhInitial.php", or "socket/poker seat" for a table event) with the
+    /// edited text of its reply file in stubs/GameServer/replies, from now on.
     /// </summary>
     public void Reply(string name, Func<string, string> edit)
     {
         string original = Path.Combine(Root, "stubs/GameServer/replies", name + ".json");
+        Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(folder, "replies", name)));
         File.WriteAllText(Path.Combine(folder, "replies", name + ".json"), edit(File.Exists(original) ? File.ReadAllText(original) : ""));
     }
 

@@ -81,18 +81,16 @@ public class MailTests
 
     public class ClaimReward
     {
-        /// <summary>The gift mail shows a claim button; the claim tells the amount and sets the balance.</summary>
+        /// <summary>The gift mail, the second row, shows a claim button; the claim tells the amount and sets the balance.</summary>
         [Fact]
         public void TellsTheAmountAndSetsTheBalance()
         {
-            using GameRun run = new GameRun();
-            run.Reply("axhMail.php", json => json.Replace("\"mailId\": 7", "\"mailId\": 9").Replace("\"rewardType\": 0", "\"rewardType\": 1"));
-            OpenInbox(run);
+            using GameRun run = OpenInbox(new GameRun());
 
-            run.Send("tap ListMail.BtnRead");
+            run.Send("tap ListMail#2.BtnRead");
             run.WaitForScreen("MailPopUp/openMail/claimButton/btnClaim: Claim");
             run.Send("tap MailPopUp.BtnClaimReward");
-            run.WaitForServer("POST axhMailClaimed.php mailId=9 ");
+            run.WaitForServer("POST axhMailClaimed.php mailId=8 ");
             run.WaitForScreen("PokerGlobalSingleButton/txtMessage: You got 5000 Silver.");
             run.Send("tap PokerGlobalSingleButton.BtnSingle");
 

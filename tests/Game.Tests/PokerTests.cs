@@ -42,9 +42,10 @@ public class PokerTests
     public class RegularHand
     {
         /// <summary>
-        /// Seated at the first seat, the player calls the big blind, checks the flop, raises half
-        /// way on the turn and has check chosen beforehand for the river: the showdown gives the
-        /// pot to the player. The next hand starts by itself; the player folds it to Bob.
+        /// Seated at the first seat, the player calls the big blind with check chosen beforehand,
+        /// which checks the flop once: the turn opens the menu, where the player raises half way;
+        /// check chosen again takes the river. The showdown gives the pot to the player. The next
+        /// hand starts by itself; the player folds it to Bob.
         /// </summary>
         [Fact]
         public void IsPlayedToItsWinnerAndTheNextHandFollows()
@@ -54,10 +55,8 @@ public class PokerTests
             run.Send("tap PokerSystem.SetSelectedSeat 0");
             run.WaitForServer("socket in start poker game {\"comCard\":\"1\",\"token\":\"t1\"");
             run.WaitForScreen(ManualCall + "5</color>");
-            run.Send("tap PokerSystem.BtnManualCall");
+            run.Send("tap PokerSystem.BtnManualCall", "tap PokerSystem.BtnAutoCheck");
             run.WaitForServer("socket in poker action {\"playerId\":\"1001\",\"actionType\":\"2\",\"raise\":\"5\"");
-            run.WaitForScreen(ManualCall + "-1</color>");
-            run.Send("tap PokerSystem.BtnManualCheck");
             run.WaitForServer("socket out update community card {\"communityCard\":[3,18,33,47]");
             run.WaitForScreen(ManualCall + "-1</color>");
             run.Send("tap PokerSystem.BtnManualRaise", "tap PokerSystem.SetRaiseHandlerTo 0.5", "tap PokerSystem.SetRaiseScroll");
@@ -66,8 +65,8 @@ public class PokerTests
 
             string screen = run.WaitForScreen("txtWinnerAnnouncement: <color=#FFCA43>Alice wins 520 One Pair</color>");
             run.WaitForScreen("playerMenu/txtPlayerChip: 760");
-            run.WaitForServer("socket in poker action {\"playerId\":\"1001\",\"actionType\":\"3\",\"raise\":\"250\"");
-            run.WaitForServer("socket in poker action {\"playerId\":\"1001\",\"actionType\":\"1\",\"raise\":\"0\",\"gameId\":\"555\"");
+            run.WaitForServer("socket in poker action {\"playerId\":\"1001\",\"actionType\":\"3\",\"raise\":\"250\",\"gameId\":\"555\"");
+            run.WaitForServer("socket in poker action {\"playerId\":\"1001\",\"actionType\":\"1\",\"raise\":\"0\",\"gameId\":\"555\"", 2);
 
             run.WaitForServer("socket in start poker game {\"comCard\":\"1\",\"token\":\"t2\",\"gameState\":\"1\",\"gameId\":\"556\"");
             run.WaitForScreen(ManualCall + "5</color>");
@@ -104,6 +103,7 @@ public class PokerTests
         run.Send("tap SitAndGoTableSelectionPopup.BtnTableConfirmEnter");
         run.WaitForServer("socket in join poker game sng {\"zoneId\":\"12\"");
         run.WaitForScreen("PokerSystem/txtRound: 1");
+        run.WaitForScreen("PokerSystem/txtTableName: <color=#FFCA43>Beginner</color>");
         return run;
     }
 
@@ -149,6 +149,21 @@ public class PokerTests
             run.WaitForScreen("You have been eliminated. Congratulations you got 2nd place");
             run.Send("tap PokerGlobalSingleButton.BtnSingle");
             run.WaitForScene("Lobby");
+        }
+    }
+
+    public class SeatRefused
+    {
+        /// <summary>A seat the table refuses (status 4) is told in the player's language.</summary>
+        [Fact]
+        public void IsToldInTheLanguage()
+        {
+            using GameRun run = new GameRun();
+            run.Reply("socket/poker seat", json => "[[{\"event\":\"poker seat fail\",\"data\":{\"status\":4,\"message\":\"\"}}]]");
+            AtRegularTable(run);
+            run.Send("tap PokerSystem.SetSelectedSeat 0");
+
+            Assert.Contains("PokerGlobalSingleButton/txtNotice: Whoops", run.WaitForScreen("PokerGlobalSingleButton/txtMessage: The seat could not be taken."));
         }
     }
 
@@ -226,18 +241,15 @@ public class PokerTests
     public class TableSettings
     {
         /// <summary>
-        /// The jackpot hands read in the Lobby are shown at the table. Sound is turned off there
-        /// and music, which the Lobby's first visit turned off, on again; both are kept.
+        /// Seated, the table's jackpot hands are shown, fetched for its zone. Sound is turned off
+        /// there and music, which the Lobby's first visit turned off, on again; both are kept.
         /// </summary>
         [Fact]
         public void JackpotHandsSoundAndMusic()
         {
-            using GameRun run = new GameRun();
-            run.StartInLobby(false);
-            run.Send("tap LobbySystem.OpenJackpot");
-            run.WaitForScreen("JackpotHand(Clone)/jackpotDescription: WIN 50% JACKPOT");
-            ShowTables(run, "Btn_REG");
-            EnterTable(run);
+            using GameRun run = AtRegularTable();
+            run.Send("tap PokerSystem.SetSelectedSeat 0");
+            run.WaitForServer("POST axhJackpot.php zoneId=12 ");
 
             run.Send("tap PokerSystem.BtnSetting", "tap PokerSystem.BtnSettingHands");
             run.WaitForScreen("PokerIngameHands/jackpotRoyal: WIN 50% JACKPOT");
@@ -257,27 +269,36 @@ public class PokerTests
     {
         /// <summary>
         /// Standing, the silver button opens the shop on the converter: 1,000 silver shows the
-        /// gold it gives, and the confirmed conversion what was received and the new balances.
-        /// On the buy tab a pack is bought, which the store answers unpaid.
+        /// gold it gives; No on the confirmation keeps the shop, a refused conversion shows the
+        /// fail panel, and a confirmed one what was received and the new balances. Closed, the
+        /// shop opens again from the diamond button; on its buy tab a pack is bought, which the
+        /// store answers unpaid.
         /// </summary>
         [Fact]
         public void ConvertsSilverIntoGoldAndBuysUnpaid()
         {
             using GameRun run = new GameRun();
-            run.Reply("axhConvertChips.php", json => "{\"status\":1,\"playerCoin\":[{\"currencyID\":1,\"chip\":14000},{\"currencyID\":2,\"chip\":110},{\"currencyID\":3,\"chip\":10}]}");
+            run.Reply("axhConvertChips.php", json => "{\"status\":0,\"message\":\"Not enough chips\"}");
             AtRegularTable(run);
             run.Send("tap PokerSystem.BtnCurrencySilver", "type PokerShopConvert.txtChipOrigin 1000", "tap PokerShopConvert.inputChipOrigin");
             run.WaitForScreen("PokerShopConvert/txtChipValueLeft: 10\n");
             run.Send("tap PokerShopConvert.converLeft");
             run.WaitForScreen("PokerShopConvertConfirm/txtChipValue1: 10\n");
-            run.Send("tap PokerShopConvertConfirm.BtnYes");
+            run.Send("tap PokerShopConvertConfirm.BtnNo");
+            Assert.DoesNotContain("PokerShopConvertConfirm/", run.WaitForScreen("PokerShopConvert/txtChipValueLeft: 10\n"));
+            run.Send("tap PokerShopConvert.converLeft", "tap PokerShopConvertConfirm.BtnYes");
+            run.WaitForScreen("popFail/shopConvertFail: The chips could not be converted.");
+
+            run.Reply("axhConvertChips.php", json => "{\"status\":1,\"playerCoin\":[{\"currencyID\":1,\"chip\":14000},{\"currencyID\":2,\"chip\":110},{\"currencyID\":3,\"chip\":10}]}");
+            run.Send("tap PokerSystem.BtnCurrencySilver", "type PokerShopConvert.txtChipOrigin 1000", "tap PokerShopConvert.inputChipOrigin",
+                "tap PokerShopConvert.converLeft", "tap PokerShopConvertConfirm.BtnYes");
             run.WaitForScreen("PokerShopSuccess/chipValue: 10\n");
-            run.WaitForServer("POST axhConvertChips.php memberId=1001 originCurId=1 resultCurId=2 value=1000");
+            run.WaitForServer("POST axhConvertChips.php memberId=1001 originCurId=1 resultCurId=2 value=1000", 2);
             run.Send("tap PokerShopSuccess.btnOK");
             run.WaitForScreen("PokerSystem/txtChipSilver: 14,000");
             run.WaitForScreen("PokerSystem/txtChipGold: 110");
 
-            run.Send("tap PokerSystem.BtnCurrencyDiamond", "type PokerIngameShop.togConvert false", "type PokerIngameShop.togBuy true", "tap PokerIngameShop.toggleBuyChip");
+            run.Send("tap PokerSystem.BtnCurrencySilver", "tap PokerIngameShop.BtnClose", "tap PokerSystem.BtnCurrencyDiamond", "type PokerIngameShop.togConvert false", "type PokerIngameShop.togBuy true", "tap PokerIngameShop.toggleBuyChip");
             run.WaitForScreen("frameBuyChip/parentList/prefabBuyChip(Clone)/txtValue: $1.00");
             run.Send("tap ButtonBuyChip.btn_PressShopScene");
             run.WaitForScreen("Transaction canceled.");

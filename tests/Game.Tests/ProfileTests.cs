@@ -36,7 +36,10 @@ public class ProfileTests
 
     public class Edit
     {
-        /// <summary>A nickname under 4 characters is refused; the new one goes with the gallery's picture and the chosen title.</summary>
+        /// <summary>
+        /// A nickname under 4 characters is refused; a new one alone goes with the shown (cached)
+        /// avatar; then one goes with the gallery's picture and the chosen title.
+        /// </summary>
         [Fact]
         public void SendsTheNicknamePictureAndTitle()
         {
@@ -46,10 +49,14 @@ public class ProfileTests
 
             run.Send("tap PlayerProfileRecordSystem.BtnOpenEditProfile", "type PlayerProfileRecordSystem.EditUsername Bo", "tap PlayerProfileRecordSystem.BtnOKPopup");
             run.WaitForScreen("PokerGlobalSingleButton/txtMessage: A nickname needs at least 4 characters.");
-            run.Send("tap PokerGlobalSingleButton.BtnSingle", "type PlayerProfileRecordSystem.EditUsername Alicia", "tap PlayerProfileRecordSystem.BtnChangePopup");
+            run.Send("tap PokerGlobalSingleButton.BtnSingle", "type PlayerProfileRecordSystem.EditUsername Maximilian", "tap PlayerProfileRecordSystem.BtnOKPopup");
+            run.WaitForServer("POST axhUpdateAvatar.php nickName=Maximilian ");
+            Assert.DoesNotContain("EditUsername", run.WaitForScreen("PlayerProfileRecordSystem/playerUsername: Maximilian"));
+
+            run.Send("tap PlayerProfileRecordSystem.BtnOpenEditProfile", "type PlayerProfileRecordSystem.EditUsername Alicia", "tap PlayerProfileRecordSystem.BtnChangePopup");
 
             run.Send("tap PlayerProfileRecordSystem.BtnOpenTitlePopUpRecord", "type ProfileCustomizeTitleList.toggleThis true", "tap ProfileCustomizeTitleList.ToggleSelected", "tap PlayerProfileRecordSystem.BtnOKTitlePopUpRecord");
-            run.WaitForScreen("PlayerProfileRecordSystem/titleNamePopUp: Winner");
+            run.WaitForScreen("popEditProfile/titleNamePopUp: Winner");
             run.Send("tap PlayerProfileRecordSystem.BtnOKPopup");
 
             // The gallery's picture is 64 x 64.
@@ -60,7 +67,7 @@ public class ProfileTests
 
     public class Customize
     {
-        /// <summary>The built-in titles are listed; a frame for sale asks before it is "bought", then needs no asking.</summary>
+        /// <summary>The built-in titles are listed; a frame for sale asks before it is "bought", then needs no asking and its popup closes.</summary>
         [Fact]
         public void ListsTheTitlesAndAsksBeforeBuyingAFrame()
         {
@@ -79,7 +86,9 @@ public class ProfileTests
 
             run.Send("tap PlayerProfileCustomizeSystem.BtnOpenFrame", "tap PlayerProfileCustomizeSystem.BtnOKFrame");
             run.WaitForOutput("Frame OK 0");
-            Assert.DoesNotContain(ask, run.WaitForScene("Profile Player"));
+            string closed = run.WaitForScene("Profile Player");
+            Assert.DoesNotContain(ask, closed);
+            Assert.DoesNotContain("prefabListFrame(Clone)", closed);
         }
     }
 }

@@ -7,9 +7,9 @@ using Xunit;
 /// </summary>
 public class SettingTests
 {
-    static GameRun StartInSetting()
+    static GameRun StartInSetting(GameRun run = null)
     {
-        GameRun run = new GameRun();
+        run = run ?? new GameRun();
         run.StartInLobby();
         run.Send("tap HUDSystem.btn_Setting");
         run.WaitForScreen("settingTitleSetting: Settings");
@@ -18,7 +18,7 @@ public class SettingTests
 
     public class Toggles
     {
-        /// <summary>The five settings are kept and read back on the next run.</summary>
+        /// <summary>The five settings are kept and read back on the next run. The buttons' sound hooks play.</summary>
         [Fact]
         public void AreSavedAndReadBackOnTheNextRun()
         {
@@ -28,8 +28,10 @@ public class SettingTests
                 "type MainSettingSystem.toggleSound false", "tap MainSettingSystem.togSound",
                 "type MainSettingSystem.toggleVibration false", "tap MainSettingSystem.togVibration",
                 "type MainSettingSystem.toggleEffect false", "tap MainSettingSystem.togEffect",
-                "type MainSettingSystem.toggleNotif false", "tap MainSettingSystem.togNotif");
+                "type MainSettingSystem.toggleNotif false", "tap MainSettingSystem.togNotif",
+                "tap ButtonSoundEffect.PlaySEClick", "tap ButtonSoundEffect.PlaySECancel", "tap ButtonSoundEffect.PlaySEPopup");
             run.WaitForScreen("toggleNotif: false");
+            Assert.DoesNotContain(run.PlayerLines, line => line.StartsWith("tap ButtonSoundEffect"));
             LobbyTests.RunAgain(run);
             run.Send("tap HUDSystem.btn_Setting");
 
@@ -102,12 +104,13 @@ public class SettingTests
 
     public class LogOut
     {
-        /// <summary>Confirmed, it ends the session on the server and here, and goes to Login, where Escape asks to quit.</summary>
+        /// <summary>A linked player's button; confirmed, it ends the session on the server and here, and goes to Login, where Escape asks to quit.</summary>
         [Fact]
         public void EndsTheSessionAndGoesToLogin()
         {
             using GameRun run = StartInSetting();
 
+            Assert.DoesNotContain("buttonLogIn/", run.WaitForScreen("buttonLogOut/settingBtnLogout: Log out"));
             run.Send("tap MainSettingSystem.Btn_LogOut");
             run.WaitForScreen("Do you want to log out?");
             run.Send("tap PokerGlobalConfirm.BtnYes");
@@ -158,10 +161,14 @@ public class SettingTests
 
     public class ProfileAndConnect
     {
+        /// <summary>The link button is the one a player with no linked sign-in sees.</summary>
         [Fact]
         public void OpenTheirScenes()
         {
-            using GameRun run = StartInSetting();
+            using GameRun run = new GameRun();
+            run.Reply("axhLoginEmail.php", json => json.Replace("{{email}}", ""));
+            StartInSetting(run);
+            Assert.DoesNotContain("buttonLogOut/", run.WaitForScreen("buttonLogIn/settingBtnLogin: Link account"));
 
             run.Send("tap MainSettingSystem.Btn_Profile");
             run.WaitForScene("Profile Player");

@@ -103,25 +103,29 @@ public class ShopTests
 
     public class Leaving
     {
-        /// <summary>Escape first closes an open popup, then goes back to the Lobby; so does the HUD's back.</summary>
+        /// <summary>
+        /// The HUD's back returns to the Lobby. Then the store button opens the silver converter,
+        /// named so whatever currency was opened before; Escape first closes an open popup, then
+        /// goes back to the Lobby.
+        /// </summary>
         [Fact]
         public void EscapeAndTheHudsBackReturnToTheLobby()
         {
             using GameRun run = new GameRun();
             run.StartInLobby();
+            run.Send("tap HUDSystem.btn_Diamond");
+            run.WaitForScreen("nameLeft: Silver");
+            run.Send("tap HUDSystem.btn_Back");
+            run.WaitForScene("Lobby");
+
             run.Send("tap LobbySystem.OpenStore");
-            run.WaitForScreen("titleConvert: Convert Chips");
+            Assert.Contains("nameRight: Diamond\n", run.WaitForScreen("nameLeft: Gold\n"));
             run.Send("type PokerShopConvert.txtChipOrigin 100", "tap PokerShopConvert.inputChipOrigin", "tap PokerShopConvert.converLeft");
             run.WaitForScreen("Do you want to convert your chips?");
 
             run.Send("key escape");
             Assert.DoesNotContain("Do you want to convert your chips?", run.WaitForScene("Shop Big"));
             run.Send("key escape");
-            run.WaitForScene("Lobby");
-
-            run.Send("tap HUDSystem.btn_Diamond");
-            run.WaitForScreen("nameLeft: Silver");
-            run.Send("tap HUDSystem.btn_Back");
             run.WaitForScene("Lobby");
         }
     }

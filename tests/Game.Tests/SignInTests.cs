@@ -66,7 +66,7 @@ public class SignInTests
             Assert.DoesNotContain("loginPopupVerifTitle", run.WaitForScreen("Please fill in your phone number."));
 
             run.Send("tap PokerGlobalSingleButton.BtnSingle", "type LoginSystem.phoneNumber 0812345678", "tap LoginSystem.Btn_OKPhone");
-            run.WaitForScreen("popupVerification/loginPopupVerifTitle: Verification");
+            Assert.Contains("popupVerification/loginVerifPhone: Verify your phone number", run.WaitForScreen("popupVerification/loginPopupVerifTitle: Verification"));
             run.Send("tap PokerGlobalSingleButton.BtnSingle", "tap LoginSystem.PopVerifBtnResend");
             run.WaitForScreen("verifResendCover/verifResendText: 1");
             run.Send("tap LoginSystem.PopVerifBtnResend", "type LoginSystem.verificationCode 123", "tap LoginSystem.PopVerifBtnOK");
@@ -96,7 +96,10 @@ public class SignInTests
 
     public class PhonePassword
     {
-        /// <summary>A reset shows the server's message; a change needs matching passwords, is confirmed and closes its form.</summary>
+        /// <summary>
+        /// A reset shows the server's message; a change needs matching passwords and goes to the
+        /// server: refused, the form stays with its message; taken, it is confirmed and closes.
+        /// </summary>
         [Fact]
         public void ResetShowsTheServersMessageAndChangeIsConfirmed()
         {
@@ -109,8 +112,14 @@ public class SignInTests
                 "type IxmezoPhoneChange.phoneNumber 0812345678", "type IxmezoPhoneChange.oldPassword old",
                 "type IxmezoPhoneChange.newPassword new1", "type IxmezoPhoneChange.confirmPassword new2", "tap IxmezoPhoneChange.Btn_Change");
             run.WaitForScreen("The passwords do not match.");
+            run.Reply("axhChangePassword.php", json => "{\"status\": 2, \"message\": \"The old password is wrong.\"}");
             run.Send("tap PokerGlobalSingleButton.BtnSingle", "type IxmezoPhoneChange.confirmPassword new1", "tap IxmezoPhoneChange.Btn_Change");
-            run.WaitForScreen("Your password was changed.");
+            Assert.Contains("prefabPopPhoneChangePass(Clone)/oldPassword: old\n", run.WaitForScreen("txtMessage: The old password is wrong."));
+            run.Reply("axhChangePassword.php", json => json);
+            run.Send("tap PokerGlobalSingleButton.BtnSingle", "tap IxmezoPhoneChange.Btn_Change");
+            // The confirmation's button has no key of its own: it reads OK.
+            Assert.Contains("PokerGlobalSingleButton/txtButton: OK\n", run.WaitForScreen("Your password was changed."));
+            run.WaitForServer("POST axhChangePassword.php mobileNo=0812345678 oldPassword=old newPassword=new1 ");
             run.Send("tap PokerGlobalSingleButton.BtnSingle");
 
             Assert.DoesNotContain("prefabPopPhoneChangePass", run.WaitForScreen("loginTitleLogin: Login"));
@@ -207,14 +216,20 @@ public class SignInTests
 
     public class GoogleLogin
     {
+        /// <summary>A Google user the server does not know yet, with no picture, creates a character with the default one and reaches the Lobby.</summary>
         [Fact]
-        public void GoesToTheLobby()
+        public void ANewPlayerCreatesACharacterAndGoesToTheLobby()
         {
-            using GameRun run = AtLogin();
+            using GameRun run = new GameRun();
+            run.PlayerEnvironment["GAME_GOOGLE_USER"] = "g100002:Gina Google";
+            AtLogin(run);
             run.Send("tap LoginSystem.Btn_Google_Plus");
+            run.WaitForScreen("CreateCharacterSystem/fieldNickname: Gina Google");
+            run.Send("tap CreateCharacterSystem.Btn_OK");
 
             run.WaitForScene("Lobby");
-            run.WaitForServer("POST axhLoginGoogle.php googleId=g100001 userName=Google Tester ");
+            run.WaitForServer("POST axhLoginGoogle.php googleId=g100002 userName=Gina Google ");
+            run.WaitForServer("POST axhUpdateAvatar.php nickName=Gina Google ");
         }
     }
 

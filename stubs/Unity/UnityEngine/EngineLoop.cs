@@ -9,7 +9,7 @@
 //   EngineLoop.RunFrame();             // one frame at Application.targetFrameRate; false once quit
 //   EngineLoop.Run(2.5f);              // frames for 2.5 real seconds (or until Application.Quit)
 //   EngineLoop.PressKey(KeyCode.Escape);   // Input.GetKeyDown is true during the next frame
-//   EngineLoop.FindScript("LoginSystem")   // the scene's object of that script (active first)
+//   EngineLoop.FindScript("LoginSystem")   // the scene's object of that script (active first; the N-th)
 //   EngineLoop.ShownComponents()       // active Text, InputField and Toggle, in tree order (`show`)
 //   EngineLoop.PathOf(transform)       // "Root/Child/Leaf"
 //   EngineLoop.RunOnFrameLoop(action)  // thread-safe: runs the action at the start of the next frame
@@ -170,25 +170,30 @@ namespace UnityEngine
             return objects.ToArray();
         }
 
-        /// <summary>The scene's object of the script named typeName: an active one first.</summary>
-        public static MonoBehaviour FindScript(string typeName)
+        /// <summary>
+        /// The scene's number-th (from 1) active object of the script named typeName, in the order
+        /// `show` lists them; with none active, the first inactive one.
+        /// </summary>
+        public static MonoBehaviour FindScript(string typeName, int number = 1)
         {
+            List<Component> active = new List<Component>();
             MonoBehaviour inactive = null;
+            Func<Component, bool> named = c => c is MonoBehaviour && c.GetType().Name == typeName && c.IsAlive;
             foreach (GameObject go in LiveObjects())
             {
+                if (go.transform.parent == null)
+                {
+                    Collect(go, named, active);
+                }
                 foreach (Component c in go.components.ToArray())
                 {
-                    if (c is MonoBehaviour mb && c.GetType().Name == typeName && c.IsAlive)
+                    if (named(c) && !go.activeInHierarchy)
                     {
-                        if (go.activeInHierarchy)
-                        {
-                            return mb;
-                        }
-                        inactive = inactive ?? mb;
+                        inactive = inactive ?? (MonoBehaviour)c;
                     }
                 }
             }
-            return inactive;
+            return active.Count >= number ? (MonoBehaviour)active[number - 1] : number == 1 ? inactive : null;
         }
 
         /// <summary>The active Text, InputField and Toggle components, depth first from each root.</summary>
@@ -199,13 +204,13 @@ namespace UnityEngine
             {
                 if (go.transform.parent == null)
                 {
-                    CollectShown(go, shown);
+                    Collect(go, c => (c is Text || c is InputField || c is Toggle) && ((Behaviour)c).enabled, shown);
                 }
             }
             return shown;
         }
 
-        static void CollectShown(GameObject go, List<Component> shown)
+        static void Collect(GameObject go, Func<Component, bool> match, List<Component> found)
         {
             if (!go.activeInHierarchy)
             {
@@ -213,14 +218,14 @@ namespace UnityEngine
             }
             foreach (Component c in go.components)
             {
-                if ((c is Text || c is InputField || c is Toggle) && ((Behaviour)c).enabled)
+                if (match(c))
                 {
-                    shown.Add(c);
+                    found.Add(c);
                 }
             }
             foreach (Transform child in go.transform.children.ToArray())
             {
-                CollectShown(child.gameObject, shown);
+                Collect(child.gameObject, match, found);
             }
         }
 

@@ -65,12 +65,14 @@ namespace UnityEngine
 
         async Task Fetch(string target, WWWForm form)
         {
-            Uri uri = new Uri(target);
-            if (uri.IsFile)
+            // As Unity reads it, a file: URL's path is what follows "file://", so "file:///" + an
+            // absolute path is that local file.
+            if (target.StartsWith("file:", StringComparison.OrdinalIgnoreCase))
             {
-                body = File.ReadAllBytes(uri.LocalPath);
+                body = File.ReadAllBytes(target.Substring("file://".Length));
                 return;
             }
+            Uri uri = new Uri(target);
             HttpResponseMessage response = form == null
                 ? await client.GetAsync(uri)
                 : await client.PostAsync(uri, form.Content());
