@@ -606,6 +606,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 
         counterTimeOut = 0;
 	    isGameJoined = true;
+	    isLogginIn = false;
 		setIsStartOfGame(true);
 		PokerSystem.pokerInstance.isPressSitHere = false;
 		string dataString = e.data.ToString();
@@ -1368,6 +1369,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
         counterTimeOut = 0;
 
         isGameJoined = true;
+        isLogginIn = false;
 		setIsStartOfGame(true);
 
 
