@@ -182,7 +182,8 @@ public class PokerShopConvert : MonoBehaviour {
 				}
 			}
 		} else {
-			txtChipOrigin.text = string.Empty;
+			originValue = 0;
+			ClearInputField ();
 			Debug.Log ("null " + originID + " -> " + convertID1);
 		}
 	}

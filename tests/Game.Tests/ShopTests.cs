@@ -55,7 +55,7 @@ public class ShopTests
 
     public class Converting
     {
-        /// <summary>From the HUD's gold: less than a whole diamond covers that Convert button; 100 gold become 10,000 silver.</summary>
+        /// <summary>From the HUD's gold: less than a whole diamond covers that Convert button, an emptied amount both; 100 gold become 10,000 silver.</summary>
         [Fact]
         public void PreviewsWholeChipsConvertsAndShowsTheServersBalances()
         {
@@ -70,6 +70,11 @@ public class ShopTests
             Assert.Contains("btnConvertLeft/shopBtnConvertL: Convert\n", screen);
             Assert.Contains("btnConvertRightCover/shopBtnConvertCoverR: Convert\n", screen);
             Assert.DoesNotContain("btnConvertRight/", screen);
+
+            run.Send("type PokerShopConvert.txtChipOrigin", "tap PokerShopConvert.inputChipOrigin");
+            screen = run.WaitForScreen("txtChipOrigin: \n");
+            Assert.Contains("txtChipValueLeft: \n", screen);
+            Assert.DoesNotContain("btnConvertLeft/", screen);
 
             run.Send("type PokerShopConvert.txtChipOrigin 100", "tap PokerShopConvert.inputChipOrigin", "tap PokerShopConvert.converLeft");
             screen = run.WaitForScreen("pokershopAskConvert: Do you want to convert your chips?");
