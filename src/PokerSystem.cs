@@ -1152,7 +1152,7 @@ public class PokerSystem : MonoBehaviour
     {
         isTipRun = true;
 
-        if (mascotGameObject.activeSelf)
+        if (mascotGameObject != null && mascotGameObject.activeSelf)
         {
             ssAnimMascot.Init(CallbackTipFinish);
         }

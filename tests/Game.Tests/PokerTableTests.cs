@@ -120,4 +120,20 @@ public class PokerTableTests
         Assert.True(other.iconGlow.enabled);
         table.StopAllTimer();
     }
+
+    /// <summary>A table whose scene has no mascot, which Start allows, still takes a tip off the balance.</summary>
+    [Fact]
+    public void ATipWithoutAMascotIsTakenOffTheBalance()
+    {
+        PokerSystem pokerUI = LoadTable();
+        pokerUI.mascotGameObject = null;
+        StaticData.selectedTableData.blindCurrencyId = EnumData.CurrencyType.silver;
+        StaticData.selectedTableData.tip_Value = 10;
+        StaticData.listStaticCurrency[0].value = 1000;
+
+        pokerUI.BtnTipSuccess(0, localId, true);
+
+        Assert.Equal(990, StaticData.listStaticCurrency[0].value);
+        Assert.Contains(GlobalUtility.CurrencyFormater(990), pokerUI.txtChipSilver.text);
+    }
 }
