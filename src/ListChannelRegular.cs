@@ -31,10 +31,10 @@ public class ListChannelRegular : MonoBehaviour {
         textChannelName.text = data.channelName;
 
         // Example: 80 of 100 gives 0.8, which is Medium because the check is strictly greater.
-        // Only an exact ratio of 1 reads Full, so over-capacity counts show High. A threshold of 0
+        // A ratio of 1 or more reads Full, so over-capacity counts are Full too. A threshold of 0
         // gives NaN or Infinity.
         float ratio = (float)dataChannel.currentNumber/(float)dataChannel.thresholdNumber;
-        if(ratio == 1)
+        if(ratio >= 1)
         {
             textChannelQuota.text = "Full";
             textChannelQuota.color = Color.red;
