@@ -50,7 +50,7 @@ public class MultipleSpritesheetAnimation : SingleSpritesheetAnimation {
 						for ( int x_pos = 0; x_pos <= Columns -1 ; x_pos++ )
 						{
 							count++;
-							if(count >= maxCount){
+							if(count > maxCount){
 								break;
 							}
 
