@@ -5,7 +5,7 @@ public class TextMoneyAnimation : MonoBehaviour {
 	public Text txtMoney;
 	private float timeLapse = 0.045f;
 	private int loopLapse = 20;
-	private int loopLapseLocal;
+	private int loopLapseLocal = -1;
     private long currentMoney;
     private long destinationMoney;
 	private long changeValuePrivate = 0;
@@ -16,6 +16,10 @@ public class TextMoneyAnimation : MonoBehaviour {
 
 	void OnDisable(){
 		CancelInvoke ("ChangeText");
+		if (loopLapseLocal > -1) {
+			loopLapseLocal = 0;
+			ChangeText ();
+		}
 	}
 
 	public void AnimateText(long startingMoney, long destinationValue){
@@ -29,6 +33,9 @@ public class TextMoneyAnimation : MonoBehaviour {
 
 		if (this.gameObject.activeSelf) {
 			Invoke ("ChangeText", 0.1f);
+		} else {
+			loopLapseLocal = 0;
+			ChangeText ();
 		}
 	}
 
