@@ -520,10 +520,11 @@ public class PokerGameplaySocketManager : MonoBehaviour
         pokerGameplay.FillPlayerSeat(playingPlayerDataList, seatPosition);
         if (playingPlayerDataList.Count >= 2)
         {
+            // playerCardList already holds one entry per player from earlier; it is emptied so
+            // the list passed on here holds each player once.
+            playerCardList.Clear();
             for (int i = 0; i < playingPlayerDataList.Count; i++)
             {
-                // These entries are appended to playerCardList, which already holds one entry per
-                // player from earlier, so the list passed on here contains each player twice.
                 PokerPlayerCard tempData = new PokerPlayerCard();
                 tempData.playerId = playingPlayerDataList[i].playerID;
                 tempData.holeCard.Add(playingPlayerDataList[i].card1);
@@ -830,6 +831,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 		pokerGameplay.FillPlayerSeat(playingPlayerDataList, seatPosition);
 		if(playingPlayerDataList.Count >= 2)
 		{
+			playerCardList.Clear();
 			for (int i = 0; i < playingPlayerDataList.Count; i++)
 			{
 				PokerPlayerCard tempData = new PokerPlayerCard();
@@ -1026,9 +1028,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 	            tempPlayerData.playerName = APIUtility.GetString(playerData, "playerName");
 	            tempPlayerData.playerID = APIUtility.GetInt(playerData, "playerId");
 	            tempPlayerData.seatPosition = seatPosition;
-	            // Chips are read with GetInt although the field is long, so chip counts above the
-	            // int range are not kept whole here.
-	            tempPlayerData.playerChips = APIUtility.GetInt(playerData, "gameCoin"); 
+	            tempPlayerData.playerChips = APIUtility.GetLong(playerData, "gameCoin"); 
 	
 				tempPlayerData.playerURLProfilePicture = APIUtility.GetString(playerData, "avatar");
 	            tempPlayerData.profileHighestWin = APIUtility.GetLong(playerData, "highest_win");
