@@ -148,8 +148,8 @@ public class PokerShopConvert : MonoBehaviour {
 			// float.Parse throws on text that is not a number, such as a lone "-", so the field
 			// must restrict input to digits.
 			originValue = float.Parse (txtChipOrigin.text);
-			long leftResult = Mathf.FloorToInt (originValue * ratio1);
-			long rightResult = Mathf.FloorToInt (originValue * ratio2);
+			long leftResult = (long)System.Math.Floor (originValue * ratio1);
+			long rightResult = (long)System.Math.Floor (originValue * ratio2);
 			Debug.Log (leftResult + " : " + rightResult);
 			if (leftResult <= 0) {
 				btnConvertLeft.SetActive (false);
