@@ -1223,6 +1223,10 @@ public class PokerSystem : MonoBehaviour
         confirm.gameObject.SetActive(false);
         singlePopup.gameObject.SetActive(false);
 
+        Color newColor = popUp.GetComponent<Image>().color;
+        newColor.a = 1f;
+        popUp.GetComponent<Image>().color = newColor;
+
         StaticData.popupState = EnumData.PopupState.off;
     }
 
@@ -1245,7 +1249,8 @@ public class PokerSystem : MonoBehaviour
     }
 
     /// <summary>
-    /// Hides the overlay backdrop by setting alpha to 0. BtnRaiseConfirm sets it back to 1.
+    /// Hides the overlay backdrop by setting alpha to 0. SetPopUpDefaultCondition sets it back to 1
+    /// when the popup closes, whether confirmed or not.
     /// </summary>
     public void SetPopUpRaise(int minRaise)
     {
