@@ -478,13 +478,16 @@ public class LobbyAchievement : MonoBehaviour
 	}
 
 	/// <summary>
-	/// On error only the message is logged, and the loading spinner shown by the call stays up.
+	/// On error the message is logged, the loading spinner is hidden and the tab flag is cleared, so
+	/// the tab's button fetches it again.
 	/// </summary>
 	public void LobbyAchievementTitleCallback(APIResponse response)
 	{
 		if(response.isError)
 		{
 			Debug.Log(response.errorMessage);
+			GlobalSystem.instance.ShowLoadingRotation(false);
+			isListAchievementTitle = false;
 		}
 		else
 		{
@@ -494,11 +497,15 @@ public class LobbyAchievement : MonoBehaviour
 
 			refreshPanelReward ();
 
-			// With an empty result no rows are rebuilt, so rows from the last build stay on
-			// screen.
+			// With an empty result no rows are rebuilt; the rows from the last build are only
+			// cleared.
 			if(StaticData.listAchievementDataTitle.Count > 0)
 			{
 				createListAchievementTitle();
+			}
+			else
+			{
+				ClearList();
 			}
 			GlobalSystem.instance.ShowLoadingRotation(false);
 		}
@@ -629,6 +636,8 @@ public class LobbyAchievement : MonoBehaviour
 		if(response.isError)
 		{
 			Debug.Log(response.errorMessage);
+			GlobalSystem.instance.ShowLoadingRotation(false);
+			isListAchievementCoins = false;
 		}
 		else
 		{
@@ -641,6 +650,10 @@ public class LobbyAchievement : MonoBehaviour
 			if(StaticData.listAchievementDataCoins.Count > 0)
 			{
 				createListAchievementCoins();
+			}
+			else
+			{
+				ClearList();
 			}
 			GlobalSystem.instance.ShowLoadingRotation(false);
 		}

@@ -81,5 +81,38 @@ public class AchievementTests
             Assert.Contains("LobbyAchievement/coinText: 2,000", run.WaitForScreen("HUDSystem/silver: <color=#FFCA43>22,000</color>"));
             run.WaitForServer(ListCall, 3);
         }
+
+        /// <summary>A tab whose fetch failed is fetched again by its button; a tab with no achievements shows none of the other tab's rows.</summary>
+        [Fact]
+        public void FetchesAFailedTabAgainAndEmptiesAnEmptyOne()
+        {
+            using GameRun run = new GameRun();
+            run.StartInLobby();
+            run.Send("tap LobbySystem.OpenEvent");
+            run.WaitForServer("GET /casino/image/event/thumb1.png");
+            run.Send("tap LobbySystem.BtnPanelAchievement", "tap LobbyAchievement.btnAchievementTitle");
+            run.WaitForScreen("Win 100 hands");
+
+            run.Reply("axhGameAchievementList.php", json => "{\"status\": 0, \"message\": \"Coins are away\"}");
+            run.Send("tap LobbyAchievement.btnAchievementCoins");
+            run.WaitForOutput("Coins are away");
+            run.Reply("axhGameAchievementList.php", json => json.Replace("\"titleId\": 0,", "\"titleId\": 3,").Replace("Play 20 hands", "Play 30 hands"));
+            run.Send("tap LobbyAchievement.btnAchievementCoins");
+            run.WaitForOutput("Play 30 hands");
+            Assert.DoesNotContain("Win 100 hands", run.WaitForScene("Lobby"));
+
+            run.Reply("axhGameAchievementList.php", json => "{\"status\": 0, \"message\": \"Titles are away\"}");
+            run.Send("tap LobbyAchievement.btnAchievementTitle");
+            run.WaitForOutput("Titles are away");
+            run.Reply("axhGameAchievementList.php", json => json);
+            run.Send("tap LobbyAchievement.btnAchievementTitle");
+            run.WaitForScreen("Win 100 hands");
+            run.Send("tap LobbyAchievement.btnAchievementCoins");
+            run.WaitForScreen("Play 20 hands");
+            run.Reply("axhGameAchievementList.php", json => json.Replace("\"titleId\": 1,", "\"titleId\": 0,").Replace("\"titleId\": 2,", "\"titleId\": 0,").Replace("Win 10 hands", "Win 11 hands"));
+            run.Send("tap LobbyAchievement.btnAchievementTitle");
+            run.WaitForOutput("Win 11 hands");
+            Assert.DoesNotContain("Play 20 hands", run.WaitForScene("Lobby"));
+        }
     }
 }
