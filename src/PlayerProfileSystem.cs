@@ -248,7 +248,7 @@ public class PlayerProfileSystem : MonoBehaviour
         // Refreshes the HUD during parsing, after the currency slots were updated.
         hudUpdateChip();
 
-        List<object> titleListDict = playerInfo["titleList"] as List<object>;
+        List<object> titleListDict = playerInfo.ContainsKey("titleList") ? playerInfo["titleList"] as List<object> : null;
 
         // The title list is optional; without it the list stays empty.
         if (titleListDict != null)
@@ -299,7 +299,7 @@ public class PlayerProfileSystem : MonoBehaviour
 
         result.historyData = historyData;
 
-        Dictionary<string, object> customDictionary = rootDict["custom"] as Dictionary<string, object>;
+        Dictionary<string, object> customDictionary = rootDict.ContainsKey("custom") ? rootDict["custom"] as Dictionary<string, object> : null;
 
         return result;
     }

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
@@ -16,10 +17,13 @@ public class ProfileTests
 
     public class RecordAndHistory
     {
+        /// <summary>The reply here holds no title list and no custom section, which the screen does without.</summary>
         [Fact]
         public void ShowTheStatisticsThenTheGameRecords()
         {
-            using GameRun run = OpenProfile(new GameRun());
+            using GameRun run = new GameRun();
+            run.Reply("axhProfile.php", json => Regex.Replace(Regex.Replace(json, ",\\s*\"titleList\": \\[[^\\]]*\\]", ""), ",\\s*\"custom\": \\{\\}", ""));
+            OpenProfile(run);
 
             string record = run.WaitForScreen("PlayerProfileRecordSystem/bestCard: Full House");
             Assert.Contains("PlayerProfileRecordSystem/sngWinRatio: 30%", record);
