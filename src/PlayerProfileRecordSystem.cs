@@ -187,8 +187,8 @@ public class PlayerProfileRecordSystem : MonoBehaviour
     }
 
     /// <summary>
-    /// Closing without confirming reopens the edit popup and puts the displayed title name back
-    /// into chosenTitle.
+    /// Closing without confirming reopens the edit popup and puts the displayed title back into
+    /// chosenTitle: its name, and title id 0, so the upload sends the current title.
     /// </summary>
     public void BtnCloseTitlePopUpRecord()
     {
@@ -196,6 +196,7 @@ public class PlayerProfileRecordSystem : MonoBehaviour
         PlayerProfileSystem.instance.OpenPopupEditProfile();
 
         PlayerProfileSystem.instance.chosenTitle.titleName = playerTitle.text;
+        PlayerProfileSystem.instance.chosenTitle.titleID = 0;
     }
 
     /// <summary>

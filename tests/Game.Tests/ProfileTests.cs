@@ -42,7 +42,8 @@ public class ProfileTests
     {
         /// <summary>
         /// A nickname under 4 characters is refused; a new one alone goes with the shown (cached)
-        /// avatar; then one goes with the gallery's picture and the chosen title.
+        /// avatar and, a title picked and its popup closed, the shown title; then one goes with the
+        /// gallery's picture and the chosen title.
         /// </summary>
         [Fact]
         public void SendsTheNicknamePictureAndTitle()
@@ -53,8 +54,10 @@ public class ProfileTests
 
             run.Send("tap PlayerProfileRecordSystem.BtnOpenEditProfile", "type PlayerProfileRecordSystem.EditUsername Bo", "tap PlayerProfileRecordSystem.BtnOKPopup");
             run.WaitForScreen("PokerGlobalSingleButton/txtMessage: A nickname needs at least 4 characters.");
-            run.Send("tap PokerGlobalSingleButton.BtnSingle", "type PlayerProfileRecordSystem.EditUsername Maximilian", "tap PlayerProfileRecordSystem.BtnOKPopup");
-            run.WaitForServer("POST axhUpdateAvatar.php nickName=Maximilian ");
+            run.Send("tap PokerGlobalSingleButton.BtnSingle", "type PlayerProfileRecordSystem.EditUsername Maximilian");
+            run.Send("tap PlayerProfileRecordSystem.BtnOpenTitlePopUpRecord", "type ProfileCustomizeTitleList.toggleThis true", "tap ProfileCustomizeTitleList.ToggleSelected", "tap PlayerProfileRecordSystem.BtnCloseTitlePopUpRecord");
+            run.Send("tap PlayerProfileRecordSystem.BtnOKPopup");
+            run.WaitForServer("POST axhUpdateAvatar.php nickName=Maximilian titleId=1 ");
             Assert.DoesNotContain("EditUsername", run.WaitForScreen("PlayerProfileRecordSystem/playerUsername: Maximilian"));
 
             run.Send("tap PlayerProfileRecordSystem.BtnOpenEditProfile", "type PlayerProfileRecordSystem.EditUsername Alicia", "tap PlayerProfileRecordSystem.BtnChangePopup");
