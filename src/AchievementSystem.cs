@@ -225,7 +225,7 @@ public class AchievementSystem : MonoBehaviour
     #region API
     private void GetAllAchievement()
     {
-        // The spinner is hidden only on success. On an error it stays up.
+        // The spinner is hidden when the reply arrives, on success or error.
         GlobalSystem.instance.ShowLoadingRotation(true);
         APIRequest request = new APIRequest();
         request.apiName = "axhGameAchievementList.php";
@@ -239,6 +239,7 @@ public class AchievementSystem : MonoBehaviour
         if (response.isError)
         {
             Debug.Log(response.errorMessage);
+            GlobalSystem.instance.ShowLoadingRotation(false);
         }
         else
         {
@@ -392,6 +393,7 @@ public class AchievementSystem : MonoBehaviour
         if (response.isError)
         {
             Debug.Log(response.errorMessage);
+            GlobalSystem.instance.ShowLoadingRotation(false);
         }
         else
         {
@@ -542,7 +544,7 @@ public class AchievementSystem : MonoBehaviour
 
     public void DestroyPanelTitle()
     {
-        panelTitle.transform.localScale = new Vector3(0.2f, 0.2f, panelCoin.transform.localScale.z);
+        panelTitle.transform.localScale = new Vector3(0.2f, 0.2f, panelTitle.transform.localScale.z);
 
         panelTitle.SetActive(false);
     }
