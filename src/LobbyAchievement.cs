@@ -961,8 +961,7 @@ public class LobbyAchievement : MonoBehaviour
 
 	public void destroyPanelTitle()
 	{
-		// The z value is taken from panelCoin, not panelTitle.
-		panelTitle.transform.localScale = new Vector3 (0.2f, 0.2f, panelCoin.transform.localScale.z);
+		panelTitle.transform.localScale = new Vector3 (0.2f, 0.2f, panelTitle.transform.localScale.z);
 
 		panelTitle.SetActive (false);
 	}
