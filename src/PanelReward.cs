@@ -23,7 +23,7 @@ public class PanelReward : MonoBehaviour {
 
     /// <summary>
     /// Loads a sprite from the URL, preferring a copy cached locally under the last path segment. A
-    /// download with no cached copy is saved to that cache afterwards.
+    /// successful download with no cached copy is saved to that cache afterwards.
     /// </summary>
     public IEnumerator LoadImage(string url, Action<Sprite> act = null, Image targetImage = null) {
         if (!string.IsNullOrEmpty(url)) {
@@ -71,7 +71,7 @@ public class PanelReward : MonoBehaviour {
                     GlobalSystem.instance.ShowLoadingRotation(false);
                 }
 
-                if (!isLocalized) {
+                if (!isLocalized && string.IsNullOrEmpty(www.error)) {
                     ImageUtility.SaveImageToLocal(imageName, www.bytes);
                 }
             } catch (Exception e) {
@@ -80,6 +80,7 @@ public class PanelReward : MonoBehaviour {
                     targetImage.sprite = defaultSprite;
                 }
             }
+            www.Dispose();
         }
     }
 

@@ -63,6 +63,11 @@ namespace UnityEngine
             get { return image ?? (image = Texture2D.FromBytes(bytes)); }
         }
 
+        /// <summary>Unity releases the request's native buffers here; the stand-in holds none.</summary>
+        public void Dispose()
+        {
+        }
+
         async Task Fetch(string target, WWWForm form)
         {
             // As Unity reads it, a file: URL's path is what follows "file://", so "file:///" + an
