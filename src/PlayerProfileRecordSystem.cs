@@ -277,6 +277,7 @@ public class PlayerProfileRecordSystem : MonoBehaviour
             {
                 resizedTexture = GlobalUtility.ScaleTexture(primaryTexture, (int)(primaryTexture.width * heightRatio), (int)(primaryTexture.height * heightRatio));
             }
+            Destroy(primaryTexture);
         }
         else
         {
@@ -315,6 +316,7 @@ public class PlayerProfileRecordSystem : MonoBehaviour
         WWW www = new WWW(filePath);
         yield return www;
         Texture2D originalTexture = www.texture;
+        www.Dispose();
 
         Texture2D rgb24Texture = GlobalUtility.ChangeTextureFormat(originalTexture, TextureFormat.RGB24);
         Texture2D rescaledTexture;
@@ -366,9 +368,13 @@ public class PlayerProfileRecordSystem : MonoBehaviour
         StartCoroutine(CoreAPI.instance.LoadImage(data.profileURLPhoto, InitProfilePicture, null));
 
         Debug.Log("data.achievement id : "+ data.achievementId);
-        // An achievement id of 0 or less means no badge, so both badge images are hidden.
+        // An achievement id of 0 or less means no badge, so both badge images are hidden; any other
+        // shows them.
         if(data.achievementId > 0)
         {
+            playerBadge.enabled = true;
+            titleBadgePopUp.enabled = true;
+
             List<BadgeAchievementData> badgelist = StaticData.badgeList;
             int leng = badgelist.Count;
             for(int i = 0; i < leng; i++)
