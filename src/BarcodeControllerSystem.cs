@@ -40,7 +40,7 @@ public class BarcodeControllerSystem : MonoBehaviour {
         string hashThis = result + StaticData.apiSession + time + StaticData.MD5KeySecret;
 
         APIRequest request = new APIRequest();
-        request.fixUrl = "http://api.gameserver.example/html/qrlogin.php";
+        request.fixUrl = "https://api.gameserver.example/html/qrlogin.php";
         request.formData.AddField("qrEncoded", result);
         request.formData.AddField("sessUser", StaticData.apiSession);
         request.formData.AddField("time", time.ToString());
@@ -58,7 +58,7 @@ public class BarcodeControllerSystem : MonoBehaviour {
 		string hashThis = result + StaticData.apiSession + time + StaticData.MD5KeySecret;
 
 		APIRequest request = new APIRequest();
-		request.fixUrl = "http://api.gameserver.example/html/qrlogin.php";
+		request.fixUrl = "https://api.gameserver.example/html/qrlogin.php";
 		request.formData.AddField("qrEncoded", result);
 		request.formData.AddField("sessUser", StaticData.apiSession);
 		request.formData.AddField("time", time.ToString());
