@@ -720,7 +720,7 @@ public class LobbySystem : MonoBehaviour
 		string keyedHash;
 		keyedHash = StaticData.apiSession + cTimeStamp + StaticData.MD5KeySecret;
 
-		Application.OpenURL ("http://api.lobby-web.example/html/weblogin.php?&sessUser=" + StaticData.apiSession + "&time=" + cTimeStamp + "&sign=" + NetworkUtility.Md5Sum(keyedHash));
+		Application.OpenURL ("https://api.lobby-web.example/html/weblogin.php?&sessUser=" + StaticData.apiSession + "&time=" + cTimeStamp + "&sign=" + NetworkUtility.Md5Sum(keyedHash));
 
 		GlobalSystem.instance.TrackAPI("Button", "Success Exchange Rewards", "Web", -1);
 

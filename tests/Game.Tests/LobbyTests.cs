@@ -268,7 +268,7 @@ public class LobbyTests
 
             run.Send("tap LobbySystem.OpenPromo", "tap LobbySystem.BtnPopPromoWeb");
 
-            string url = run.WaitForOutput("OpenURL: http://api.lobby-web.example/html/weblogin.php?&sessUser=s-1001&time=");
+            string url = run.WaitForOutput("OpenURL: https://api.lobby-web.example/html/weblogin.php?&sessUser=s-1001&time=");
             string time = url.Split("&time=")[1].Split("&sign=")[0];
             string sign = string.Concat(MD5.HashData(Encoding.UTF8.GetBytes("s-1001" + time + StaticData.MD5KeySecret)).Select(b => b.ToString("x2")));
             Assert.EndsWith("&sign=" + sign, url);
