@@ -273,10 +273,17 @@ public static class Scenes
             scene.Add<QRMultiLanguage>();
         });
 
+        // Each game-type button holds its label, so it hides with it.
         EngineLoop.AddScene("Game Type", scene =>
         {
-            scene.Add<GameTypeSelectionSystem>();
-            scene.Add<GameTypeMultiLanguage>();
+            GameTypeSelectionSystem gameType = scene.Add<GameTypeSelectionSystem>();
+            GameTypeMultiLanguage labels = scene.Add<GameTypeMultiLanguage>();
+            gameType.RegularBtn = Child(gameType, "RegularBtn");
+            gameType.SitnGoBtn = Child(gameType, "SitnGoBtn");
+            gameType.TournamentBtn = Child(gameType, "TournamentBtn");
+            labels.gametypeBtnReg = Child(gameType.RegularBtn, "gametypeBtnReg").AddComponent<Text>();
+            labels.gametypeBtnSitngo = Child(gameType.SitnGoBtn, "gametypeBtnSitngo").AddComponent<Text>();
+            labels.gametypeBtnTourn = Child(gameType.TournamentBtn, "gametypeBtnTourn").AddComponent<Text>();
         });
 
         EngineLoop.AddScene("Game Selection", scene =>

@@ -14,11 +14,11 @@ public class GameTypeSelectionSystem : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		if(isAvaiableReg)
+		if(!isAvaiableReg)
 		RegularBtn.SetActive(false);
-		if(isAvaiableSitnGo)
+		if(!isAvaiableSitnGo)
 		SitnGoBtn.SetActive(false);
-		if(isAvaiableTourn)
+		if(!isAvaiableTourn)
 		TournamentBtn.SetActive(false);
 	}
 	

@@ -8,14 +8,16 @@ public class GameTypeTests
 {
     public class GameType
     {
-        /// <summary>Tournament only records the type; Escape goes back; Regular and Sit & Go open their table selection.</summary>
+        /// <summary>Only the available Regular and Sit & Go are shown; Tournament only records the type; Escape goes back; Regular and Sit & Go open their table selection.</summary>
         [Fact]
         public void OpensTheTableSelectionOfRegularAndSitAndGo()
         {
             using GameRun run = new GameRun();
             run.StartInLobby();
             run.Send("tap LobbySystem.OpenPlay");
-            run.WaitForScreen("GameTypeMultiLanguage/gametypeBtnTourn: Tournament");
+            string screen = run.WaitForScreen("RegularBtn/gametypeBtnReg: Regular");
+            Assert.Contains("SitnGoBtn/gametypeBtnSitngo: Sit & Go", screen);
+            Assert.DoesNotContain("Tournament", screen);
 
             run.Send("tap GameTypeSelectionSystem.Btn_Tournament");
             run.WaitForScene("Game Type");
