@@ -359,10 +359,9 @@ public class LeaderboardSystem : MonoBehaviour
 
 		int count = dataRichest.Count;
 
-		// The server's richest list marks an empty board with a count of one or less. A single
-		// entry is not parsed, and noRecords stays on, because nothing in this file ever hides it
-		// again.
-		if(count <= 1)
+		// An empty richest list shows noRecords, which stays on, because nothing in this file ever
+		// hides it again.
+		if(count == 0)
 		{
 			noRecords.SetActive(true);
 		}

@@ -40,7 +40,7 @@ public class LeaderboardTests
         }
 
         [Fact]
-        public void ShowNoRecordsForALoneRichestEntry()
+        public void ShowNoRecordsForAnEmptyRichestList()
         {
             using GameRun run = new GameRun();
             run.Reply("axhLeaderBoard.php", json => json.Replace("\"richest\": [", "\"richest\": [], \"unused\": ["));
@@ -48,6 +48,19 @@ public class LeaderboardTests
             run.Send("tap LobbySystem.OpenLeaderboard");
 
             run.WaitForScreen("LeaderboardSystem/noRecords/laederboardNoRecords: No records yet.");
+        }
+
+        /// <summary>A richest list of one player shows that player.</summary>
+        [Fact]
+        public void ShowALoneRichestEntry()
+        {
+            using GameRun run = new GameRun();
+            run.Reply("axhLeaderBoard.php", json => json.Replace("\"richest\": [", "\"richest\": [{\"ranking\": 1, \"playerid\": 1002, \"playerName\": \"Bob\", \"chip\": 1000000}], \"unused\": ["));
+            run.StartInLobby();
+            run.Send("tap LobbySystem.OpenLeaderboard");
+
+            string screen = run.WaitForScreen("totalChip: <color=#FFFFFF>1,000,000</color>");
+            Assert.DoesNotContain("noRecords", screen);
         }
     }
 
