@@ -36,7 +36,7 @@ public class ButtonLobbyEvent : MonoBehaviour {
 		loading.SetActive (true);
 
 
-		string urlThumbnail = string.Format ("http://{0}/casino/image/event/{1}", NetworkConfig.backendIPAddress, StaticData.listEventData [index].urlThumbnail);
+		string urlThumbnail = StaticData.listEventData [index].urlThumbnail.StartsWith ("http") ? StaticData.listEventData [index].urlThumbnail : string.Format ("http://{0}/casino/image/event/{1}", NetworkConfig.backendIPAddress, StaticData.listEventData [index].urlThumbnail);
 		WWW www = new WWW (urlThumbnail);
 
 		yield return www;

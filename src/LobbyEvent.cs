@@ -163,7 +163,8 @@ public class LobbyEvent : MonoBehaviour {
 			loadingIcon.SetActive(true);
 			imgEvent.gameObject.SetActive(false);
 
-			string urlImage = string.Format("http://{0}/casino/image/event/{1}", NetworkConfig.backendIPAddress, StaticData.listEventData[index].urlImage);
+			// A stored full address is used as it is; a file name is looked up in the event folder.
+			string urlImage = StaticData.listEventData[index].urlImage.StartsWith("http") ? StaticData.listEventData[index].urlImage : string.Format("http://{0}/casino/image/event/{1}", NetworkConfig.backendIPAddress, StaticData.listEventData[index].urlImage);
 			WWW www = new WWW(urlImage); 
 			yield return www;
 			
@@ -177,7 +178,7 @@ public class LobbyEvent : MonoBehaviour {
 	}
 
 	IEnumerator LoadThumbnailEvent(int index) {
-		string urlThumbnail = string.Format("http://{0}/casino/image/event/{1}", NetworkConfig.backendIPAddress, StaticData.listEventData[index].urlThumbnail);
+		string urlThumbnail = StaticData.listEventData[index].urlThumbnail.StartsWith("http") ? StaticData.listEventData[index].urlThumbnail : string.Format("http://{0}/casino/image/event/{1}", NetworkConfig.backendIPAddress, StaticData.listEventData[index].urlThumbnail);
 		WWW www = new WWW(urlThumbnail); 
 		yield return www;
 		
