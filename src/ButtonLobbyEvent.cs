@@ -3,7 +3,8 @@ using UnityEngine.UI;
 using System.Collections;
 
 /// <summary>
-/// Event thumbnail button; the sprite is downloaded once and cached in StaticData.listEventData.
+/// Event thumbnail button; a downloaded sprite is cached in StaticData.listEventData, a failed
+/// download is not.
 /// </summary>
 public class ButtonLobbyEvent : MonoBehaviour {
 	Button btn;
@@ -42,11 +43,13 @@ public class ButtonLobbyEvent : MonoBehaviour {
 		yield return www;
 
 		Sprite sp = Sprite.Create (www.texture, new Rect (0, 0, www.texture.width, www.texture.height), new Vector2 (0.5f, 0.5f));
-		StaticData.listEventData [index].spriteThumbnail = sp;
+		if (string.IsNullOrEmpty (www.error)) {
+			StaticData.listEventData [index].spriteThumbnail = sp;
+		}
 
 		thumbnail.gameObject.SetActive (true);
 		loading.SetActive (false);
 
-		thumbnail.sprite = StaticData.listEventData [index].spriteThumbnail;
+		thumbnail.sprite = sp;
 	}
 }

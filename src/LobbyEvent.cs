@@ -168,12 +168,15 @@ public class LobbyEvent : MonoBehaviour {
 			WWW www = new WWW(urlImage); 
 			yield return www;
 			
-			// The sprite spans the whole texture, with its pivot at the centre.
+			// The sprite spans the whole texture, with its pivot at the centre. A failed download
+			// is not stored, so choosing the event again tries again.
 			Sprite sp = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f));
-			StaticData.listEventData[index].spriteImage = sp;
+			if (string.IsNullOrEmpty(www.error)) {
+				StaticData.listEventData[index].spriteImage = sp;
+			}
 			loadingIcon.SetActive(false);
 			imgEvent.gameObject.SetActive(true);
-			imgEvent.sprite = StaticData.listEventData[index].spriteImage;
+			imgEvent.sprite = sp;
 		}
 	}
 
@@ -183,7 +186,9 @@ public class LobbyEvent : MonoBehaviour {
 		yield return www;
 		
 		Sprite sp = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f));
-		StaticData.listEventData[index].spriteThumbnail = sp;
+		if (string.IsNullOrEmpty(www.error)) {
+			StaticData.listEventData[index].spriteThumbnail = sp;
+		}
 	}
 	/// <summary>
 	/// loadingBtn covers a fixed 1.5 s wait before the list is rebuilt. The wait does not depend on

@@ -255,6 +255,22 @@ public class LobbyTests
             run.Send("tap LobbyEvent.OpenEvent");
             run.WaitForOutput("OpenURL: https://example.org/weekend");
         }
+
+        /// <summary>An event image that fails to load is fetched again when the event is chosen again.</summary>
+        [Fact]
+        public void FetchAFailedImageAgain()
+        {
+            using GameRun run = new GameRun();
+            run.Reply("axhGameEvent.php", json => json.Replace("banner1.png", "banner1.webp"));
+            run.StartInLobby();
+
+            run.Send("tap LobbySystem.OpenEvent");
+            run.WaitForServer("GET /casino/image/event/thumb1.png");
+            run.Send("tap ButtonLobbyEvent.ExecuteClick");
+            run.WaitForServer("GET /casino/image/event/banner1.webp not found");
+            run.Send("wait 1", "tap ButtonLobbyEvent.ExecuteClick");
+            run.WaitForServer("GET /casino/image/event/banner1.webp not found", 2);
+        }
     }
 
     public class Promo
