@@ -38,8 +38,10 @@ public class LobbyEvent : MonoBehaviour {
 		scrollRectTable.verticalNormalizedPosition = 1f;
 		index = i;
 		// Uses the stored sprite when present. Otherwise LoadImageEvent downloads it and sets
-		// imgEvent when done.
+		// imgEvent when done, if this event is still the one shown.
 		if (StaticData.listEventData[index].spriteImage != null) {
+			loadingIcon.SetActive(false);
+			imgEvent.gameObject.SetActive(true);
 			imgEvent.sprite = StaticData.listEventData[index].spriteImage;
 		}
 		else {
@@ -169,14 +171,17 @@ public class LobbyEvent : MonoBehaviour {
 			yield return www;
 			
 			// The sprite spans the whole texture, with its pivot at the centre. A failed download
-			// is not stored, so choosing the event again tries again.
+			// is not stored, so choosing the event again tries again; only the event on show
+			// gets the image.
 			Sprite sp = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f));
 			if (string.IsNullOrEmpty(www.error)) {
 				StaticData.listEventData[index].spriteImage = sp;
 			}
-			loadingIcon.SetActive(false);
-			imgEvent.gameObject.SetActive(true);
-			imgEvent.sprite = sp;
+			if (index == this.index) {
+				loadingIcon.SetActive(false);
+				imgEvent.gameObject.SetActive(true);
+				imgEvent.sprite = sp;
+			}
 		}
 	}
 
