@@ -267,11 +267,12 @@ public class LobbySystem : MonoBehaviour
 		Debug.Log("ADDRESS: " + NetworkConfig.backendIPAddress);
 		if (response.isError) {                                
 			Debug.Log("ERROR: " + response.errorMessage);
+			GlobalSystem.instance.ShowLoadingRotation(false);
 			return;
 		}
 		
 		CheckReconnectAPIResponse cReconnectResponse = (CheckReconnectAPIResponse)response;
-		// The loading spinner is hidden on both paths but is left showing on an error response.
+		// The loading spinner is hidden on both paths, as on an error response.
 		if (cReconnectResponse.isExist == 0) {
 			Debug.Log("game not exist");
 			GlobalSystem.instance.ShowLoadingRotation(false);

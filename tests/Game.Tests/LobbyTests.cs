@@ -46,6 +46,24 @@ public class LobbyTests
             run.Send("tap LobbySystem.ClosePopupAchievement");
             run.WaitForServer("POST axhStatusNotification.php");
         }
+
+        /// <summary>A game check that fails, here on coming back from Setting, leaves the Lobby free: Escape asks to quit.</summary>
+        [Fact]
+        public void LeaveTheLobbyFreeWhenTheGameCheckFails()
+        {
+            using GameRun run = new GameRun();
+            run.StartInLobby();
+            run.WaitForScreen("Day 1");
+            run.Reply("axhGetPlayerGameDetail.php", json => "{\"status\":0,\"message\":\"Server busy\"}");
+
+            run.Send("key escape", "tap HUDSystem.btn_Setting");
+            run.WaitForScene("Setting");
+            run.Send("tap HUDSystem.btn_Back");
+            run.WaitForOutput("ERROR: Server busy");
+            run.Send("key escape");
+
+            run.WaitForScreen("Do you want to exit the game?");
+        }
     }
 
     public class ServerGates
