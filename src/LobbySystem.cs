@@ -1371,9 +1371,9 @@ public class LobbySystem : MonoBehaviour
 		GlobalSystem.instance.ShowLoadingRotation(false);
 		if (response.isError) {
 			Debug.Log(response.errorMessage);
-			// On a request error the ban check resends itself right away, with no delay or retry
-			// limit.
-			CheckBan();
+			// On a request error the ban check is sent again after 10 seconds, as often as it
+			// fails.
+			Invoke("CheckBan", 10f);
 		} else {
 			CheckBanAPIResponse convertedResponse = (CheckBanAPIResponse)response;
 			
