@@ -99,6 +99,13 @@ public class BarcodeControllerSystem : MonoBehaviour {
 
 	}
 
+    // Leaving the scene stops the camera, which otherwise keeps running.
+    void OnDestroy () {
+        if (cameraTexture != null) {
+            cameraTexture.Stop();
+        }
+    }
+
     IEnumerator DoneQR(){
         decoder.StopDecoding();
 		yield return new WaitForSeconds(0.4f);
