@@ -1335,8 +1335,8 @@ public class LobbySystem : MonoBehaviour
 
 	/// <summary>
 	/// The result uses the largest non-zero unit, and each unit is a whole count of the full
-	/// duration. For example, 90 gives "1 minute(s)", 7200 gives "2 hour(s)", and 45 gives "45
-	/// second(s)".
+	/// duration, except the days after whole weeks, which are those left over. For example, 90
+	/// gives "1 minute(s)", 7200 gives "2 hour(s)", and 45 gives "45 second(s)".
 	/// </summary>
 	public string CalculateBanTime(long duration)
 	{
@@ -1351,8 +1351,8 @@ public class LobbySystem : MonoBehaviour
 		// quotient was computed before this line.
 		long secondRemaining = duration2 %= 60;
 
-		if (weekRemaining > 0 && dayRemaining > 0) {
-			banTime = weekRemaining.ToString() + " week(s) and " + dayRemaining.ToString() + " day(s)";
+		if (weekRemaining > 0 && dayRemaining % 7 > 0) {
+			banTime = weekRemaining.ToString() + " week(s) and " + (dayRemaining % 7).ToString() + " day(s)";
 		} else if (dayRemaining > 0) {
 			banTime = dayRemaining.ToString() + " day(s)";
 		} else if (hourRemaining > 0) {
