@@ -79,19 +79,19 @@ public class ArrowRectScroll : MonoBehaviour, IDragHandler, IEndDragHandler, IBe
   //Event Handler
   public void OnBeginDrag(PointerEventData eventData)
   {
-    StopCoroutine(SnapRect());
+    StopCoroutine("SnapRect");
   }
 
   public void OnDrag(PointerEventData eventData)
   {
     // Each drag event starts another check loop, and each loop ends once the velocity reaches
     // zero.
-    StartCoroutine(SnapRect());
+    StartCoroutine("SnapRect");
   }
 
   public void OnEndDrag(PointerEventData eventData)
   {
-    StartCoroutine(SnapRect());
+    StartCoroutine("SnapRect");
   }
 
   IEnumerator SnapRect()
