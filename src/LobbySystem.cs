@@ -1543,8 +1543,10 @@ public class LobbySystem : MonoBehaviour
 	private void VideoContent()
 	{
 		loadingTeaser.SetActive(true);
-		// The handlers are added each time a video is shown. A second call adds them again.
+		// The handlers are removed before they are added, so a video shown again calls each once.
+		scrMedia.OnEnd -= OnEnd;
 		scrMedia.OnEnd += OnEnd;
+		scrMedia.OnReady -= OnReady;
 		scrMedia.OnReady += OnReady;
 		overlay.SetActive(true);
 		panelTeaser.SetActive(true);
