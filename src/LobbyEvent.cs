@@ -38,8 +38,10 @@ public class LobbyEvent : MonoBehaviour {
 		scrollRectTable.verticalNormalizedPosition = 1f;
 		index = i;
 		// Uses the stored sprite when present. Otherwise LoadImageEvent downloads it and sets
-		// imgEvent when done.
+		// imgEvent when done, if this event is still the one shown.
 		if (StaticData.listEventData[index].spriteImage != null) {
+			loadingIcon.SetActive(false);
+			imgEvent.gameObject.SetActive(true);
 			imgEvent.sprite = StaticData.listEventData[index].spriteImage;
 		}
 		else {
@@ -163,26 +165,35 @@ public class LobbyEvent : MonoBehaviour {
 			loadingIcon.SetActive(true);
 			imgEvent.gameObject.SetActive(false);
 
-			string urlImage = string.Format("http://{0}/casino/image/event/{1}", NetworkConfig.backendIPAddress, StaticData.listEventData[index].urlImage);
+			// A stored full address is used as it is; a file name is looked up in the event folder.
+			string urlImage = StaticData.listEventData[index].urlImage.StartsWith("http") ? StaticData.listEventData[index].urlImage : string.Format("http://{0}/casino/image/event/{1}", NetworkConfig.backendIPAddress, StaticData.listEventData[index].urlImage);
 			WWW www = new WWW(urlImage); 
 			yield return www;
 			
-			// The sprite spans the whole texture, with its pivot at the centre.
+			// The sprite spans the whole texture, with its pivot at the centre. A failed download
+			// is not stored, so choosing the event again tries again; only the event on show
+			// gets the image.
 			Sprite sp = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f));
-			StaticData.listEventData[index].spriteImage = sp;
-			loadingIcon.SetActive(false);
-			imgEvent.gameObject.SetActive(true);
-			imgEvent.sprite = StaticData.listEventData[index].spriteImage;
+			if (string.IsNullOrEmpty(www.error)) {
+				StaticData.listEventData[index].spriteImage = sp;
+			}
+			if (index == this.index) {
+				loadingIcon.SetActive(false);
+				imgEvent.gameObject.SetActive(true);
+				imgEvent.sprite = sp;
+			}
 		}
 	}
 
 	IEnumerator LoadThumbnailEvent(int index) {
-		string urlThumbnail = string.Format("http://{0}/casino/image/event/{1}", NetworkConfig.backendIPAddress, StaticData.listEventData[index].urlThumbnail);
+		string urlThumbnail = StaticData.listEventData[index].urlThumbnail.StartsWith("http") ? StaticData.listEventData[index].urlThumbnail : string.Format("http://{0}/casino/image/event/{1}", NetworkConfig.backendIPAddress, StaticData.listEventData[index].urlThumbnail);
 		WWW www = new WWW(urlThumbnail); 
 		yield return www;
 		
 		Sprite sp = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f));
-		StaticData.listEventData[index].spriteThumbnail = sp;
+		if (string.IsNullOrEmpty(www.error)) {
+			StaticData.listEventData[index].spriteThumbnail = sp;
+		}
 	}
 	/// <summary>
 	/// loadingBtn covers a fixed 1.5 s wait before the list is rebuilt. The wait does not depend on

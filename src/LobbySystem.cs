@@ -267,11 +267,12 @@ public class LobbySystem : MonoBehaviour
 		Debug.Log("ADDRESS: " + NetworkConfig.backendIPAddress);
 		if (response.isError) {                                
 			Debug.Log("ERROR: " + response.errorMessage);
+			GlobalSystem.instance.ShowLoadingRotation(false);
 			return;
 		}
 		
 		CheckReconnectAPIResponse cReconnectResponse = (CheckReconnectAPIResponse)response;
-		// The loading spinner is hidden on both paths but is left showing on an error response.
+		// The loading spinner is hidden on both paths, as on an error response.
 		if (cReconnectResponse.isExist == 0) {
 			Debug.Log("game not exist");
 			GlobalSystem.instance.ShowLoadingRotation(false);
@@ -720,7 +721,7 @@ public class LobbySystem : MonoBehaviour
 		string keyedHash;
 		keyedHash = StaticData.apiSession + cTimeStamp + StaticData.MD5KeySecret;
 
-		Application.OpenURL ("http://api.lobby-web.example/html/weblogin.php?&sessUser=" + StaticData.apiSession + "&time=" + cTimeStamp + "&sign=" + NetworkUtility.Md5Sum(keyedHash));
+		Application.OpenURL ("https://api.lobby-web.example/html/weblogin.php?&sessUser=" + StaticData.apiSession + "&time=" + cTimeStamp + "&sign=" + NetworkUtility.Md5Sum(keyedHash));
 
 		GlobalSystem.instance.TrackAPI("Button", "Success Exchange Rewards", "Web", -1);
 
@@ -1334,8 +1335,8 @@ public class LobbySystem : MonoBehaviour
 
 	/// <summary>
 	/// The result uses the largest non-zero unit, and each unit is a whole count of the full
-	/// duration. For example, 90 gives "1 minute(s)", 7200 gives "2 hour(s)", and 45 gives "45
-	/// second(s)".
+	/// duration, except the days after whole weeks, which are those left over. For example, 90
+	/// gives "1 minute(s)", 7200 gives "2 hour(s)", and 45 gives "45 second(s)".
 	/// </summary>
 	public string CalculateBanTime(long duration)
 	{
@@ -1350,8 +1351,8 @@ public class LobbySystem : MonoBehaviour
 		// quotient was computed before this line.
 		long secondRemaining = duration2 %= 60;
 
-		if (weekRemaining > 0 && dayRemaining > 0) {
-			banTime = weekRemaining.ToString() + " week(s) and " + dayRemaining.ToString() + " day(s)";
+		if (weekRemaining > 0 && dayRemaining % 7 > 0) {
+			banTime = weekRemaining.ToString() + " week(s) and " + (dayRemaining % 7).ToString() + " day(s)";
 		} else if (dayRemaining > 0) {
 			banTime = dayRemaining.ToString() + " day(s)";
 		} else if (hourRemaining > 0) {
@@ -1370,9 +1371,9 @@ public class LobbySystem : MonoBehaviour
 		GlobalSystem.instance.ShowLoadingRotation(false);
 		if (response.isError) {
 			Debug.Log(response.errorMessage);
-			// On a request error the ban check resends itself right away, with no delay or retry
-			// limit.
-			CheckBan();
+			// On a request error the ban check is sent again after 10 seconds, as often as it
+			// fails.
+			Invoke("CheckBan", 10f);
 		} else {
 			CheckBanAPIResponse convertedResponse = (CheckBanAPIResponse)response;
 			
@@ -1542,8 +1543,10 @@ public class LobbySystem : MonoBehaviour
 	private void VideoContent()
 	{
 		loadingTeaser.SetActive(true);
-		// The handlers are added each time a video is shown. A second call adds them again.
+		// The handlers are removed before they are added, so a video shown again calls each once.
+		scrMedia.OnEnd -= OnEnd;
 		scrMedia.OnEnd += OnEnd;
+		scrMedia.OnReady -= OnReady;
 		scrMedia.OnReady += OnReady;
 		overlay.SetActive(true);
 		panelTeaser.SetActive(true);

@@ -46,6 +46,24 @@ public class LobbyTests
             run.Send("tap LobbySystem.ClosePopupAchievement");
             run.WaitForServer("POST axhStatusNotification.php");
         }
+
+        /// <summary>A game check that fails, here on coming back from Setting, leaves the Lobby free: Escape asks to quit.</summary>
+        [Fact]
+        public void LeaveTheLobbyFreeWhenTheGameCheckFails()
+        {
+            using GameRun run = new GameRun();
+            run.StartInLobby();
+            run.WaitForScreen("Day 1");
+            run.Reply("axhGetPlayerGameDetail.php", json => "{\"status\":0,\"message\":\"Server busy\"}");
+
+            run.Send("key escape", "tap HUDSystem.btn_Setting");
+            run.WaitForScene("Setting");
+            run.Send("tap HUDSystem.btn_Back");
+            run.WaitForOutput("ERROR: Server busy");
+            run.Send("key escape");
+
+            run.WaitForScreen("Do you want to exit the game?");
+        }
     }
 
     public class ServerGates
@@ -255,6 +273,22 @@ public class LobbyTests
             run.Send("tap LobbyEvent.OpenEvent");
             run.WaitForOutput("OpenURL: https://example.org/weekend");
         }
+
+        /// <summary>An event image that fails to load is fetched again when the event is chosen again.</summary>
+        [Fact]
+        public void FetchAFailedImageAgain()
+        {
+            using GameRun run = new GameRun();
+            run.Reply("axhGameEvent.php", json => json.Replace("banner1.png", "banner1.webp"));
+            run.StartInLobby();
+
+            run.Send("tap LobbySystem.OpenEvent");
+            run.WaitForServer("GET /casino/image/event/thumb1.png");
+            run.Send("tap ButtonLobbyEvent.ExecuteClick");
+            run.WaitForServer("GET /casino/image/event/banner1.webp not found");
+            run.Send("wait 1", "tap ButtonLobbyEvent.ExecuteClick");
+            run.WaitForServer("GET /casino/image/event/banner1.webp not found", 2);
+        }
     }
 
     public class Promo
@@ -268,7 +302,7 @@ public class LobbyTests
 
             run.Send("tap LobbySystem.OpenPromo", "tap LobbySystem.BtnPopPromoWeb");
 
-            string url = run.WaitForOutput("OpenURL: http://api.lobby-web.example/html/weblogin.php?&sessUser=s-1001&time=");
+            string url = run.WaitForOutput("OpenURL: https://api.lobby-web.example/html/weblogin.php?&sessUser=s-1001&time=");
             string time = url.Split("&time=")[1].Split("&sign=")[0];
             string sign = string.Concat(MD5.HashData(Encoding.UTF8.GetBytes("s-1001" + time + StaticData.MD5KeySecret)).Select(b => b.ToString("x2")));
             Assert.EndsWith("&sign=" + sign, url);
