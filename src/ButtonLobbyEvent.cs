@@ -46,6 +46,7 @@ public class ButtonLobbyEvent : MonoBehaviour {
 		if (string.IsNullOrEmpty (www.error)) {
 			StaticData.listEventData [index].spriteThumbnail = sp;
 		}
+		www.Dispose ();
 
 		thumbnail.gameObject.SetActive (true);
 		loading.SetActive (false);

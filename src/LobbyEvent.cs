@@ -177,6 +177,7 @@ public class LobbyEvent : MonoBehaviour {
 			if (string.IsNullOrEmpty(www.error)) {
 				StaticData.listEventData[index].spriteImage = sp;
 			}
+			www.Dispose();
 			if (index == this.index) {
 				loadingIcon.SetActive(false);
 				imgEvent.gameObject.SetActive(true);
@@ -194,6 +195,7 @@ public class LobbyEvent : MonoBehaviour {
 		if (string.IsNullOrEmpty(www.error)) {
 			StaticData.listEventData[index].spriteThumbnail = sp;
 		}
+		www.Dispose();
 	}
 	/// <summary>
 	/// loadingBtn covers a fixed 1.5 s wait before the list is rebuilt. The wait does not depend on
