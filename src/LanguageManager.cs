@@ -140,16 +140,6 @@ public class LanguageManager : MonoBehaviour {
 
 		int serverVersion = APIUtility.GetInt (languageDictionary, "version");
 
-		// The file and its version are saved before any entry is parsed. A throw in the loop below
-		// still leaves this cache and version in place, and a later Init will then reuse them.
-		using (StreamWriter sw = new StreamWriter(jsonPath)) {
-			Debug.Log ("Write File");
-			sw.Write (jsonText);
-		}
-
-		Debug.Log ("set player pref language version");
-		PlayerPrefs.SetInt ("languageDataVer", serverVersion);
-
 		List<object> listLanguageData = languageDictionary ["language"] as List<object>;
 		int lengthData = listLanguageData.Count;
 
@@ -174,6 +164,16 @@ public class LanguageManager : MonoBehaviour {
 			// in the "language" list.
 			apiRes.languageData.Add (data.keyword, data);
 		}
+
+		// The file and its version are saved only once every entry has been parsed, so a reply
+		// that throws in the loop above is not cached and a later Init asks the server again.
+		using (StreamWriter sw = new StreamWriter(jsonPath)) {
+			Debug.Log ("Write File");
+			sw.Write (jsonText);
+		}
+
+		Debug.Log ("set player pref language version");
+		PlayerPrefs.SetInt ("languageDataVer", serverVersion);
 		return apiRes;
 	}
 

@@ -52,6 +52,17 @@ public class StartUpTests
             ChooseLanguage(run, "Btn_ENG");
             run.WaitForScene("Login");
             Assert.Equal(2, run.ServerLines.Count(line => line.StartsWith("POST axhMultiLanguage.php")));
+
+            // A new version whose table repeats a keyword fails to load and is not kept: the next run asks again.
+            run.StopPlayer();
+            run.Reply("axhMultiLanguage.php", json => json.Replace("\"version\":1", "\"version\":2").Replace("\"keyword\": \"login_chng_img\"", "\"keyword\": \"btn_ok\""));
+            ChooseLanguage(run, "Btn_ENG");
+            run.WaitForOutput("An item with the same key has already been added");
+            run.StopPlayer();
+            run.Reply("axhMultiLanguage.php", json => json.Replace("\"version\":1", "\"version\":2"));
+            ChooseLanguage(run, "Btn_ENG");
+            run.WaitForScene("Login");
+            Assert.Equal(4, run.ServerLines.Count(line => line.StartsWith("POST axhMultiLanguage.php")));
         }
     }
 
