@@ -294,7 +294,7 @@ public class CoreAPI {
 
     /// <summary>
     /// Loads an image from the local cache when its file name has been stored, otherwise from the
-    /// URL, and caches the bytes after a remote load.
+    /// URL, and caches the bytes after a successful remote load.
     /// </summary>
     public IEnumerator LoadImage(string url, System.Action<Sprite> act = null, Image targetImage = null)
     {
@@ -348,7 +348,7 @@ public class CoreAPI {
                     targetImage.sprite = sp;
                 }
 
-                if (isLocalized == false)
+                if (isLocalized == false && sp != null)
                 {
                     ImageUtility.SaveImageToLocal(imageName, www.bytes);
                 }

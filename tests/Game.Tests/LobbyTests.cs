@@ -46,6 +46,22 @@ public class LobbyTests
             run.Send("tap LobbySystem.ClosePopupAchievement");
             run.WaitForServer("POST axhStatusNotification.php");
         }
+
+        /// <summary>An avatar the server cannot send is not cached: back in the Lobby it is asked for again.</summary>
+        [Fact]
+        public void AskAgainForAnAvatarThatFailedToLoad()
+        {
+            using GameRun run = new GameRun();
+            run.Reply("axhLoginEmail.php", json => json.Replace("/avatar/1001.png", "/avatar/1001.webp"));
+            run.StartInLobby();
+            run.WaitForServer("GET /casino/image/avatar/1001.webp not found");
+
+            run.Send("tap HUDSystem.btn_Setting");
+            run.WaitForScene("Setting");
+            run.Send("tap HUDSystem.btn_Back");
+            run.WaitForScene("Lobby");
+            run.WaitForServer("GET /casino/image/avatar/1001.webp not found", 2);
+        }
     }
 
     public class ServerGates
