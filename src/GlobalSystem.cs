@@ -797,12 +797,12 @@ public class GlobalSystem : MonoBehaviour
     public void CheckBASCallBack(APIResponse response)
     {
 
-        // An error resends the same check at once. The loading spinner is hidden only on a
+        // An error sends the same check again after 3 s. The loading spinner is hidden only on a
         // successful answer.
         if (response.isError)
         {
             Debug.Log(response.errorMessage);
-			CheckBAS ();
+			Invoke ("CheckBAS", 3f);
         }
         else
         {

@@ -62,6 +62,19 @@ public class LobbyTests
             run.WaitForScene("Lobby");
             run.WaitForServer("GET /casino/image/avatar/1001.webp not found", 2);
         }
+
+        /// <summary>A check the server fails is sent again after a pause, not at once.</summary>
+        [Fact]
+        public void RepeatAFailedCheckAfterAPause()
+        {
+            using GameRun run = new GameRun();
+            run.Reply("axhRoomToLobby.php", json => "{\"status\":0,\"message\":\"Server busy\"}");
+            run.StartInLobby(false);
+
+            run.Send("wait 2");
+            run.WaitForScene("Lobby");
+            Assert.InRange(run.ServerLines.Count(line => line.StartsWith("POST axhRoomToLobby.php")), 1, 2);
+        }
     }
 
     public class ServerGates
