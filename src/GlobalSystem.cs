@@ -471,10 +471,10 @@ public class GlobalSystem : MonoBehaviour
                 SetPopupSingleBtnMultiLanguage("global_title_whoops", "global_logout_fail",
                "btn_ok");
             }
-            // In the Login scene a failed logout is sent again immediately, once for each failure.
+            // In the Login scene a failed logout is sent again after 3 s, once for each failure.
             if (SceneUtility.currentScene == "Login")
             {
-                Logout();
+                Invoke("Logout", 3f);
             }
         }
         else

@@ -378,5 +378,24 @@ public class LobbyTests
             Assert.StartsWith("screen Login\n", run.WaitForScene("Login"));
             Assert.Contains("\"sessionId\":\"\"", StoppedPlayerPrefs(run));
         }
+
+        /// <summary>On the Login screen a stored session answered with status 9 logs out; a failed log-out is sent again after a pause, not at once.</summary>
+        [Fact]
+        public void RepeatsAFailedLogOutOnTheLoginScreenAfterAPause()
+        {
+            using GameRun run = new GameRun();
+            run.StartInLobby(false);
+            run.StopPlayer();
+            run.Reply("axhCheckSession.php", json => "{\"status\":9,\"message\":\"Your session has expired.\"}");
+            run.Reply("axhStopActivity.php", json => "{\"status\":0,\"message\":\"Server busy\"}");
+            run.StartPlayer();
+            run.WaitForScene("Language Selection");
+            run.Send("tap LanguageSystem.Btn_ENG", "tap LanguageSystem.Btn_OK");
+            run.WaitForScreen("Your session has expired.");
+
+            run.Send("wait 2");
+            run.WaitForScene("Login");
+            Assert.InRange(run.ServerLines.Count(line => line.StartsWith("POST axhStopActivity.php")), 1, 2);
+        }
     }
 }
