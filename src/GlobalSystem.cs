@@ -1767,7 +1767,8 @@ public class GlobalSystem : MonoBehaviour
     /// <summary>
     /// Polls once per second until the new game socket reports connected. StopAllCoroutines then
     /// stops every coroutine on this component, including this loop, RefreshAnnounce and
-    /// PurchaseDelay. The socket is then closed and the Lobby scene loaded.
+    /// PurchaseDelay; RefreshAnnounce is started again while announcements are on. The socket is
+    /// then closed and the Lobby scene loaded.
     /// </summary>
     IEnumerator reconnectDelay()
     {
@@ -1777,6 +1778,10 @@ public class GlobalSystem : MonoBehaviour
             if (SocketManager.instance.IsConnected)
             {
                 StopAllCoroutines();
+                if (isAnnouncementOn)
+                {
+                    StartCoroutine("RefreshAnnounce");
+                }
                 ShowLoadingRotation(false);
                 isDisconnected = false;
                 isShowDisconnect = true;
