@@ -30,9 +30,9 @@ public class APIUtility {
             return 0;
         }
 
-        // Parsing uses the current culture and throws on malformed text; only missing or empty
-        // input takes the default.
-        float temp = float.Parse(value[key].ToString());
+        // The server's decimals use a dot whatever the device's culture, so the value is read in
+        // the invariant culture; malformed text throws, only missing or empty input takes the default.
+        float temp = float.Parse(Convert.ToString(value[key], CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
 
         return temp;
     }

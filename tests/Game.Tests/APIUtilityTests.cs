@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using CasinoMiniJSON;
 using Xunit;
 
@@ -36,6 +37,24 @@ public class APIUtilityTests
         Assert.False(APIUtility.GetBool(data, "off"));
         Assert.False(APIUtility.GetBool(data, "two"));
         Assert.Equal(new DateTime(2024, 1, 31, 13, 5, 0), APIUtility.GetDateTime(data, "time"));
+    }
+
+    /// <summary>A device whose culture writes decimals with a comma reads the server's dot decimals, numbers or text, the same.</summary>
+    [Fact]
+    public void DecimalsReadTheSameInACommaCulture()
+    {
+        Dictionary<string, object> data = Json.Deserialize("{\"ratio\":1.5,\"text\":\"2.25\"}") as Dictionary<string, object>;
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Assert.Equal(1.5f, APIUtility.GetFloat(data, "ratio"));
+            Assert.Equal(2.25f, APIUtility.GetFloat(data, "text"));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
