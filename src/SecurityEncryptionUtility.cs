@@ -15,7 +15,7 @@ public class SecurityEncryptionUtility {
 
     //For Random IV
     public static string GetRandomString(int maxSize) {
-        string value = DateTime.Now.ToString();
+        string value = DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture);
         char[] entropy = new char[DateTime.Now.ToString().Length];
         entropy = value.ToCharArray();
 
