@@ -46,7 +46,7 @@ public class LoadingSystem : MonoBehaviour {
 		GlobalSystem.instance.TrackAPI("Application", "Success Open Application", "Open Application", -1);
 
 		// AppsFlyer
-		if (Application.isMobilePlatform) {
+		if (Application.isMobilePlatform && Application.platform != RuntimePlatform.IPhonePlayer) {
 			AppsFlyer.setImeiData(SystemInfo.deviceUniqueIdentifier);
 			
 			AndroidJavaClass myjc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"); 
