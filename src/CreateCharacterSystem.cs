@@ -76,6 +76,10 @@ public class CreateCharacterSystem : MonoBehaviour {
 
 	void OnImageLoad(UM_ImagePickResult result) {
 		Texture2D IMG = result.image;
+		// A cancelled or failed pick brings no image, and the picture stays as it was.
+		if(IMG == null) {
+			return;
+		}
 		GlobalSystem.instance.SetPopupSingleBtnMultiLanguage(string.Empty, "login_chng_img", "btn_ok", null);
 
 		loadingIcon.SetActive(true);
