@@ -347,7 +347,8 @@ public class CreateCharacterSystem : MonoBehaviour {
 		GlobalSystem.instance.ShowLoadingRotation(false);
 		if(response.isError) {
 			Debug.Log("Error: " + response.errorMessage);
-			UpdatePCU();
+			GlobalSystem.instance.ShowLoadingRotation(true);
+			Invoke("UpdatePCU", 3f);
 		} else {
 			UpdatePCUAPIResponse jsonResult = (UpdatePCUAPIResponse)response;
 			Debug.Log("back to lobby");
