@@ -471,9 +471,11 @@ public class GlobalSystem : MonoBehaviour
                 SetPopupSingleBtnMultiLanguage("global_title_whoops", "global_logout_fail",
                "btn_ok");
             }
-            // In the Login scene a failed logout is sent again after 3 s, once for each failure.
+            // In the Login scene a failed logout is sent again after 3 s, once for each failure,
+            // with the loading spinner kept up meanwhile.
             if (SceneUtility.currentScene == "Login")
             {
+                ShowLoadingRotation(true);
                 Invoke("Logout", 3f);
             }
         }
