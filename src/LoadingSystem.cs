@@ -510,8 +510,7 @@ public class LoadingSystem : MonoBehaviour {
 
 			key = "global_maintenance";
 			languageData = new LanguageDictionaryData();
-			// The Mandarin maintenance text here begins with a stray "T", unlike case 4.
-			languageData.translation = "T服务器正在维护中，请稍后重试！";
+			languageData.translation = "服务器正在维护中，请稍后重试！";
 			languageData.fontName = FontTextType.cambria;
 			languageData.fontSize = 56;
 			languageData.fontColor = new UnityEngine.Color(255f, 202f, 67f);
