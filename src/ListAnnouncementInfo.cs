@@ -35,9 +35,11 @@ public class ListAnnouncementInfo : MonoBehaviour {
 
         if(string.IsNullOrEmpty(announInfo))
         {
-            // The object is hidden but StartInit still runs, and InvokeRepeating does not fire on
-            // an inactive object.
+            // An empty text has nothing to scroll: the object is hidden and removed at once, and
+            // the global system is told it finished.
             gameObject.SetActive(false);
+            RemoveListAnnouncement();
+            return;
         }
         else if(data.typeAnnouncement == 0)
         {
