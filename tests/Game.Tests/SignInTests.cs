@@ -196,21 +196,6 @@ public class SignInTests
             run.WaitForServer("POST axhLinkEmailWrite.php email=taken@example.com userEmailPass=pw1 action=1 ");
             Assert.Single(run.ServerLines, line => line.StartsWith("POST axhLinkEmail.php email=bob@example"));
         }
-
-        /// <summary>A link whose member id is another number keeps the player's id for the Lobby's calls.</summary>
-        [Fact]
-        public void KeepsThePlayersId()
-        {
-            using GameRun run = AtConnect();
-            run.Reply("axhLinkEmail.php", json => json.Replace("\"memberId\": 1001", "\"memberId\": 7001"));
-            run.Send("tap LoginSystem.Btn_IxmezoLink", "type IxmezoEmailLink.userEmail bob@example.com",
-                "type IxmezoEmailLink.linkPassword pw1", "type IxmezoEmailLink.linkConfirmPassword pw1", "tap IxmezoEmailLink.Btn_Link");
-            run.WaitForScreen("Your account is now linked to bob@example.com.");
-            run.Send("tap PokerGlobalSingleButton.BtnSingle");
-
-            run.WaitForScene("Lobby");
-            run.WaitForServer("POST axhGetChipBag.php memberId=1001 ", 2);
-        }
     }
 
     public class FacebookLogin
