@@ -471,10 +471,12 @@ public class GlobalSystem : MonoBehaviour
                 SetPopupSingleBtnMultiLanguage("global_title_whoops", "global_logout_fail",
                "btn_ok");
             }
-            // In the Login scene a failed logout is sent again immediately, once for each failure.
+            // In the Login scene a failed logout is sent again after 3 s, once for each failure,
+            // with the loading spinner kept up meanwhile.
             if (SceneUtility.currentScene == "Login")
             {
-                Logout();
+                ShowLoadingRotation(true);
+                Invoke("Logout", 3f);
             }
         }
         else
@@ -797,12 +799,12 @@ public class GlobalSystem : MonoBehaviour
     public void CheckBASCallBack(APIResponse response)
     {
 
-        // An error resends the same check at once. The loading spinner is hidden only on a
+        // An error sends the same check again after 3 s. The loading spinner is hidden only on a
         // successful answer.
         if (response.isError)
         {
             Debug.Log(response.errorMessage);
-			CheckBAS ();
+			Invoke ("CheckBAS", 3f);
         }
         else
         {
@@ -1767,7 +1769,8 @@ public class GlobalSystem : MonoBehaviour
     /// <summary>
     /// Polls once per second until the new game socket reports connected. StopAllCoroutines then
     /// stops every coroutine on this component, including this loop, RefreshAnnounce and
-    /// PurchaseDelay. The socket is then closed and the Lobby scene loaded.
+    /// PurchaseDelay; RefreshAnnounce is started again while announcements are on. The socket is
+    /// then closed and the Lobby scene loaded.
     /// </summary>
     IEnumerator reconnectDelay()
     {
@@ -1777,6 +1780,10 @@ public class GlobalSystem : MonoBehaviour
             if (SocketManager.instance.IsConnected)
             {
                 StopAllCoroutines();
+                if (isAnnouncementOn)
+                {
+                    StartCoroutine("RefreshAnnounce");
+                }
                 ShowLoadingRotation(false);
                 isDisconnected = false;
                 isShowDisconnect = true;

@@ -64,6 +64,35 @@ public class LobbyTests
 
             run.WaitForScreen("Do you want to exit the game?");
         }
+
+        /// <summary>An avatar the server cannot send is not cached: back in the Lobby it is asked for again.</summary>
+        [Fact]
+        public void AskAgainForAnAvatarThatFailedToLoad()
+        {
+            using GameRun run = new GameRun();
+            run.Reply("axhLoginEmail.php", json => json.Replace("/avatar/1001.png", "/avatar/1001.webp"));
+            run.StartInLobby();
+            run.WaitForServer("GET /casino/image/avatar/1001.webp not found");
+
+            run.Send("tap HUDSystem.btn_Setting");
+            run.WaitForScene("Setting");
+            run.Send("tap HUDSystem.btn_Back");
+            run.WaitForScene("Lobby");
+            run.WaitForServer("GET /casino/image/avatar/1001.webp not found", 2);
+        }
+
+        /// <summary>A check the server fails is sent again after a pause, not at once.</summary>
+        [Fact]
+        public void RepeatAFailedCheckAfterAPause()
+        {
+            using GameRun run = new GameRun();
+            run.Reply("axhRoomToLobby.php", json => "{\"status\":0,\"message\":\"Server busy\"}");
+            run.StartInLobby(false);
+
+            run.Send("wait 2");
+            run.WaitForScene("Lobby");
+            Assert.InRange(run.ServerLines.Count(line => line.StartsWith("POST axhRoomToLobby.php")), 1, 2);
+        }
     }
 
     public class ServerGates
@@ -382,6 +411,25 @@ public class LobbyTests
             run.WaitForServer("POST axhStopActivity.php memberId=1001 ");
             Assert.StartsWith("screen Login\n", run.WaitForScene("Login"));
             Assert.Contains("\"sessionId\":\"\"", StoppedPlayerPrefs(run));
+        }
+
+        /// <summary>On the Login screen a stored session answered with status 9 logs out; a failed log-out is sent again after a pause, not at once.</summary>
+        [Fact]
+        public void RepeatsAFailedLogOutOnTheLoginScreenAfterAPause()
+        {
+            using GameRun run = new GameRun();
+            run.StartInLobby(false);
+            run.StopPlayer();
+            run.Reply("axhCheckSession.php", json => "{\"status\":9,\"message\":\"Your session has expired.\"}");
+            run.Reply("axhStopActivity.php", json => "{\"status\":0,\"message\":\"Server busy\"}");
+            run.StartPlayer();
+            run.WaitForScene("Language Selection");
+            run.Send("tap LanguageSystem.Btn_ENG", "tap LanguageSystem.Btn_OK");
+            run.WaitForScreen("Your session has expired.");
+
+            run.Send("wait 2");
+            run.WaitForScene("Login");
+            Assert.InRange(run.ServerLines.Count(line => line.StartsWith("POST axhStopActivity.php")), 1, 2);
         }
     }
 }
