@@ -1639,6 +1639,7 @@ public class LoginSystem : MonoBehaviour
                 StaticData.titleName = res.titleName;
                 StaticData.titleId = res.titleId;
                 StaticData.achievememtId = res.achievementid;
+                StaticData.playerId = res.memberId;
                 StaticData.userMail = res.memberEmail;
                 StaticData.playerMobile = res.memberMobile;
                 StaticData.facebookId = res.facebookId;
