@@ -80,6 +80,7 @@ public class CoreAPI {
         {
             isSuccess = false;
         }
+        www.Dispose();
     }
 
     void SetBasicForm(WWWForm form)
@@ -402,6 +403,7 @@ public class CoreAPI {
             {
                 Callback(pingGoogle.time);
             }
+            pingGoogle.DestroyPing();
 
             yield return new WaitForSeconds(4);
         }

@@ -136,6 +136,7 @@ public class CreateCharacterSystem : MonoBehaviour {
 		yield return www;
 
 		Texture2D originalTexture = www.texture;
+		www.Dispose();
 		
 		Texture2D rgb24Texture = GlobalUtility.ChangeTextureFormat(originalTexture, UnityEngine.TextureFormat.RGB24);
 

@@ -237,6 +237,11 @@ namespace UnityEngine
         {
             get { return roundTrip; }
         }
+
+        /// <summary>Unity releases the native ping here; the stand-in's own ping ends by itself.</summary>
+        public void DestroyPing()
+        {
+        }
     }
 
     /// <summary>The Android bridge: there is no Java side on this player, calls do nothing.</summary>
