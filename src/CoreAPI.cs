@@ -15,7 +15,7 @@ public class CoreAPI {
 
     private string url = "";
     private string jsonMessage;
-    private double deltaTime;
+    private double elapsedSeconds;
     private bool isSuccess;
     private bool isFixUrl;
     private string pingDestination;
@@ -59,9 +59,9 @@ public class CoreAPI {
         // request is abandoned and counts as failed.
         while (www.isDone == false)
         {
-            deltaTime = (System.DateTime.Now - startTime).TotalSeconds;
+            elapsedSeconds = (System.DateTime.Now - startTime).TotalSeconds;
 
-            if(deltaTime >= requestTimeOut)
+            if(elapsedSeconds >= requestTimeOut)
             {
                 break;
             }
