@@ -355,7 +355,7 @@ public class GlobalSystem : MonoBehaviour
 			socketManager.Close ();
 		}
 		socket.Kill ();
-		GameObject temporaryObject = (GameObject)(UnityEngine.GameObject)Instantiate (prefabSocketIO);
+		GameObject temporaryObject = (GameObject)Instantiate (prefabSocketIO);
 		temporaryObject.transform.SetParent (GlobalSystem.instance.transform);
 		socket = temporaryObject.GetComponent<SocketIOComponent> ();
 		socket.Init (newUrl);
