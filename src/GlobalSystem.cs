@@ -2522,7 +2522,7 @@ public class GlobalSystem : MonoBehaviour
 
     private void UpdateChipSound()
     {
-        AudioSource tempParticle = gameObject.GetComponent<AudioSource>();
+        AudioSource audioSource = gameObject.GetComponent<AudioSource>();
         playSoundClipType(EnumData.SfxType.chipsGet);
         HUDSystem.instance.SetGlowAnimation(true);
     }
