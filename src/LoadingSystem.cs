@@ -293,8 +293,8 @@ public class LoadingSystem : MonoBehaviour {
 		// indexer, so a missing key throws KeyNotFoundException and a value of the wrong type
 		// gives null, which fails at Count.
 		var listFileName = json["title"] as List<object>;
-		int rankIconCount = listFileName.Count;
-		for(int i = 0; i < rankIconCount; i++){
+		int titleCount = listFileName.Count;
+		for(int i = 0; i < titleCount; i++){
 			Dictionary <string, object> data = listFileName[i] as Dictionary <string, object>;
 			// Badge URLs are appended straight into the static list, so each call to this parser
 			// adds them again after earlier ones.
