@@ -66,12 +66,12 @@ public class LoadingSystem : MonoBehaviour {
 	
 	void CheckFacebookAvailability() {
 		if(Facebook.Unity.FB.IsInitialized) {
-			Dictionary<string,object> amount_data = new Dictionary<string,object>();
-			amount_data.Add("fb_content_id", "open_app");
-			amount_data.Add("fb_description", "Application successfully opened");
-			amount_data.Add("fb_success", "1");
+			Dictionary<string,object> parameters = new Dictionary<string,object>();
+			parameters.Add("fb_content_id", "open_app");
+			parameters.Add("fb_description", "Application successfully opened");
+			parameters.Add("fb_success", "1");
 
-			GlobalSystem.instance.TrackEventsViaFacebook("Open Application", null, amount_data);
+			GlobalSystem.instance.TrackEventsViaFacebook("Open Application", null, parameters);
 			// Cancelling here makes sure the open-application event is sent only once.
 			CancelInvoke("CheckFacebookAvailability");
 		}
