@@ -17,9 +17,7 @@ public class APIUtility {
             return string.Empty;
         }
 
-        string temp = value[key].ToString();
-
-        return temp;
+        return value[key].ToString();
     }
 
     public static float GetFloat(Dictionary<string, object> value, string key)
@@ -32,9 +30,7 @@ public class APIUtility {
 
         // The server's decimals use a dot whatever the device's culture, so the value is read in
         // the invariant culture; malformed text throws, only missing or empty input takes the default.
-        float temp = float.Parse(Convert.ToString(value[key], CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
-
-        return temp;
+        return float.Parse(Convert.ToString(value[key], CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
     }
 
     public static int GetInt(Dictionary<string, object> value, string key)
@@ -45,9 +41,7 @@ public class APIUtility {
             return 0;
         }
 
-        int temp = int.Parse(value[key].ToString());
-
-        return temp;
+        return int.Parse(value[key].ToString());
     }
 
     public static long GetLong(Dictionary<string, object> value, string key)
@@ -58,9 +52,7 @@ public class APIUtility {
             return 0;
         }
 
-        long temp = long.Parse(value[key].ToString());
-
-        return temp;
+        return long.Parse(value[key].ToString());
     }
 
     public static bool GetBool(Dictionary<string, object> value, string key)
