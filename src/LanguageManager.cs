@@ -379,8 +379,7 @@ public class LanguageManager : MonoBehaviour {
 	public string GetTranslationString(string keyword)
 	{
 		LanguageDictionaryData languageDictionaryData = languageData[keyword];
-		string translate = languageDictionaryData.translation;
-		return translate;
+		return languageDictionaryData.translation;
 	}
 
 	public EnumData.FontTextType SafeGetFont(string keyword)
@@ -405,8 +404,7 @@ public class LanguageManager : MonoBehaviour {
 	{
 		LanguageDictionaryData languageDictionaryData = languageData[keyword];
 		CheckFontType(languageDictionaryData);
-		EnumData.FontTextType font = languageDictionaryData.fontName;
-		return font;
+		return languageDictionaryData.fontName;
 	}
 
 	void CheckFontType(LanguageDictionaryData data)
@@ -469,8 +467,7 @@ public class LanguageManager : MonoBehaviour {
 	public int GetFontSize(string keyword)
 	{
 		LanguageDictionaryData languageDictionaryData = languageData[keyword];
-		int size = languageDictionaryData.fontSize;
-		return size;
+		return languageDictionaryData.fontSize;
 	}
 
 	public Color SafeGetFontColor(string keyword)
@@ -496,8 +493,7 @@ public class LanguageManager : MonoBehaviour {
 	{
 		LanguageDictionaryData languageDictionaryData = languageData[keyword];
 		CheckFontColor(languageDictionaryData);
-		Color fontColor = languageDictionaryData.fontColor;
-		return fontColor;
+		return languageDictionaryData.fontColor;
 	}
 
 	void CheckFontColor(LanguageDictionaryData data)
