@@ -49,8 +49,7 @@ public class SecurityEncryptionUtility {
             }
             xBuff = ms.ToArray();
         }
-        String _Output = Convert.ToBase64String(xBuff);
-        return _Output;
+        return Convert.ToBase64String(xBuff);
     }
 
     private static string AES_decrypt(string Input, string IV) {
@@ -71,8 +70,7 @@ public class SecurityEncryptionUtility {
             }
             xBuff = ms.ToArray();
         }
-        String Output = Encoding.UTF8.GetString(xBuff);
-        return Output;
+        return Encoding.UTF8.GetString(xBuff);
     }
 
 	public static SecurityEncryptionData Encrypt(string victim) {
