@@ -189,8 +189,6 @@ public class LanguageSystem : MonoBehaviour {
 	/// <param name="jsonText">Json text.</param>
 	public APIResponse LanguageResponseParser (string jsonText) {
 		// The JSON body is not read, so languageIndex always keeps its default of -1.
-		LanguageAPIResponse response = new LanguageAPIResponse();
-
-		return response;
+		return new LanguageAPIResponse();
 	}
 }
