@@ -232,8 +232,7 @@ public class LoadingSystem : MonoBehaviour {
 	/// </summary>
 	APIResponse BParser(string jsonText){
 		Debug.Log(jsonText);
-		APIResponse response = new APIResponse ();
-		return response;
+		return new APIResponse ();
 	}
 
 	void ACallback(APIResponse response){
