@@ -105,13 +105,13 @@ public class HUDSystem : MonoBehaviour {
 	/// </summary>
 	private void GetChipValue() {
 		for (int i = 0, imax = StaticData.listStaticCurrency.Count; i < imax; i++) {
-			if (StaticData.listStaticCurrency[i].id == 1) {  //1 = silver, sesuai di DB >> m_Currency_Type
+			if (StaticData.listStaticCurrency[i].id == (int)EnumData.CurrencyType.silver) {  //1 = silver, sesuai di DB >> m_Currency_Type
 				silverLong = StaticData.listStaticCurrency[i].value;
 			}
-			if (StaticData.listStaticCurrency[i].id == 2) {
+			if (StaticData.listStaticCurrency[i].id == (int)EnumData.CurrencyType.gold) {
 				goldLong = StaticData.listStaticCurrency[i].value;
 			}
-			if (StaticData.listStaticCurrency[i].id == 3) {
+			if (StaticData.listStaticCurrency[i].id == (int)EnumData.CurrencyType.diamond) {
 				diamondLong = StaticData.listStaticCurrency[i].value;
 			}
 		}
@@ -168,15 +168,15 @@ public class HUDSystem : MonoBehaviour {
 	/// other type leaves the glows as they are.
 	/// </summary>
 	public void SetChipGlowAnimation (bool state, int chipType) {
-		if (chipType == 1) {
+		if (chipType == (int)EnumData.CurrencyType.silver) {
 			glowSilver.SetActive(true);
 			glowGold.SetActive(false);
 			glowDiamond.SetActive(false);
-		} else if (chipType == 2) {
+		} else if (chipType == (int)EnumData.CurrencyType.gold) {
 			glowSilver.SetActive(false);
 			glowGold.SetActive(true);
 			glowDiamond.SetActive(false);
-		} else if(chipType == 3) {
+		} else if(chipType == (int)EnumData.CurrencyType.diamond) {
 			glowSilver.SetActive(false);
 			glowGold.SetActive(false);
 			glowDiamond.SetActive(true);
