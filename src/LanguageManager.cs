@@ -63,7 +63,7 @@ public class LanguageManager : MonoBehaviour {
 			if (choosenLanguage == 0) {
 				int spChoosenLanguage = PlayerPrefs.GetInt ("choosenLanguage");
 				if (spChoosenLanguage == 0) {
-					choosenLanguage = 1;
+					choosenLanguage = (int)EnumData.Language.english;
 					Debug.Log ("set player pref choosen language");
 					PlayerPrefs.SetInt ("choosenLanguage", choosenLanguage);
 				} else {

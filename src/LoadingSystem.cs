@@ -418,13 +418,13 @@ public class LoadingSystem : MonoBehaviour {
 		int languageId = PlayerPrefs.GetInt("choosenLanguage");
 		
 		if(languageId == 0){
-			languageId = 1;	// SET DEFAULT IS ENGLISH
+			languageId = (int)Language.english;	// SET DEFAULT IS ENGLISH
 		}
 		
 		// Only ids 1 to 4 fill the dictionary; any other id leaves it empty.
 		switch(languageId){
 		//ENGLISH
-		case 1 :
+		case (int)Language.english :
 			string key = "global_weak_connect";
 			LanguageDictionaryData languageData = new LanguageDictionaryData();
 			languageData.translation = "There is a problem connecting to the server. Please make sure your internet connection is alright!";
@@ -463,7 +463,7 @@ public class LoadingSystem : MonoBehaviour {
 			break;
 			
 			//BAHASA
-		case 2:
+		case (int)Language.bahasa:
 			key = "global_weak_connect";
 			languageData = new LanguageDictionaryData();
 			languageData.translation = "Ada masalah saat terhubung ke server . Pastikan koneksi internet kamu lancar!";
@@ -498,7 +498,7 @@ public class LoadingSystem : MonoBehaviour {
 			break;
 			
 			//MANDARIN
-		case 3:
+		case (int)Language.chinese_simple:
 			key = "global_weak_connect";
 			languageData = new LanguageDictionaryData();
 			languageData.translation = "连接到服务器有问题。请确保您的网络连接是正常的！";
@@ -531,7 +531,7 @@ public class LoadingSystem : MonoBehaviour {
 			languageData.fontColor = new UnityEngine.Color(255f, 202f, 67f);
 			this.languageData.Add(key,languageData);
 			break;
-		case 4:
+		case (int)Language.chinese_trad:
 			key = "global_weak_connect";
 			languageData = new LanguageDictionaryData();
 			languageData.translation = "连接到服务器有问题。请确保您的网络连接是正常的！";
