@@ -1,6 +1,6 @@
 // The scene table: stands in for the game's scene files, which are not written. Each block is one
 // scene: the scripts it holds (one GameObject each, a root unless set under another) and the
-// inspector values its jobs need, as the scene file would hold them. References left null are
+// inspector values the game needs, as the scene file would hold them. References left null are
 // filled by the engine stand-in (EngineLoop.cs). Application.LoadLevel(name) builds the block of
 // that name.
 using CielaSpike.Unity.Barcode;
@@ -91,7 +91,7 @@ public static class Scenes
 
         EngineLoop.AddScene("Lobby", scene =>
         {
-            // Its popups and panels start hidden; the labels a job shows sit in them.
+            // Its popups and panels start hidden; the labels they show sit in them.
             LobbySystem lobby = scene.Add<LobbySystem>();
             lobby.overlay = Child(lobby, "overlay", false);
             lobby.popupJackpot = Child(lobby, "popupJackpot", false);
