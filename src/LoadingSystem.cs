@@ -66,12 +66,12 @@ public class LoadingSystem : MonoBehaviour {
 	
 	void CheckFacebookAvailability() {
 		if(Facebook.Unity.FB.IsInitialized) {
-			Dictionary<string,object> amount_data = new Dictionary<string,object>();
-			amount_data.Add("fb_content_id", "open_app");
-			amount_data.Add("fb_description", "Application successfully opened");
-			amount_data.Add("fb_success", "1");
+			Dictionary<string,object> parameters = new Dictionary<string,object>();
+			parameters.Add("fb_content_id", "open_app");
+			parameters.Add("fb_description", "Application successfully opened");
+			parameters.Add("fb_success", "1");
 
-			GlobalSystem.instance.TrackEventsViaFacebook("Open Application", null, amount_data);
+			GlobalSystem.instance.TrackEventsViaFacebook("Open Application", null, parameters);
 			// Cancelling here makes sure the open-application event is sent only once.
 			CancelInvoke("CheckFacebookAvailability");
 		}
@@ -232,8 +232,7 @@ public class LoadingSystem : MonoBehaviour {
 	/// </summary>
 	APIResponse BParser(string jsonText){
 		Debug.Log(jsonText);
-		APIResponse response = new APIResponse ();
-		return response;
+		return new APIResponse ();
 	}
 
 	void ACallback(APIResponse response){
@@ -293,8 +292,8 @@ public class LoadingSystem : MonoBehaviour {
 		// indexer, so a missing key throws KeyNotFoundException and a value of the wrong type
 		// gives null, which fails at Count.
 		var listFileName = json["title"] as List<object>;
-		int rankIconCount = listFileName.Count;
-		for(int i = 0; i < rankIconCount; i++){
+		int titleCount = listFileName.Count;
+		for(int i = 0; i < titleCount; i++){
 			Dictionary <string, object> data = listFileName[i] as Dictionary <string, object>;
 			// Badge URLs are appended straight into the static list, so each call to this parser
 			// adds them again after earlier ones.
@@ -419,13 +418,13 @@ public class LoadingSystem : MonoBehaviour {
 		int languageId = PlayerPrefs.GetInt("choosenLanguage");
 		
 		if(languageId == 0){
-			languageId = 1;	// SET DEFAULT IS ENGLISH
+			languageId = (int)Language.english;	// SET DEFAULT IS ENGLISH
 		}
 		
 		// Only ids 1 to 4 fill the dictionary; any other id leaves it empty.
 		switch(languageId){
 		//ENGLISH
-		case 1 :
+		case (int)Language.english :
 			string key = "global_weak_connect";
 			LanguageDictionaryData languageData = new LanguageDictionaryData();
 			languageData.translation = "There is a problem connecting to the server. Please make sure your internet connection is alright!";
@@ -464,7 +463,7 @@ public class LoadingSystem : MonoBehaviour {
 			break;
 			
 			//BAHASA
-		case 2:
+		case (int)Language.bahasa:
 			key = "global_weak_connect";
 			languageData = new LanguageDictionaryData();
 			languageData.translation = "Ada masalah saat terhubung ke server . Pastikan koneksi internet kamu lancar!";
@@ -499,7 +498,7 @@ public class LoadingSystem : MonoBehaviour {
 			break;
 			
 			//MANDARIN
-		case 3:
+		case (int)Language.chinese_simple:
 			key = "global_weak_connect";
 			languageData = new LanguageDictionaryData();
 			languageData.translation = "连接到服务器有问题。请确保您的网络连接是正常的！";
@@ -532,7 +531,7 @@ public class LoadingSystem : MonoBehaviour {
 			languageData.fontColor = new UnityEngine.Color(255f, 202f, 67f);
 			this.languageData.Add(key,languageData);
 			break;
-		case 4:
+		case (int)Language.chinese_trad:
 			key = "global_weak_connect";
 			languageData = new LanguageDictionaryData();
 			languageData.translation = "连接到服务器有问题。请确保您的网络连接是正常的！";
