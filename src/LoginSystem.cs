@@ -597,10 +597,10 @@ public class LoginSystem : MonoBehaviour
     public void ShowFacebookLinkPopup()
     {
         GlobalSystem.instance.SetPopupConfirmMultiLanguage(string.Empty,
-                                                           "login_ask_replace_fb", BtnStatus1, BtnStatus2, "poker_btn_yes", "poker_confirm_btn_no");
+                                                           "login_ask_replace_fb", BtnStatusFacebookYes, BtnStatusFacebookNo, "poker_btn_yes", "poker_confirm_btn_no");
     }
 
-    void BtnStatus1()
+    void BtnStatusFacebookYes()
     {
         AccessToken accessToken = AccessToken.CurrentAccessToken;
 
@@ -636,7 +636,7 @@ public class LoginSystem : MonoBehaviour
         StartCoroutine(CoreAPI.instance.SendRequestToServer(request));
     }
 
-    void BtnStatus2()
+    void BtnStatusFacebookNo()
     {
         GlobalSystem.instance.CloseAllPopup();
     }
