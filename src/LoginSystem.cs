@@ -929,8 +929,7 @@ public class LoginSystem : MonoBehaviour
         postData["sessionId"] = StaticData.apiSession;
         postData["playerId"] = StaticData.playerId.ToString();
 
-        var email = new JSONObject(postData);
-        SocketManager.instance.EmitEvent("register", email);
+        SocketManager.instance.EmitEvent("register", new JSONObject(postData));
     }
 
     #endregion
