@@ -351,7 +351,6 @@ public class CreateCharacterSystem : MonoBehaviour {
 			GlobalSystem.instance.ShowLoadingRotation(true);
 			Invoke("UpdatePCU", 3f);
 		} else {
-			UpdatePCUAPIResponse jsonResult = (UpdatePCUAPIResponse)response;
 			Debug.Log("back to lobby");
 			SceneUtility.ChangeScene("Lobby");
 		}

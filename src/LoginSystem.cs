@@ -3434,8 +3434,6 @@ public class LoginSystem : MonoBehaviour
         }
         else
         {
-            FirstInstallAPIResponse res = (FirstInstallAPIResponse)response;
-
             DataUtility.SaveFirstTimeInstall(IMEI);
 
             #region Track Analytics && API
