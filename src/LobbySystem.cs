@@ -1341,15 +1341,14 @@ public class LobbySystem : MonoBehaviour
 	public string CalculateBanTime(long duration)
 	{
 		string banTime = string.Empty;
-		long duration2 = duration;
 
-		long weekRemaining = duration2 / 604800;
-		long dayRemaining = duration2 / 86400;
-		long hourRemaining = duration2 / 3600;
-		long minuteRemaining = duration2 / 60;
-		// The compound %= also changes duration2. That is harmless here because every other
+		long weekRemaining = duration / 604800;
+		long dayRemaining = duration / 86400;
+		long hourRemaining = duration / 3600;
+		long minuteRemaining = duration / 60;
+		// The compound %= also changes duration. That is harmless here because every other
 		// quotient was computed before this line.
-		long secondRemaining = duration2 %= 60;
+		long secondRemaining = duration %= 60;
 
 		if (weekRemaining > 0 && dayRemaining % 7 > 0) {
 			banTime = weekRemaining.ToString() + " week(s) and " + (dayRemaining % 7).ToString() + " day(s)";
