@@ -1237,11 +1237,9 @@ public class LobbySystem : MonoBehaviour
 			for (int m = 0, count2 = card.Count; m < count2; m++) {
 				Dictionary<string, object> cards = card[m] as Dictionary<string, object>;
 
-				int cardIdStore = 0;
-				cardIdStore = APIUtility.GetInt(cards, "card_id");
 				// Index i matches the card data just added, because exactly one entry is added per
 				// jackpotCard element.
-				response.jackpotData.jackpotCardDataList[i].cardID.Add(cardIdStore);
+				response.jackpotData.jackpotCardDataList[i].cardID.Add(APIUtility.GetInt(cards, "card_id"));
 			}
 		}
 		
