@@ -61,9 +61,9 @@ public class LobbyDaily : MonoBehaviour {
 			Debug.Log(response.errorMessage);
 		}
 		else {
-			LobbyDailyAPIResponse temp = (LobbyDailyAPIResponse)response;
+			LobbyDailyAPIResponse apiResponse = (LobbyDailyAPIResponse)response;
 			// On error this is skipped, and the stored list keeps its previous contents.
-			StaticData.listRewardData = temp.rewardDailyLoginDataList;
+			StaticData.listRewardData = apiResponse.rewardDailyLoginDataList;
 			CreateListDailyLogin();
 		}
 	}
@@ -73,15 +73,15 @@ public class LobbyDaily : MonoBehaviour {
 		List<object> dailyLoginObj = responseObj["dailyLogin"] as List<object>;
 		for (int i = 0, count = dailyLoginObj.Count; i < count; i++) {
 			Dictionary<string, object> data = dailyLoginObj[i] as Dictionary<string, object>;
-			RewardDailyLoginData obj = new RewardDailyLoginData();
-			obj.rewardClaimFlag = APIUtility.GetBool(data, "isClaimed");
+			RewardDailyLoginData dailyReward = new RewardDailyLoginData();
+			dailyReward.rewardClaimFlag = APIUtility.GetBool(data, "isClaimed");
 			// The amount is formatted to text once here. Only this string reaches the rows and the
 			// popup.
-			obj.rewardStringValue = GlobalUtility.CurrencyFormater(APIUtility.GetLong(data, "dailyLoginValue"));
-			obj.currType = (EnumData.CurrencyType)APIUtility.GetInt(data, "chipTypeId");
-			obj.stackSize = 1;
+			dailyReward.rewardStringValue = GlobalUtility.CurrencyFormater(APIUtility.GetLong(data, "dailyLoginValue"));
+			dailyReward.currType = (EnumData.CurrencyType)APIUtility.GetInt(data, "chipTypeId");
+			dailyReward.stackSize = 1;
 
-			response.rewardDailyLoginDataList.Add(obj);
+			response.rewardDailyLoginDataList.Add(dailyReward);
 		}
 
 		return response;
