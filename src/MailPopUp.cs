@@ -178,15 +178,15 @@ public class MailPopUp : MonoBehaviour {
 			GlobalSystem.instance.SetPopupSingleBtnMultiLanguage(string.Empty, response.errorMessage, "btn_ok");
 		}
 		else {
-			SendMailAPIResponse tempData = (SendMailAPIResponse)response;
+			SendMailAPIResponse apiResponse = (SendMailAPIResponse)response;
 
 			// Status 9 ends with no message, and the write form stays open.
-			if (tempData.status == 9) {
+			if (apiResponse.status == 9) {
 				return;
 			}
 
 			// The form closes and the list reloads only when this popup is dismissed.
-			GlobalSystem.instance.SetPopupSingleBtnMultiLanguage(string.Empty, tempData.message, string.Empty, SendMailSuccessHideAndRefresh);
+			GlobalSystem.instance.SetPopupSingleBtnMultiLanguage(string.Empty, apiResponse.message, string.Empty, SendMailSuccessHideAndRefresh);
 		}
 	}
 	public APIResponse SendMailResponseParser(string jsonText) {
@@ -238,26 +238,26 @@ public class MailPopUp : MonoBehaviour {
 			GlobalSystem.instance.SetPopupSingleBtnMultiLanguage(string.Empty, response.errorMessage, "btn_ok");
 		}
 		else {
-			ClaimRewardAPIResponse tempData = (ClaimRewardAPIResponse)response;
+			ClaimRewardAPIResponse apiResponse = (ClaimRewardAPIResponse)response;
 			// Kept for UpdateFinalChip, which runs later when the result popup is dismissed.
-			claimData = tempData;
+			claimData = apiResponse;
 
 			// An empty message means success, so the amount and currency name are shown. A server
 			// message is shown as is instead. Both paths refresh on dismissal.
-			if (string.IsNullOrEmpty(tempData.message)) {
+			if (string.IsNullOrEmpty(apiResponse.message)) {
 				string currText = string.Empty;
 				// Currency ids 1, 2 and 3 get names. Any other id leaves the name blank.
-				if (tempData.currencyType == 1)
+				if (apiResponse.currencyType == 1)
 					currText = LanguageManager.instance.GetTranslationString("pokershop_silver");
-				else if (tempData.currencyType == 2)
+				else if (apiResponse.currencyType == 2)
 					currText = LanguageManager.instance.GetTranslationString("pokershop_gold");
-				else if (tempData.currencyType == 3)
+				else if (apiResponse.currencyType == 3)
 					currText = LanguageManager.instance.GetTranslationString("pokershop_diamond");
 
-				GlobalSystem.instance.SetPopupSingleBtnMultiLanguage(string.Empty, "mail_claim_succ", string.Empty, ClaimRewardSuccessHideAndRefresh, tempData.chipRewards.ToString(), currText);
+				GlobalSystem.instance.SetPopupSingleBtnMultiLanguage(string.Empty, "mail_claim_succ", string.Empty, ClaimRewardSuccessHideAndRefresh, apiResponse.chipRewards.ToString(), currText);
 			}
 			else {
-				GlobalSystem.instance.SetPopupSingleBtnMultiLanguage(string.Empty, tempData.message, string.Empty, ClaimRewardSuccessHideAndRefresh);
+				GlobalSystem.instance.SetPopupSingleBtnMultiLanguage(string.Empty, apiResponse.message, string.Empty, ClaimRewardSuccessHideAndRefresh);
 			}
 		}
 	}
