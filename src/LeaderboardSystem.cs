@@ -422,11 +422,11 @@ public class LeaderboardSystem : MonoBehaviour
 			switch (cType)
 			{
 				case CurrencyType.gold :
-					leaderboard.dataPokerPlayer.profileHighestWin = Mathf.RoundToInt((APIUtility.GetInt(dataHW, "pot") * GlobalUtility.CurrencyConverter(2, 1)));
+					leaderboard.dataPokerPlayer.profileHighestWin = Mathf.RoundToInt((APIUtility.GetInt(dataHW, "pot") * GlobalUtility.CurrencyConverter((int)CurrencyType.gold, (int)CurrencyType.silver)));
 				break;
 
 				case CurrencyType.diamond :
-					leaderboard.dataPokerPlayer.profileHighestWin = Mathf.RoundToInt((APIUtility.GetInt(dataHW, "pot") * GlobalUtility.CurrencyConverter(3, 1)));
+					leaderboard.dataPokerPlayer.profileHighestWin = Mathf.RoundToInt((APIUtility.GetInt(dataHW, "pot") * GlobalUtility.CurrencyConverter((int)CurrencyType.diamond, (int)CurrencyType.silver)));
 				break;
 
 				default :
@@ -464,11 +464,11 @@ public class LeaderboardSystem : MonoBehaviour
 			switch (cType)
 			{
 				case CurrencyType.gold :
-					leaderboard.dataPokerPlayer.profileHighestWin = Mathf.RoundToInt((APIUtility.GetInt(dataHW, "pot") * GlobalUtility.CurrencyConverter(2, 1)));
+					leaderboard.dataPokerPlayer.profileHighestWin = Mathf.RoundToInt((APIUtility.GetInt(dataHW, "pot") * GlobalUtility.CurrencyConverter((int)CurrencyType.gold, (int)CurrencyType.silver)));
 				break;
 
 				case CurrencyType.diamond :
-					leaderboard.dataPokerPlayer.profileHighestWin = Mathf.RoundToInt((APIUtility.GetInt(dataHW, "pot") * GlobalUtility.CurrencyConverter(3, 1)));
+					leaderboard.dataPokerPlayer.profileHighestWin = Mathf.RoundToInt((APIUtility.GetInt(dataHW, "pot") * GlobalUtility.CurrencyConverter((int)CurrencyType.diamond, (int)CurrencyType.silver)));
 				break;
 
 				default :
@@ -507,11 +507,11 @@ public class LeaderboardSystem : MonoBehaviour
 			switch (cType)
 			{
 				case CurrencyType.gold :
-					leaderboard.dataPokerPlayer.profileHighestWin = Mathf.RoundToInt((APIUtility.GetInt(dataHW, "pot") * GlobalUtility.CurrencyConverter(2, 1)));
+					leaderboard.dataPokerPlayer.profileHighestWin = Mathf.RoundToInt((APIUtility.GetInt(dataHW, "pot") * GlobalUtility.CurrencyConverter((int)CurrencyType.gold, (int)CurrencyType.silver)));
 				break;
 
 				case CurrencyType.diamond :
-					leaderboard.dataPokerPlayer.profileHighestWin = Mathf.RoundToInt((APIUtility.GetInt(dataHW, "pot") * GlobalUtility.CurrencyConverter(3, 1)));
+					leaderboard.dataPokerPlayer.profileHighestWin = Mathf.RoundToInt((APIUtility.GetInt(dataHW, "pot") * GlobalUtility.CurrencyConverter((int)CurrencyType.diamond, (int)CurrencyType.silver)));
 				break;
 
 				default :
