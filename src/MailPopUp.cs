@@ -247,11 +247,11 @@ public class MailPopUp : MonoBehaviour {
 			if (string.IsNullOrEmpty(apiResponse.message)) {
 				string currText = string.Empty;
 				// Currency ids 1, 2 and 3 get names. Any other id leaves the name blank.
-				if (apiResponse.currencyType == 1)
+				if (apiResponse.currencyType == (int)EnumData.CurrencyType.silver)
 					currText = LanguageManager.instance.GetTranslationString("pokershop_silver");
-				else if (apiResponse.currencyType == 2)
+				else if (apiResponse.currencyType == (int)EnumData.CurrencyType.gold)
 					currText = LanguageManager.instance.GetTranslationString("pokershop_gold");
-				else if (apiResponse.currencyType == 3)
+				else if (apiResponse.currencyType == (int)EnumData.CurrencyType.diamond)
 					currText = LanguageManager.instance.GetTranslationString("pokershop_diamond");
 
 				GlobalSystem.instance.SetPopupSingleBtnMultiLanguage(string.Empty, "mail_claim_succ", string.Empty, ClaimRewardSuccessHideAndRefresh, apiResponse.chipRewards.ToString(), currText);
@@ -281,13 +281,13 @@ public class MailPopUp : MonoBehaviour {
 		// Currency id n maps to listStaticCurrency[n-1], so id 3 maps to index 2. coinTotal
 		// replaces the balance rather than being added. Other ids change no balance, but the
 		// animation and sound still play.
-		if (claimData.currencyType == 3) {
+		if (claimData.currencyType == (int)EnumData.CurrencyType.diamond) {
 			StaticData.listStaticCurrency[2].value = claimData.coinTotal;
 		}
-		else if (claimData.currencyType == 2) {
+		else if (claimData.currencyType == (int)EnumData.CurrencyType.gold) {
 			StaticData.listStaticCurrency[1].value = claimData.coinTotal;
 		}
-		else if (claimData.currencyType == 1) {
+		else if (claimData.currencyType == (int)EnumData.CurrencyType.silver) {
 			StaticData.listStaticCurrency[0].value = claimData.coinTotal;
 		}
 
