@@ -61,7 +61,7 @@ public class MainSettingSystem : MonoBehaviour
 
 	public GameObject dummyTestLang;
 	public Text dummyTestLangText;
-	private string dummy;
+	private string lastContactSubject;
 	private bool m_bFinish;
 
 	//test
@@ -343,7 +343,7 @@ public class MainSettingSystem : MonoBehaviour
 	public void Btn_RedeemPaste()
 	{
 		GlobalSystem.instance.playSoundTap();
-		Debug.Log("PASTE REDEEM CODE... " + fieldRedeem.text + " copy " + dummy);
+		Debug.Log("PASTE REDEEM CODE... " + fieldRedeem.text + " copy " + lastContactSubject);
 
 		if (!string.IsNullOrEmpty(UniPasteBoard.GetClipBoardString()))
 		{
@@ -374,7 +374,7 @@ public class MainSettingSystem : MonoBehaviour
 		// Both subject and message are required; otherwise nothing is sent and the popup stays
 		// open.
 		if (!string.IsNullOrEmpty(fieldSubject.text) && !string.IsNullOrEmpty(fieldMessage.text)) {
-			dummy = fieldSubject.text;
+			lastContactSubject = fieldSubject.text;
 			GlobalSystem.instance.ShowLoadingRotation(true);
 
 			APIRequest request = new APIRequest();
