@@ -23,7 +23,7 @@ public class GameSelectionSystem : MonoBehaviour {
 		for(int i = 0; i < StaticData.listGameAvailableData.Count; i++) {
 
 			if(StaticData.listGameAvailableData[i].isAvailable) {
-				GameObject currentButton = Instantiate(prefabGameSelection) as GameObject;
+				GameObject currentButton = Instantiate(prefabGameSelection);
 				// SetParent keeps the world position by default, so the local transform is reset
 				// afterwards to sit the button at the parent's origin with unit scale.
 				currentButton.transform.SetParent(parentList);

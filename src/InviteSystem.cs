@@ -72,7 +72,7 @@ public class InviteSystem : MonoBehaviour {
 		ClearList();
 
 		for (int i = 0, imax = listInviteShow.Count; i < imax; i++) {
-			GameObject listObj = Instantiate(prefabListInvite) as GameObject;
+			GameObject listObj = Instantiate(prefabListInvite);
 			// The transform is reset after parenting so each row sits at zero offset and unit
 			// scale inside parentList.
 			listObj.transform.SetParent(parentList);

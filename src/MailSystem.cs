@@ -113,7 +113,7 @@ public class MailSystem : MonoBehaviour
 			// which row UpdateReadMail targets.
 			for (int mailIndex = 0; mailIndex < mailCount; mailIndex++)
 			{
-				mail = Instantiate(prefabMail) as GameObject;
+				mail = Instantiate(prefabMail);
 				mail.transform.SetParent(parentMail);
 				mail.transform.localPosition = Vector3.zero;
 				mail.transform.localEulerAngles = Vector3.zero;
