@@ -1237,11 +1237,9 @@ public class LobbySystem : MonoBehaviour
 			for (int m = 0, count2 = card.Count; m < count2; m++) {
 				Dictionary<string, object> cards = card[m] as Dictionary<string, object>;
 
-				int cardIdStore = 0;
-				cardIdStore = APIUtility.GetInt(cards, "card_id");
 				// Index i matches the card data just added, because exactly one entry is added per
 				// jackpotCard element.
-				response.jackpotData.jackpotCardDataList[i].cardID.Add(cardIdStore);
+				response.jackpotData.jackpotCardDataList[i].cardID.Add(APIUtility.GetInt(cards, "card_id"));
 			}
 		}
 		
@@ -1341,15 +1339,14 @@ public class LobbySystem : MonoBehaviour
 	public string CalculateBanTime(long duration)
 	{
 		string banTime = string.Empty;
-		long duration2 = duration;
 
-		long weekRemaining = duration2 / 604800;
-		long dayRemaining = duration2 / 86400;
-		long hourRemaining = duration2 / 3600;
-		long minuteRemaining = duration2 / 60;
-		// The compound %= also changes duration2. That is harmless here because every other
+		long weekRemaining = duration / 604800;
+		long dayRemaining = duration / 86400;
+		long hourRemaining = duration / 3600;
+		long minuteRemaining = duration / 60;
+		// The compound %= also changes duration. That is harmless here because every other
 		// quotient was computed before this line.
-		long secondRemaining = duration2 %= 60;
+		long secondRemaining = duration %= 60;
 
 		if (weekRemaining > 0 && dayRemaining % 7 > 0) {
 			banTime = weekRemaining.ToString() + " week(s) and " + (dayRemaining % 7).ToString() + " day(s)";
