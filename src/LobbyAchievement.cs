@@ -69,7 +69,7 @@ public class LobbyAchievement : MonoBehaviour
 		int count = listGameObj.Count;
 		for (int i = 0; i < count; i++)
 		{
-			Destroy(listGameObj[i] as Object);
+			Destroy(listGameObj[i]);
 		}
 		
 		listGameObj.Clear();
@@ -85,7 +85,7 @@ public class LobbyAchievement : MonoBehaviour
 		GameObject pr = GameObject.Find ("Panel Reward(Clone)");
 		if (pr) {
 			Debug.Log ("name : " + pr.name);
-			Destroy (pr as Object);
+			Destroy (pr);
 		} else {
 			Debug.Log ("panel reward not found");
 		}
@@ -107,7 +107,7 @@ public class LobbyAchievement : MonoBehaviour
 
 			if (StaticData.listAchievementDataTitle[i].hasTitle == true) {
 
-				GameObject obj = Instantiate(achievementTitlePrefab) as GameObject;
+				GameObject obj = Instantiate(achievementTitlePrefab);
 				// Parented first, then position, rotation and scale are reset to identity, so the
 				// row takes its layout from achievementParent and not from where the prefab was
 				// spawned.
@@ -144,7 +144,7 @@ public class LobbyAchievement : MonoBehaviour
 
 			if (StaticData.listAchievementDataCoins[i].hasTitle == false) {
 
-				GameObject obj = Instantiate(achievementCoinsPrefab) as GameObject;
+				GameObject obj = Instantiate(achievementCoinsPrefab);
 				obj.transform.SetParent(achievementParent);
 				obj.transform.localPosition = Vector3.zero;
 				obj.transform.localEulerAngles = Vector3.zero;
@@ -422,7 +422,7 @@ public class LobbyAchievement : MonoBehaviour
 	{
 		GameObject pr = GameObject.Find ("Panel Reward(Clone)");
 		if (pr) {
-			Destroy (pr as Object);
+			Destroy (pr);
 		}
 
 		panelReward.SetActive (true);
