@@ -67,7 +67,7 @@ public class ListAchievementCoins : MonoBehaviour {
 	/// </summary>
 	void createPanelReward(){
 		removePanelReward();
-		GameObject popReward = (GameObject)Instantiate (panelRewardPrefab);
+		GameObject popReward = Instantiate (panelRewardPrefab);
 		Debug.Log (panelRewardParent);
 		if (!panelRewardParent) {
 			panelRewardParent = GameObject.Find ("Panel Reward Container").transform;

@@ -76,7 +76,7 @@ public class PlayerProfileCustomizeSystem : MonoBehaviour
 
         for (int a = 0; a < jumlah; a++)
         {
-            gameObj = Instantiate(prefabListFrame) as GameObject;
+            gameObj = Instantiate(prefabListFrame);
             gameObj.transform.SetParent(parentListFrame);
             // Resetting local position, rotation and scale after SetParent keeps each row at the
             // parent's own scale rather than one carried over from world space.
@@ -145,7 +145,7 @@ public class PlayerProfileCustomizeSystem : MonoBehaviour
 
         for (int a = 0; a < jumlah; a++)
         {
-            gameObj = Instantiate(prefabListTitle) as GameObject;
+            gameObj = Instantiate(prefabListTitle);
             gameObj.transform.SetParent(parentListTitle);
             gameObj.transform.localPosition = Vector3.zero;
             gameObj.transform.localEulerAngles = Vector3.zero;
@@ -165,7 +165,7 @@ public class PlayerProfileCustomizeSystem : MonoBehaviour
 
         for (int a = 0; a < jumlah; a++)
         {
-            gameObj = Instantiate(prefabListDealer) as GameObject;
+            gameObj = Instantiate(prefabListDealer);
             gameObj.transform.SetParent(parentListDealer);
             gameObj.transform.localPosition = Vector3.zero;
             gameObj.transform.localEulerAngles = Vector3.zero;
@@ -185,7 +185,7 @@ public class PlayerProfileCustomizeSystem : MonoBehaviour
 
         for (int a = 0; a < jumlah; a++)
         {
-            gameObj = Instantiate(prefabListTable) as GameObject;
+            gameObj = Instantiate(prefabListTable);
             gameObj.transform.SetParent(parentListTable);
             gameObj.transform.localPosition = Vector3.zero;
             gameObj.transform.localEulerAngles = Vector3.zero;

@@ -57,7 +57,7 @@ public class PlayerProfileHistorySystem : MonoBehaviour
         // With zero records the loop starts at -1 and adds no rows.
         for (int a = jumlah-1; a >= 0; a--)
         {
-            gameObj = Instantiate(prefabHistoryAction) as GameObject;
+            gameObj = Instantiate(prefabHistoryAction);
             gameObj.transform.SetParent(parentHistoryAction);
             gameObj.transform.localPosition = Vector3.zero;
             gameObj.transform.localEulerAngles = Vector3.zero;
@@ -68,7 +68,7 @@ public class PlayerProfileHistorySystem : MonoBehaviour
 
         for (int b = 0; b < jumlah2; b++)
         {
-            gameObj2 = Instantiate(prefabHistoryEmoticon) as GameObject;
+            gameObj2 = Instantiate(prefabHistoryEmoticon);
             gameObj2.transform.SetParent(parentHistoryEmoticon);
             gameObj2.transform.localPosition = Vector3.zero;
             gameObj2.transform.localEulerAngles = Vector3.zero;
@@ -91,7 +91,7 @@ public class PlayerProfileHistorySystem : MonoBehaviour
 
         for (int a = jumlah - 1; a >= 0; a--)
         {
-            gameObj = Instantiate(prefabHistoryAction) as GameObject;
+            gameObj = Instantiate(prefabHistoryAction);
             gameObj.transform.SetParent(parentHistoryAction);
             gameObj.transform.localPosition = Vector3.zero;
             gameObj.transform.localEulerAngles = Vector3.zero;
@@ -114,7 +114,7 @@ public class PlayerProfileHistorySystem : MonoBehaviour
 
         for (int a = 0; a < jumlah; a++)
         {
-            gameObj = Instantiate(prefabHistoryEmoticon) as GameObject;
+            gameObj = Instantiate(prefabHistoryEmoticon);
             gameObj.transform.SetParent(parentHistoryEmoticon);
             gameObj.transform.localPosition = Vector3.zero;
             gameObj.transform.localEulerAngles = Vector3.zero;
