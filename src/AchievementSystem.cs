@@ -254,7 +254,7 @@ public class AchievementSystem : MonoBehaviour
             int _idx1 = StaticData.listAchievementDataTitle.Count;
             int _idx2 = StaticData.listAchievementDataCoins.Count;
 
-            int j = 0;
+            int clearedCount = 0;
 
             for (int i = 0; i < StaticData.listAchievementDataTitle.Count; i++)
             {
@@ -262,7 +262,7 @@ public class AchievementSystem : MonoBehaviour
 
                 if(data.achievementStatusState == EnumData.AchievementStatusState.cleared)
                 {
-                    j++;
+                    clearedCount++;
                 }
             }
 
@@ -272,11 +272,11 @@ public class AchievementSystem : MonoBehaviour
 
                 if (data.achievementStatusState == EnumData.AchievementStatusState.cleared)
                 {
-                    j++;
+                    clearedCount++;
                 }
             }
 
-            if(j > 0)
+            if(clearedCount > 0)
             {
                 StaticData.statusAchievement = true;
             }
