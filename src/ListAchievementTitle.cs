@@ -55,10 +55,10 @@ public class ListAchievementTitle : MonoBehaviour {
     public void btnListAchievementTitle () {
         // GameObject.Find only returns active objects, so this hides an active object named
         // exactly "Panel Reward" but never reaches a clone.
-        GameObject temp = GameObject.Find("Panel Reward");
-        if(temp)
+        GameObject oldPopup = GameObject.Find("Panel Reward");
+        if(oldPopup)
         {
-            temp.SetActive(false);
+            oldPopup.SetActive(false);
         }
         createPanelReward();
     }
@@ -77,10 +77,10 @@ public class ListAchievementTitle : MonoBehaviour {
     void RemovePanelReward () {
         // Only one clone is removed, so at most one instantiated reward panel is expected to exist
         // at a time.
-        GameObject temp = GameObject.Find("Panel Reward(Clone)");
-        if (temp)
+        GameObject oldClone = GameObject.Find("Panel Reward(Clone)");
+        if (oldClone)
         {
-            Destroy(temp);
+            Destroy(oldClone);
         }
         else
         {
