@@ -92,7 +92,7 @@ public class PokerIngameProfile : MonoBehaviour {
 			count = StaticData.listTopGift.Count;
 			for(int n = 0; n < count; n++)
 			{
-				temp = Instantiate(prefabEmot) as GameObject;
+				temp = Instantiate(prefabEmot);
 				temp.transform.SetParent(parentEmot);
 				temp.transform.localPosition = Vector3.zero;
 				temp.transform.localEulerAngles = Vector3.zero;

@@ -78,7 +78,7 @@ public class PokerIngameShop : MonoBehaviour {
 		for(int n = 0; n < count; n++)
 		{
 			SKUData temp = StaticData.listSKU[n];
-			GameObject tempGO = Instantiate(prefabBuyChip) as GameObject;
+			GameObject tempGO = Instantiate(prefabBuyChip);
 			tempGO.transform.SetParent(parentList);
 			tempGO.transform.localPosition = Vector3.zero;
 			tempGO.transform.localEulerAngles = Vector3.zero;

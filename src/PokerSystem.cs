@@ -585,7 +585,7 @@ public class PokerSystem : MonoBehaviour
         for (int i = 0; i < count; ++i)
         {
             GameObject newPlayer;
-            newPlayer = (GameObject)Instantiate(prefabPlayer);
+            newPlayer = Instantiate(prefabPlayer);
             newPlayer.transform.SetParent(listParentSeat[i]);
             newPlayer.transform.localPosition = Vector3.zero;
             newPlayer.transform.localEulerAngles = Vector3.zero;
@@ -864,7 +864,7 @@ public class PokerSystem : MonoBehaviour
     public void ShowOtherPlayerJackpot(int indexSeat)
     {
         GameObject newObj = null;
-        newObj = (GameObject)Instantiate(prefabJackpotEffect);
+        newObj = Instantiate(prefabJackpotEffect);
         newObj.transform.SetParent(parentEffectWinner);
         newObj.transform.localPosition = listParentWinEffect[indexSeat].localPosition;
         newObj.transform.localEulerAngles = listParentWinEffect[indexSeat].localEulerAngles;
@@ -875,7 +875,7 @@ public class PokerSystem : MonoBehaviour
     public void ShowOtherPlayerWin(int indexSeat)
     {
         GameObject newObj = null;
-        newObj = (GameObject)Instantiate(prefabSmallWinner);
+        newObj = Instantiate(prefabSmallWinner);
         newObj.transform.SetParent(parentEffectWinner);
         newObj.transform.localPosition = listParentWinEffect[indexSeat].localPosition;
         newObj.transform.localEulerAngles = listParentWinEffect[indexSeat].localEulerAngles;
@@ -893,7 +893,7 @@ public class PokerSystem : MonoBehaviour
         emotData = emot;
 
         GameObject go = AssetManager.instance.LoadPrefab(emotData.keywordPrefab);
-        GameObject newEffect = (GameObject)Instantiate(go);
+        GameObject newEffect = Instantiate(go);
 
         newEffect.transform.SetParent(parentEffectEmot);
         newEffect.transform.localPosition = Vector3.zero;

@@ -139,7 +139,7 @@ public class SitAndGoLobbySystem : MonoBehaviour
 	void CreateListTable (List<GameTableData> listTable)
 	{
 		for (int i = 0; listTable != null && i < listTable.Count; i++) {
-			GameObject table = Instantiate (prefabTable) as GameObject;
+			GameObject table = Instantiate (prefabTable);
 			table.transform.SetParent (parentTable);
 			table.transform.localScale = Vector3.one;
 			table.GetComponent<ListRegular> ().Init (listTable [i], SelectTable);

@@ -79,7 +79,7 @@ public class TableSelectRegularSystem : MonoBehaviour
 
     GameObject CreateRow(GameObject prefab, Transform parent)
     {
-        GameObject row = Instantiate(prefab) as GameObject;
+        GameObject row = Instantiate(prefab);
         row.transform.SetParent(parent);
         row.transform.localScale = Vector3.one;
         return row;
