@@ -2533,11 +2533,11 @@ public class PokerGameplaySocketManager : MonoBehaviour
 		data["seatPosition"] = seatPosition.ToString();
 		// Action 4 is sent with a value of 0 for the target player's id. This message bypasses
 		// SendDataViaSocket, so no session id is added.
-		data["action"] = 4.ToString();
+		data["action"] = ((int)EnumData.PokerPlayerActionType.fold).ToString();
 		data["value"] = "0";
 		data["gameId"] = gameId;
 		data["playerId"] = yourPlayerId.ToString();
-		data["originalAction"] = 4.ToString();
+		data["originalAction"] = ((int)EnumData.PokerPlayerActionType.fold).ToString();
 		data["additionValue"] = "0";
 		data["actionNumber"] = pokerGameplay.ActionNumber.ToString();
 		data["token"] = token;

@@ -1906,35 +1906,35 @@ public class PokerSystem : MonoBehaviour
     public void BtnManualCall()
     {
         GlobalSystem.instance.playSoundTap();
-        PokerGameplaySocketManager.instance.setActionType(2);
+        PokerGameplaySocketManager.instance.setActionType((int)EnumData.PokerPlayerActionType.call);
         PokerGameplaySocketManager.instance.SendAction(EnumData.PokerPlayerActionType.call, 0);
     }
 
     public void BtnManualCheck()
     {
         GlobalSystem.instance.playSoundTap();
-        PokerGameplaySocketManager.instance.setActionType(1);
+        PokerGameplaySocketManager.instance.setActionType((int)EnumData.PokerPlayerActionType.check);
         PokerGameplaySocketManager.instance.SendAction(EnumData.PokerPlayerActionType.check, 0);
     }
 
     public void BtnManualFold()
     {
         GlobalSystem.instance.playSoundTap();
-        PokerGameplaySocketManager.instance.setActionType(4);
+        PokerGameplaySocketManager.instance.setActionType((int)EnumData.PokerPlayerActionType.fold);
         PokerGameplaySocketManager.instance.SendAction(EnumData.PokerPlayerActionType.fold, 0);
     }
 
     public void BtnManualAllin()
     {
         GlobalSystem.instance.playSoundTap();
-        PokerGameplaySocketManager.instance.setActionType(5);
+        PokerGameplaySocketManager.instance.setActionType((int)EnumData.PokerPlayerActionType.all_in);
         PokerGameplaySocketManager.instance.SendAction(EnumData.PokerPlayerActionType.all_in, 0);
     }
 
     public void BtnRaiseConfirm()
     {
         GlobalSystem.instance.playSoundTap();
-        PokerGameplaySocketManager.instance.setActionType(3);
+        PokerGameplaySocketManager.instance.setActionType((int)EnumData.PokerPlayerActionType.raise);
 
         long newRaise = PokerGamePlaySystem.instance.GetRaiseValue(scrollRaise.value);
         PokerGameplaySocketManager.instance.SendAction(EnumData.PokerPlayerActionType.raise, newRaise);
