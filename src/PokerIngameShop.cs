@@ -175,7 +175,7 @@ public class PokerIngameShop : MonoBehaviour {
 	/// </summary>
 	public void BtnClose()
 	{
-		ToggleShopSetup(1);
+		ToggleShopSetup((int)EnumData.CurrencyType.silver);
 		ResetShopFrame();
 		togSilver.isOn = true;
 		frameBuyChip.SetActive(true);

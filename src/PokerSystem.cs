@@ -1313,15 +1313,15 @@ public class PokerSystem : MonoBehaviour
         {
             case EnumData.CurrencyType.silver:
                 shop.togSilver.isOn = true;
-                shop.ToggleHandler(1);
+                shop.ToggleHandler((int)EnumData.CurrencyType.silver);
                 break;
             case EnumData.CurrencyType.gold:
                 shop.togGold.isOn = true;
-                shop.ToggleHandler(2);
+                shop.ToggleHandler((int)EnumData.CurrencyType.gold);
                 break;
             case EnumData.CurrencyType.diamond:
                 shop.togDiamond.isOn = true;
-                shop.ToggleHandler(3);
+                shop.ToggleHandler((int)EnumData.CurrencyType.diamond);
                 break;
         }
     }
