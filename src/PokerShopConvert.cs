@@ -84,8 +84,8 @@ public class PokerShopConvert : MonoBehaviour {
 	/// always the other two IDs in ascending order. Any other value leaves the previous state
 	/// unchanged.
 	/// </summary>
-	public void Init(int i){
-		switch (i) {
+	public void Init(int currencyId){
+		switch (currencyId) {
 		case 1:
 			ResetConvert ();
 			originID = 1;
