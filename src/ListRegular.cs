@@ -32,10 +32,10 @@ public class ListRegular : MonoBehaviour {
         GlobalSystem.instance.playSoundTap();
         // Fee currency ids are 1-based while listStaticCurrency is 0-based, so id 1 reads element
         // 0. An id of 0 would index -1.
-        int spriteIndex = (int)dataTable.feeCurrencyId - 1;
+        int currencyIndex = (int)dataTable.feeCurrencyId - 1;
         // Affordability is compared against the buy-in only; the result goes to the caller rather
         // than blocking the selection.
-        if(StaticData.listStaticCurrency[spriteIndex].value >= dataTable.buy_In)
+        if(StaticData.listStaticCurrency[currencyIndex].value >= dataTable.buy_In)
         {
             isSuccess = true;
         }
