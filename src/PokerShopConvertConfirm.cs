@@ -52,8 +52,8 @@ public class PokerShopConvertConfirm : MonoBehaviour {
 		txtChipOrigin.text = GlobalUtility.CurrencyFormater((long)valueOrigin);
 		var real = ratio * valueOrigin;
 		floorResult = Mathf.FloorToInt (real);
-		float value = (int)valueOrigin - (int)((1/ratio)*floorResult);
-		Debug.Log("ORIGIN:"+valueOrigin + " Real: " + real + " Floor: " + floorResult + " Value: " + value);
+		float remainder = (int)valueOrigin - (int)((1/ratio)*floorResult);
+		Debug.Log("ORIGIN:"+valueOrigin + " Real: " + real + " Floor: " + floorResult + " Value: " + remainder);
 		txtChipValue1.text = GlobalUtility.CurrencyFormater (floorResult); 
 			chipResult2.enabled = true;
 			txtChipValue2.enabled = true;
@@ -61,8 +61,8 @@ public class PokerShopConvertConfirm : MonoBehaviour {
 				// The second line always shows the remainder in the origin chip sprite, so
 				// chipOrigin must be set before this runs.
 				chipResult2.sprite = chipOrigin.sprite;
-				Debug.Log("remainning : " + value);
-				txtChipValue2.text = GlobalUtility.CurrencyFormater ((int)value);
+				Debug.Log("remainning : " + remainder);
+				txtChipValue2.text = GlobalUtility.CurrencyFormater ((int)remainder);
 	}
 	void convertFail(){
 		popFail.SetActive(true);
