@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class EmotInvokeDestroy : MonoBehaviour {
-    int i = 1;
+    int countdown = 1;
 	// Use this for initialization
 	void Start () {
         InvokeRepeating("TimerDown", 1, 1);
@@ -9,9 +9,9 @@ public class EmotInvokeDestroy : MonoBehaviour {
 	
 	void TimerDown()
     {
-        if(i > 0)
+        if(countdown > 0)
         {
-            i--;
+            countdown--;
         }
         else
         {
