@@ -55,7 +55,7 @@ public class SitAndGoTableSelectionPopup : MonoBehaviour
 	{
 		sagData = data;
 		callback = act;
-		var title = string.Empty;
+		var valueText = string.Empty;
 
 		txtConfirmTitle.text = sagData.zoneName;
 
@@ -64,23 +64,23 @@ public class SitAndGoTableSelectionPopup : MonoBehaviour
 			// The stack size goes down with rank: 3 chips for the first reward, 2, then 1.
 			// sagData.listRewards must hold at least as many entries as listConfirmReward.
 			GlobalSystem.instance.SpriteStackChipFormatter (listConfirmReward [i].imgChip, 3 - i, sagData.rewardCurrencyId);
-			title = sagData.listRewards [i];
-			listConfirmReward [i].txtReward.text = GlobalUtility.ColorTextConverter (EnumData.ColorTextType.gold, title);
+			valueText = sagData.listRewards [i];
+			listConfirmReward [i].txtReward.text = GlobalUtility.ColorTextConverter (EnumData.ColorTextType.gold, valueText);
 		}
 
-		title = GlobalUtility.CurrencyFormater (sagData.blind_Small);
-		txtConfirmSmallBlind.text = GlobalUtility.ColorTextConverter (EnumData.ColorTextType.white, title);
-		title = GlobalUtility.CurrencyFormater (sagData.fee_join);
-		txtConfirmRegistrationFee.text = GlobalUtility.ColorTextConverter (EnumData.ColorTextType.white, title);
-		title = GlobalUtility.CurrencyFormater (sagData.fee_service);
-		txtConfirmServiceFee.text = GlobalUtility.ColorTextConverter (EnumData.ColorTextType.white, title);
+		valueText = GlobalUtility.CurrencyFormater (sagData.blind_Small);
+		txtConfirmSmallBlind.text = GlobalUtility.ColorTextConverter (EnumData.ColorTextType.white, valueText);
+		valueText = GlobalUtility.CurrencyFormater (sagData.fee_join);
+		txtConfirmRegistrationFee.text = GlobalUtility.ColorTextConverter (EnumData.ColorTextType.white, valueText);
+		valueText = GlobalUtility.CurrencyFormater (sagData.fee_service);
+		txtConfirmServiceFee.text = GlobalUtility.ColorTextConverter (EnumData.ColorTextType.white, valueText);
 
 		size = listConfirmCurrentChip.Count;
 		for (int i = 0; i < size; i++) {
 			// Chip row i reads StaticData.listStaticCurrency[i], so both lists must be in the same
 			// currency order and that list at least as long.
-			title = "" + GlobalUtility.CurrencyFormater (StaticData.listStaticCurrency [i].value);
-			listConfirmCurrentChip [i].txtChip.text = GlobalUtility.ColorTextConverter (EnumData.ColorTextType.white, title);
+			valueText = "" + GlobalUtility.CurrencyFormater (StaticData.listStaticCurrency [i].value);
+			listConfirmCurrentChip [i].txtChip.text = GlobalUtility.ColorTextConverter (EnumData.ColorTextType.white, valueText);
 		}
 
 		SetOverlay (true);
