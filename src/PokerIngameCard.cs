@@ -68,9 +68,9 @@ public class PokerIngameCard : MonoBehaviour {
         // One card is created per container, so listCardContainer must hold every index used with
         // index + 7.
         for (int i = 0, count = listCardContainer.Count; i < count ; i++) {
-            GameObject gObje = Instantiate(prefabCard);
-            gObje.transform.SetParent(cardParent);
-            listCard.Add(gObje);
+            GameObject card = Instantiate(prefabCard);
+            card.transform.SetParent(cardParent);
+            listCard.Add(card);
         }
         ResetAllCard();
         // When reconnecting, the game system is told the cards exist so it can place them without
