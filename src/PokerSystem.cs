@@ -1628,8 +1628,7 @@ public class PokerSystem : MonoBehaviour
     /// </summary>
     private void ManageHistoryCapacity()
     {
-        int valHis = listHistory.Count;
-        if (valHis > 30)
+        if (listHistory.Count > 30)
         {
             Destroy(listHistory[0]);
             listHistory.RemoveAt(0);
