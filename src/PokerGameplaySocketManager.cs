@@ -452,8 +452,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
                 {
                     seatPosition = aux.seatPosition;
                     pokerGameplay.isSit = true;
-                    long chip = playerChips;
-                    pokerGameplay.SetPlayerChip(chip);
+                    pokerGameplay.SetPlayerChip(playerChips);
 
                     PokerGamePlaySystem.instance.clearNonFoldedPlayers();
                     for (int x = 0; x < playingPlayerDataList.Count; x++)
@@ -762,8 +761,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 					
 					seatPosition = aux.seatPosition;
 					pokerGameplay.isSit = true;
-					long chip = playerChips;
-					pokerGameplay.SetPlayerChip(chip);
+					pokerGameplay.SetPlayerChip(playerChips);
 					
 					PokerGamePlaySystem.instance.clearNonFoldedPlayers();
 					for (int x = 0; x < playingPlayerDataList.Count; x++)
@@ -1169,13 +1167,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 
     private long GetPot(Dictionary<string, object> gameData)
 	{
-		long pot = 0;
-
-		long potTemp = APIUtility.GetLong(gameData, "pot");
-		
-		pot = potTemp;
-
-		return pot;
+		return APIUtility.GetLong(gameData, "pot");
 	}
 
 
@@ -2079,8 +2071,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 				{
 					seatPosition = aux.seatPosition;
 					pokerGameplay.isSit = true;
-					long chip = playerChips;
-					pokerGameplay.SetPlayerChip(chip);
+					pokerGameplay.SetPlayerChip(playerChips);
 
                     PokerGamePlaySystem.instance.clearNonFoldedPlayers();
                     for (int x = 0; x < playingPlayerDataList.Count; x++)
@@ -2202,8 +2193,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 					UpdateJackpot();
 					// A newly seated player's chips come from the buy-in in the reply, not from
 					// the seat list.
-					long chip = buyIn;
-					pokerGameplay.SetPlayerChip(chip);
+					pokerGameplay.SetPlayerChip(buyIn);
 
                     pokerUI.SetAllPlayerCardHide();
                     pokerUI.SetGlobalChipAnimation();
@@ -2528,7 +2518,6 @@ public class PokerGameplaySocketManager : MonoBehaviour
 		}
 
 		Debug.Log("SEND OTHER PLAYER ACTION");
-		int yourPlayerId = targetPlayerId;
 		Dictionary<string, string> data = new Dictionary<string, string>();
 		data["seatPosition"] = seatPosition.ToString();
 		// Action 4 is sent with a value of 0 for the target player's id. This message bypasses
@@ -2536,7 +2525,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 		data["action"] = ((int)EnumData.PokerPlayerActionType.fold).ToString();
 		data["value"] = "0";
 		data["gameId"] = gameId;
-		data["playerId"] = yourPlayerId.ToString();
+		data["playerId"] = targetPlayerId.ToString();
 		data["originalAction"] = ((int)EnumData.PokerPlayerActionType.fold).ToString();
 		data["additionValue"] = "0";
 		data["actionNumber"] = pokerGameplay.ActionNumber.ToString();
@@ -3227,12 +3216,9 @@ public class PokerGameplaySocketManager : MonoBehaviour
             for (int x = jsonJackpotCardIDList.Count, y = 0; y < x; y++)
             {
                 Dictionary<string, object> tempJackpotCardIDData = jsonJackpotCardIDList[y] as Dictionary<string, object>;
-                int tempId = 0;
-
-                tempId = APIUtility.GetInt(tempJackpotCardIDData, "card_id");
                 // Card ids are added to the entry added just above, at the same index i, because
                 // entries are added in order.
-                apiResponse.jackpotData.jackpotCardDataList[i].cardID.Add(tempId);
+                apiResponse.jackpotData.jackpotCardDataList[i].cardID.Add(APIUtility.GetInt(tempJackpotCardIDData, "card_id"));
             }
         }
 
