@@ -425,16 +425,16 @@ public class PokerGameplaySocketManager : MonoBehaviour
         pokerGameplay.isPlaying = true;
         pokerUI.txtGameID.text = gameId.ToString();
 
-        PokerPlayerData aux = null;
+        PokerPlayerData localPlayer = null;
 
         for (int i = 0; i < playingPlayerDataList.Count; i++)
         {
             if (StaticData.playerId == playingPlayerDataList[i].playerID)
             {
-                aux = playingPlayerDataList[i];
+                localPlayer = playingPlayerDataList[i];
                 playerChips = playingPlayerDataList[i].playerChips;
-                playerCard1 = aux.card1;
-                playerCard2 = aux.card2;
+                playerCard1 = localPlayer.card1;
+                playerCard2 = localPlayer.card2;
             }
         }
 
@@ -446,11 +446,11 @@ public class PokerGameplaySocketManager : MonoBehaviour
         // seated, so a repeated reconnect event does not reset the seat or chips.
         if (!pokerGameplay.isSit)
         {
-            if (aux != null)
+            if (localPlayer != null)
             {
                 if (!pokerGameplay.isSit)
                 {
-                    seatPosition = aux.seatPosition;
+                    seatPosition = localPlayer.seatPosition;
                     pokerGameplay.isSit = true;
                     pokerGameplay.SetPlayerChip(playerChips);
 
@@ -509,7 +509,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
                     PokerGamePlaySystem.instance.SetPlayerHoleCard(playerCard1, playerCard2);
 
                     pokerUI.SetUIStandUpCondition(false);
-                    pokerUI.SetPlayerMenuInit(aux);
+                    pokerUI.SetPlayerMenuInit(localPlayer);
                 }
             }
         }
@@ -727,22 +727,22 @@ public class PokerGameplaySocketManager : MonoBehaviour
 		pokerGameplay.isPlaying = true;
 		pokerUI.txtGameID.text = gameId.ToString ();
 		
-		PokerPlayerData aux = null;
+		PokerPlayerData localPlayer = null;
 
 		for (int i = 0; i < playingPlayerDataList.Count; i++)
 		{
 			if(StaticData.playerId == playingPlayerDataList[i].playerID)
 			{
-				aux = playingPlayerDataList[i];
+				localPlayer = playingPlayerDataList[i];
 				playerChips = playingPlayerDataList[i].playerChips;
-				playerCard1 = aux.card1;
-				playerCard2 = aux.card2;
+				playerCard1 = localPlayer.card1;
+				playerCard2 = localPlayer.card2;
 			}
 		}
 		
 		if(!pokerGameplay.isSit)
 		{
-			if(aux != null)
+			if(localPlayer != null)
 			{
 				if(!pokerGameplay.isSit)
 				{
@@ -759,7 +759,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 						return;
 					}
 					
-					seatPosition = aux.seatPosition;
+					seatPosition = localPlayer.seatPosition;
 					pokerGameplay.isSit = true;
 					pokerGameplay.SetPlayerChip(playerChips);
 					
@@ -813,7 +813,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 					PokerGamePlaySystem.instance.SetPlayerHoleCard(playerCard1, playerCard2);
 					
 					pokerUI.SetUIStandUpCondition(false);
-					pokerUI.SetPlayerMenuInit(aux);
+					pokerUI.SetPlayerMenuInit(localPlayer);
 				}
 			}
 
@@ -2050,26 +2050,26 @@ public class PokerGameplaySocketManager : MonoBehaviour
 		
 		pokerUI.txtGameID.text = gameId.ToString();
 		
-		PokerPlayerData aux = null;
+		PokerPlayerData localPlayer = null;
 
 		for (int i = 0; i < playingPlayerDataList.Count; i++)
 		{
 			if(StaticData.playerId == playingPlayerDataList[i].playerID)
 			{
-				aux = playingPlayerDataList[i];
+				localPlayer = playingPlayerDataList[i];
 				playerChips = playingPlayerDataList[i].playerChips;
-				playerCard1 = aux.card1;
-				playerCard2 = aux.card2;
+				playerCard1 = localPlayer.card1;
+				playerCard2 = localPlayer.card2;
 			}
 		}
 		
 		if(!pokerGameplay.isSit)
 		{
-			if(aux != null)
+			if(localPlayer != null)
 			{
 				if(!pokerGameplay.isSit)
 				{
-					seatPosition = aux.seatPosition;
+					seatPosition = localPlayer.seatPosition;
 					pokerGameplay.isSit = true;
 					pokerGameplay.SetPlayerChip(playerChips);
 
@@ -2087,7 +2087,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 					pokerUI.SetPlayerCard(null, null);
 					pokerUI.SetGlobalChipAnimation();
                     pokerUI.SetUIStandUpCondition(false);
-                    pokerUI.SetPlayerMenuInit(aux);
+                    pokerUI.SetPlayerMenuInit(localPlayer);
                     
 				}
 			}
@@ -2161,19 +2161,19 @@ public class PokerGameplaySocketManager : MonoBehaviour
 		playingPlayersGlobal = GetPlayingPlayerData(data);
 
 		dataPlayer = playingPlayerDataList;
-		PokerPlayerData aux = null;
+		PokerPlayerData localPlayer = null;
 
 		for (int i = 0; i < playingPlayerDataList.Count; i++)
 		{
 			if(StaticData.playerId == playingPlayerDataList[i].playerID)
 			{
-				aux = playingPlayerDataList[i];
+				localPlayer = playingPlayerDataList[i];
 			}
 		}
 
 		if(!pokerGameplay.isSit)
 		{
-			if(aux != null)
+			if(localPlayer != null)
 			{
 				if(!pokerGameplay.isSit)
 				{
@@ -2188,7 +2188,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
                         return;
                     }
 
-                    seatPosition = aux.seatPosition;
+                    seatPosition = localPlayer.seatPosition;
 					pokerGameplay.isSit = true;
 					UpdateJackpot();
 					// A newly seated player's chips come from the buy-in in the reply, not from
@@ -2200,7 +2200,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 					pokerUI.HideActionMenu();
 					pokerUI.SetPlayerCard(null, null);
                     pokerUI.SetUIStandUpCondition(false);
-                    pokerUI.SetPlayerMenuInit(aux);
+                    pokerUI.SetPlayerMenuInit(localPlayer);
                 }
 			}
 
