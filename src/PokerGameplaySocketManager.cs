@@ -2287,16 +2287,16 @@ public class PokerGameplaySocketManager : MonoBehaviour
 			return;
 		}
 
-        int totalChip = 0;
+        int playersWithChips = 0;
         for(int i=0; i < dataPlayer.Count; i++)
         {
             if(dataPlayer[i].playerChips != 0)
             {
-                totalChip++;
+                playersWithChips++;
             }
         }
 
-		if(gameState == 1 && totalChip < 2)
+		if(gameState == 1 && playersWithChips < 2)
 		{
 			return;
 		}
@@ -2848,16 +2848,16 @@ public class PokerGameplaySocketManager : MonoBehaviour
 		token = APIUtility.GetString(data, "token");
 		string winnerName = string.Empty;
 		List<int> winnerIdList = new List<int>();
-		int dp = 0;
+		int winnerCount = 0;
 		int count = 0;
-		// The loop goes through every item in winnerList, but dp counts only the items that are
+		// The loop goes through every item in winnerList, but winnerCount counts only the items that are
 		// not null. A null entry makes count run past the end and throws.
-		while ( dp < winnerList.Count)
+		while ( winnerCount < winnerList.Count)
 		{
 			object listData = winnerList[0 + count];
 			if (listData != null)
 			{
-				dp++;
+				winnerCount++;
 				Dictionary<string, object> winnerData = listData as Dictionary<string, object>;
 				int playerId = APIUtility.GetInt (winnerData, "playerId");				
 				long winningPot = APIUtility.GetLong(winnerData, "win");
