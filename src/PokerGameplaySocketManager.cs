@@ -900,11 +900,11 @@ public class PokerGameplaySocketManager : MonoBehaviour
 		
 		Debug.Log("Show Winner New: " + e.data.ToString());
         string dataString = e.data.ToString();
-        Dictionary<string, object> dataz = Json.Deserialize(dataString) as Dictionary<string, object>;
+        Dictionary<string, object> showdownData = Json.Deserialize(dataString) as Dictionary<string, object>;
 
         long pot = 0;
 
-        List<PokerPlayerData> playingPlayerDataList = GetPlayingPlayerData(dataz);
+        List<PokerPlayerData> playingPlayerDataList = GetPlayingPlayerData(showdownData);
 
         //fill total fold player and non-fold player
         pokerGameplay.clearNonFoldedPlayers();
@@ -928,7 +928,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 		// sets isAcceptAction back to true.
 		isAcceptAction = false;
 		List<int> winnerIdList = new List<int>();
-		List<object> winnerDetail = dataz["winner_detail"] as List<object>;
+		List<object> winnerDetail = showdownData["winner_detail"] as List<object>;
 		for (int i = 0; i < winnerDetail.Count; i++)
 		{
 			
