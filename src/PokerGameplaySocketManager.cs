@@ -2465,32 +2465,32 @@ public class PokerGameplaySocketManager : MonoBehaviour
 		}
 		
 		pokerGameplay.isActionChosen = true;
-		long score = 0;
+		long amount = 0;
 
 		switch(action)
 		{
 		case EnumData.PokerPlayerActionType.call:
-			score = callValueTemp;
+			amount = callValueTemp;
 			break;
 		case EnumData.PokerPlayerActionType.all_in:
-			score = allInValueTemp;
+			amount = allInValueTemp;
 			break;
 		case EnumData.PokerPlayerActionType.check:
-			score = 0;
+			amount = 0;
 			break;
 		case EnumData.PokerPlayerActionType.fold:
-			score = 0;
+			amount = 0;
 			break;
 		case EnumData.PokerPlayerActionType.raise:
-			score = value;
+			amount = value;
 			break;
 		}
 		
 		Dictionary<string, string> data = new Dictionary<string, string>();
-		Debug.Log ("Raise: "+score);
+		Debug.Log ("Raise: "+amount);
         data["playerId"] = playerIdTemp.ToString();
         data["actionType"] = actionTypeTemp.ToString();
-        data["raise"] = score.ToString();
+        data["raise"] = amount.ToString();
 
         // Regular games send the game id and sit-and-go games send the SNG id and round. Any other
         // table type sends nothing but still switches the menu to auto.
