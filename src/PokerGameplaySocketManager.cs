@@ -425,16 +425,16 @@ public class PokerGameplaySocketManager : MonoBehaviour
         pokerGameplay.isPlaying = true;
         pokerUI.txtGameID.text = gameId.ToString();
 
-        PokerPlayerData aux = null;
+        PokerPlayerData localPlayer = null;
 
         for (int i = 0; i < playingPlayerDataList.Count; i++)
         {
             if (StaticData.playerId == playingPlayerDataList[i].playerID)
             {
-                aux = playingPlayerDataList[i];
+                localPlayer = playingPlayerDataList[i];
                 playerChips = playingPlayerDataList[i].playerChips;
-                playerCard1 = aux.card1;
-                playerCard2 = aux.card2;
+                playerCard1 = localPlayer.card1;
+                playerCard2 = localPlayer.card2;
             }
         }
 
@@ -446,14 +446,13 @@ public class PokerGameplaySocketManager : MonoBehaviour
         // seated, so a repeated reconnect event does not reset the seat or chips.
         if (!pokerGameplay.isSit)
         {
-            if (aux != null)
+            if (localPlayer != null)
             {
                 if (!pokerGameplay.isSit)
                 {
-                    seatPosition = aux.seatPosition;
+                    seatPosition = localPlayer.seatPosition;
                     pokerGameplay.isSit = true;
-                    long chip = playerChips;
-                    pokerGameplay.SetPlayerChip(chip);
+                    pokerGameplay.SetPlayerChip(playerChips);
 
                     PokerGamePlaySystem.instance.clearNonFoldedPlayers();
                     for (int x = 0; x < playingPlayerDataList.Count; x++)
@@ -510,7 +509,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
                     PokerGamePlaySystem.instance.SetPlayerHoleCard(playerCard1, playerCard2);
 
                     pokerUI.SetUIStandUpCondition(false);
-                    pokerUI.SetPlayerMenuInit(aux);
+                    pokerUI.SetPlayerMenuInit(localPlayer);
                 }
             }
         }
@@ -728,22 +727,22 @@ public class PokerGameplaySocketManager : MonoBehaviour
 		pokerGameplay.isPlaying = true;
 		pokerUI.txtGameID.text = gameId.ToString ();
 		
-		PokerPlayerData aux = null;
+		PokerPlayerData localPlayer = null;
 
 		for (int i = 0; i < playingPlayerDataList.Count; i++)
 		{
 			if(StaticData.playerId == playingPlayerDataList[i].playerID)
 			{
-				aux = playingPlayerDataList[i];
+				localPlayer = playingPlayerDataList[i];
 				playerChips = playingPlayerDataList[i].playerChips;
-				playerCard1 = aux.card1;
-				playerCard2 = aux.card2;
+				playerCard1 = localPlayer.card1;
+				playerCard2 = localPlayer.card2;
 			}
 		}
 		
 		if(!pokerGameplay.isSit)
 		{
-			if(aux != null)
+			if(localPlayer != null)
 			{
 				if(!pokerGameplay.isSit)
 				{
@@ -760,10 +759,9 @@ public class PokerGameplaySocketManager : MonoBehaviour
 						return;
 					}
 					
-					seatPosition = aux.seatPosition;
+					seatPosition = localPlayer.seatPosition;
 					pokerGameplay.isSit = true;
-					long chip = playerChips;
-					pokerGameplay.SetPlayerChip(chip);
+					pokerGameplay.SetPlayerChip(playerChips);
 					
 					PokerGamePlaySystem.instance.clearNonFoldedPlayers();
 					for (int x = 0; x < playingPlayerDataList.Count; x++)
@@ -815,7 +813,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 					PokerGamePlaySystem.instance.SetPlayerHoleCard(playerCard1, playerCard2);
 					
 					pokerUI.SetUIStandUpCondition(false);
-					pokerUI.SetPlayerMenuInit(aux);
+					pokerUI.SetPlayerMenuInit(localPlayer);
 				}
 			}
 
@@ -902,11 +900,11 @@ public class PokerGameplaySocketManager : MonoBehaviour
 		
 		Debug.Log("Show Winner New: " + e.data.ToString());
         string dataString = e.data.ToString();
-        Dictionary<string, object> dataz = Json.Deserialize(dataString) as Dictionary<string, object>;
+        Dictionary<string, object> showdownData = Json.Deserialize(dataString) as Dictionary<string, object>;
 
         long pot = 0;
 
-        List<PokerPlayerData> playingPlayerDataList = GetPlayingPlayerData(dataz);
+        List<PokerPlayerData> playingPlayerDataList = GetPlayingPlayerData(showdownData);
 
         //fill total fold player and non-fold player
         pokerGameplay.clearNonFoldedPlayers();
@@ -930,7 +928,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 		// sets isAcceptAction back to true.
 		isAcceptAction = false;
 		List<int> winnerIdList = new List<int>();
-		List<object> winnerDetail = dataz["winner_detail"] as List<object>;
+		List<object> winnerDetail = showdownData["winner_detail"] as List<object>;
 		for (int i = 0; i < winnerDetail.Count; i++)
 		{
 			
@@ -1169,13 +1167,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 
     private long GetPot(Dictionary<string, object> gameData)
 	{
-		long pot = 0;
-
-		long potTemp = APIUtility.GetLong(gameData, "pot");
-		
-		pot = potTemp;
-
-		return pot;
+		return APIUtility.GetLong(gameData, "pot");
 	}
 
 
@@ -2058,29 +2050,28 @@ public class PokerGameplaySocketManager : MonoBehaviour
 		
 		pokerUI.txtGameID.text = gameId.ToString();
 		
-		PokerPlayerData aux = null;
+		PokerPlayerData localPlayer = null;
 
 		for (int i = 0; i < playingPlayerDataList.Count; i++)
 		{
 			if(StaticData.playerId == playingPlayerDataList[i].playerID)
 			{
-				aux = playingPlayerDataList[i];
+				localPlayer = playingPlayerDataList[i];
 				playerChips = playingPlayerDataList[i].playerChips;
-				playerCard1 = aux.card1;
-				playerCard2 = aux.card2;
+				playerCard1 = localPlayer.card1;
+				playerCard2 = localPlayer.card2;
 			}
 		}
 		
 		if(!pokerGameplay.isSit)
 		{
-			if(aux != null)
+			if(localPlayer != null)
 			{
 				if(!pokerGameplay.isSit)
 				{
-					seatPosition = aux.seatPosition;
+					seatPosition = localPlayer.seatPosition;
 					pokerGameplay.isSit = true;
-					long chip = playerChips;
-					pokerGameplay.SetPlayerChip(chip);
+					pokerGameplay.SetPlayerChip(playerChips);
 
                     PokerGamePlaySystem.instance.clearNonFoldedPlayers();
                     for (int x = 0; x < playingPlayerDataList.Count; x++)
@@ -2096,7 +2087,7 @@ public class PokerGameplaySocketManager : MonoBehaviour
 					pokerUI.SetPlayerCard(null, null);
 					pokerUI.SetGlobalChipAnimation();
                     pokerUI.SetUIStandUpCondition(false);
-                    pokerUI.SetPlayerMenuInit(aux);
+                    pokerUI.SetPlayerMenuInit(localPlayer);
                     
 				}
 			}
@@ -2170,19 +2161,19 @@ public class PokerGameplaySocketManager : MonoBehaviour
 		playingPlayersGlobal = GetPlayingPlayerData(data);
 
 		dataPlayer = playingPlayerDataList;
-		PokerPlayerData aux = null;
+		PokerPlayerData localPlayer = null;
 
 		for (int i = 0; i < playingPlayerDataList.Count; i++)
 		{
 			if(StaticData.playerId == playingPlayerDataList[i].playerID)
 			{
-				aux = playingPlayerDataList[i];
+				localPlayer = playingPlayerDataList[i];
 			}
 		}
 
 		if(!pokerGameplay.isSit)
 		{
-			if(aux != null)
+			if(localPlayer != null)
 			{
 				if(!pokerGameplay.isSit)
 				{
@@ -2197,20 +2188,19 @@ public class PokerGameplaySocketManager : MonoBehaviour
                         return;
                     }
 
-                    seatPosition = aux.seatPosition;
+                    seatPosition = localPlayer.seatPosition;
 					pokerGameplay.isSit = true;
 					UpdateJackpot();
 					// A newly seated player's chips come from the buy-in in the reply, not from
 					// the seat list.
-					long chip = buyIn;
-					pokerGameplay.SetPlayerChip(chip);
+					pokerGameplay.SetPlayerChip(buyIn);
 
                     pokerUI.SetAllPlayerCardHide();
                     pokerUI.SetGlobalChipAnimation();
 					pokerUI.HideActionMenu();
 					pokerUI.SetPlayerCard(null, null);
                     pokerUI.SetUIStandUpCondition(false);
-                    pokerUI.SetPlayerMenuInit(aux);
+                    pokerUI.SetPlayerMenuInit(localPlayer);
                 }
 			}
 
@@ -2297,16 +2287,16 @@ public class PokerGameplaySocketManager : MonoBehaviour
 			return;
 		}
 
-        int totalChip = 0;
+        int playersWithChips = 0;
         for(int i=0; i < dataPlayer.Count; i++)
         {
             if(dataPlayer[i].playerChips != 0)
             {
-                totalChip++;
+                playersWithChips++;
             }
         }
 
-		if(gameState == 1 && totalChip < 2)
+		if(gameState == 1 && playersWithChips < 2)
 		{
 			return;
 		}
@@ -2475,32 +2465,32 @@ public class PokerGameplaySocketManager : MonoBehaviour
 		}
 		
 		pokerGameplay.isActionChosen = true;
-		long score = 0;
+		long amount = 0;
 
 		switch(action)
 		{
 		case EnumData.PokerPlayerActionType.call:
-			score = callValueTemp;
+			amount = callValueTemp;
 			break;
 		case EnumData.PokerPlayerActionType.all_in:
-			score = allInValueTemp;
+			amount = allInValueTemp;
 			break;
 		case EnumData.PokerPlayerActionType.check:
-			score = 0;
+			amount = 0;
 			break;
 		case EnumData.PokerPlayerActionType.fold:
-			score = 0;
+			amount = 0;
 			break;
 		case EnumData.PokerPlayerActionType.raise:
-			score = value;
+			amount = value;
 			break;
 		}
 		
 		Dictionary<string, string> data = new Dictionary<string, string>();
-		Debug.Log ("Raise: "+score);
+		Debug.Log ("Raise: "+amount);
         data["playerId"] = playerIdTemp.ToString();
         data["actionType"] = actionTypeTemp.ToString();
-        data["raise"] = score.ToString();
+        data["raise"] = amount.ToString();
 
         // Regular games send the game id and sit-and-go games send the SNG id and round. Any other
         // table type sends nothing but still switches the menu to auto.
@@ -2528,16 +2518,15 @@ public class PokerGameplaySocketManager : MonoBehaviour
 		}
 
 		Debug.Log("SEND OTHER PLAYER ACTION");
-		int yourPlayerId = targetPlayerId;
 		Dictionary<string, string> data = new Dictionary<string, string>();
 		data["seatPosition"] = seatPosition.ToString();
 		// Action 4 is sent with a value of 0 for the target player's id. This message bypasses
 		// SendDataViaSocket, so no session id is added.
-		data["action"] = 4.ToString();
+		data["action"] = ((int)EnumData.PokerPlayerActionType.fold).ToString();
 		data["value"] = "0";
 		data["gameId"] = gameId;
-		data["playerId"] = yourPlayerId.ToString();
-		data["originalAction"] = 4.ToString();
+		data["playerId"] = targetPlayerId.ToString();
+		data["originalAction"] = ((int)EnumData.PokerPlayerActionType.fold).ToString();
 		data["additionValue"] = "0";
 		data["actionNumber"] = pokerGameplay.ActionNumber.ToString();
 		data["token"] = token;
@@ -2859,16 +2848,16 @@ public class PokerGameplaySocketManager : MonoBehaviour
 		token = APIUtility.GetString(data, "token");
 		string winnerName = string.Empty;
 		List<int> winnerIdList = new List<int>();
-		int dp = 0;
+		int winnerCount = 0;
 		int count = 0;
-		// The loop goes through every item in winnerList, but dp counts only the items that are
+		// The loop goes through every item in winnerList, but winnerCount counts only the items that are
 		// not null. A null entry makes count run past the end and throws.
-		while ( dp < winnerList.Count)
+		while ( winnerCount < winnerList.Count)
 		{
 			object listData = winnerList[0 + count];
 			if (listData != null)
 			{
-				dp++;
+				winnerCount++;
 				Dictionary<string, object> winnerData = listData as Dictionary<string, object>;
 				int playerId = APIUtility.GetInt (winnerData, "playerId");				
 				long winningPot = APIUtility.GetLong(winnerData, "win");
@@ -3227,12 +3216,9 @@ public class PokerGameplaySocketManager : MonoBehaviour
             for (int x = jsonJackpotCardIDList.Count, y = 0; y < x; y++)
             {
                 Dictionary<string, object> tempJackpotCardIDData = jsonJackpotCardIDList[y] as Dictionary<string, object>;
-                int tempId = 0;
-
-                tempId = APIUtility.GetInt(tempJackpotCardIDData, "card_id");
                 // Card ids are added to the entry added just above, at the same index i, because
                 // entries are added in order.
-                apiResponse.jackpotData.jackpotCardDataList[i].cardID.Add(tempId);
+                apiResponse.jackpotData.jackpotCardDataList[i].cardID.Add(APIUtility.GetInt(tempJackpotCardIDData, "card_id"));
             }
         }
 

@@ -585,7 +585,7 @@ public class PokerSystem : MonoBehaviour
         for (int i = 0; i < count; ++i)
         {
             GameObject newPlayer;
-            newPlayer = (GameObject)Instantiate(prefabPlayer);
+            newPlayer = Instantiate(prefabPlayer);
             newPlayer.transform.SetParent(listParentSeat[i]);
             newPlayer.transform.localPosition = Vector3.zero;
             newPlayer.transform.localEulerAngles = Vector3.zero;
@@ -864,7 +864,7 @@ public class PokerSystem : MonoBehaviour
     public void ShowOtherPlayerJackpot(int indexSeat)
     {
         GameObject newObj = null;
-        newObj = (GameObject)Instantiate(prefabJackpotEffect);
+        newObj = Instantiate(prefabJackpotEffect);
         newObj.transform.SetParent(parentEffectWinner);
         newObj.transform.localPosition = listParentWinEffect[indexSeat].localPosition;
         newObj.transform.localEulerAngles = listParentWinEffect[indexSeat].localEulerAngles;
@@ -875,7 +875,7 @@ public class PokerSystem : MonoBehaviour
     public void ShowOtherPlayerWin(int indexSeat)
     {
         GameObject newObj = null;
-        newObj = (GameObject)Instantiate(prefabSmallWinner);
+        newObj = Instantiate(prefabSmallWinner);
         newObj.transform.SetParent(parentEffectWinner);
         newObj.transform.localPosition = listParentWinEffect[indexSeat].localPosition;
         newObj.transform.localEulerAngles = listParentWinEffect[indexSeat].localEulerAngles;
@@ -893,7 +893,7 @@ public class PokerSystem : MonoBehaviour
         emotData = emot;
 
         GameObject go = AssetManager.instance.LoadPrefab(emotData.keywordPrefab);
-        GameObject newEffect = (GameObject)Instantiate(go);
+        GameObject newEffect = Instantiate(go);
 
         newEffect.transform.SetParent(parentEffectEmot);
         newEffect.transform.localPosition = Vector3.zero;
@@ -1313,15 +1313,15 @@ public class PokerSystem : MonoBehaviour
         {
             case EnumData.CurrencyType.silver:
                 shop.togSilver.isOn = true;
-                shop.ToggleHandler(1);
+                shop.ToggleHandler((int)EnumData.CurrencyType.silver);
                 break;
             case EnumData.CurrencyType.gold:
                 shop.togGold.isOn = true;
-                shop.ToggleHandler(2);
+                shop.ToggleHandler((int)EnumData.CurrencyType.gold);
                 break;
             case EnumData.CurrencyType.diamond:
                 shop.togDiamond.isOn = true;
-                shop.ToggleHandler(3);
+                shop.ToggleHandler((int)EnumData.CurrencyType.diamond);
                 break;
         }
     }
@@ -1628,8 +1628,7 @@ public class PokerSystem : MonoBehaviour
     /// </summary>
     private void ManageHistoryCapacity()
     {
-        int valHis = listHistory.Count;
-        if (valHis > 30)
+        if (listHistory.Count > 30)
         {
             Destroy(listHistory[0]);
             listHistory.RemoveAt(0);
@@ -1906,35 +1905,35 @@ public class PokerSystem : MonoBehaviour
     public void BtnManualCall()
     {
         GlobalSystem.instance.playSoundTap();
-        PokerGameplaySocketManager.instance.setActionType(2);
+        PokerGameplaySocketManager.instance.setActionType((int)EnumData.PokerPlayerActionType.call);
         PokerGameplaySocketManager.instance.SendAction(EnumData.PokerPlayerActionType.call, 0);
     }
 
     public void BtnManualCheck()
     {
         GlobalSystem.instance.playSoundTap();
-        PokerGameplaySocketManager.instance.setActionType(1);
+        PokerGameplaySocketManager.instance.setActionType((int)EnumData.PokerPlayerActionType.check);
         PokerGameplaySocketManager.instance.SendAction(EnumData.PokerPlayerActionType.check, 0);
     }
 
     public void BtnManualFold()
     {
         GlobalSystem.instance.playSoundTap();
-        PokerGameplaySocketManager.instance.setActionType(4);
+        PokerGameplaySocketManager.instance.setActionType((int)EnumData.PokerPlayerActionType.fold);
         PokerGameplaySocketManager.instance.SendAction(EnumData.PokerPlayerActionType.fold, 0);
     }
 
     public void BtnManualAllin()
     {
         GlobalSystem.instance.playSoundTap();
-        PokerGameplaySocketManager.instance.setActionType(5);
+        PokerGameplaySocketManager.instance.setActionType((int)EnumData.PokerPlayerActionType.all_in);
         PokerGameplaySocketManager.instance.SendAction(EnumData.PokerPlayerActionType.all_in, 0);
     }
 
     public void BtnRaiseConfirm()
     {
         GlobalSystem.instance.playSoundTap();
-        PokerGameplaySocketManager.instance.setActionType(3);
+        PokerGameplaySocketManager.instance.setActionType((int)EnumData.PokerPlayerActionType.raise);
 
         long newRaise = PokerGamePlaySystem.instance.GetRaiseValue(scrollRaise.value);
         PokerGameplaySocketManager.instance.SendAction(EnumData.PokerPlayerActionType.raise, newRaise);
