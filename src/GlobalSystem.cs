@@ -355,7 +355,7 @@ public class GlobalSystem : MonoBehaviour
 			socketManager.Close ();
 		}
 		socket.Kill ();
-		GameObject temporaryObject = (GameObject)Instantiate (prefabSocketIO);
+		GameObject temporaryObject = Instantiate (prefabSocketIO);
 		temporaryObject.transform.SetParent (GlobalSystem.instance.transform);
 		socket = temporaryObject.GetComponent<SocketIOComponent> ();
 		socket.Init (newUrl);
@@ -1039,7 +1039,7 @@ public class GlobalSystem : MonoBehaviour
     private void CreateTopAnnouncement()
     {
         GameObject tempPrefab = null;
-        tempPrefab = (GameObject)Instantiate(prefabAnnouncement);
+        tempPrefab = Instantiate(prefabAnnouncement);
         tempPrefab.transform.SetParent(parentAnnouncement);
         tempPrefab.transform.localPosition = Vector3.zero;
         tempPrefab.transform.localEulerAngles = Vector3.zero;
@@ -1074,7 +1074,7 @@ public class GlobalSystem : MonoBehaviour
         tempData.typeAnnouncement = 0;
 
         GameObject tempPrefab = null;
-        tempPrefab = (GameObject)Instantiate(prefabAnnouncement);
+        tempPrefab = Instantiate(prefabAnnouncement);
         tempPrefab.transform.SetParent(parentAnnouncement);
         tempPrefab.transform.localPosition = Vector3.zero;
         tempPrefab.transform.localEulerAngles = Vector3.zero;
@@ -1102,7 +1102,7 @@ public class GlobalSystem : MonoBehaviour
         tempDataJackpot.typeAnnouncement = 1;
 
         GameObject tempPrefab2 = null;
-        tempPrefab2 = (GameObject)Instantiate(prefabAnnouncement);
+        tempPrefab2 = Instantiate(prefabAnnouncement);
         tempPrefab2.transform.SetParent(parentAnnouncement);
         tempPrefab2.transform.localPosition = Vector3.zero;
         tempPrefab2.transform.localEulerAngles = Vector3.zero;
