@@ -216,7 +216,7 @@ public class LoginSystem : MonoBehaviour
     void CreatePopupRegister()
     {
         overlay.SetActive(true);
-        popupRegister = (GameObject)Instantiate(prefabIxmezoRegister);
+        popupRegister = Instantiate(prefabIxmezoRegister);
         popupRegister.transform.SetParent(parentPopup);
         popupRegister.transform.localPosition = new Vector3(0, 0, -100);
         popupRegister.transform.localEulerAngles = Vector3.zero;
@@ -228,7 +228,7 @@ public class LoginSystem : MonoBehaviour
     void CreatePopupLogin()
     {
         overlay.SetActive(true);
-        popupLogin = (GameObject)Instantiate(prefabIxmezoLogin);
+        popupLogin = Instantiate(prefabIxmezoLogin);
         popupLogin.transform.SetParent(parentPopup);
         popupLogin.transform.localPosition = Vector3.zero;
         popupLogin.transform.localEulerAngles = Vector3.zero;
@@ -240,7 +240,7 @@ public class LoginSystem : MonoBehaviour
     void CreatePopupLinkEmail()
     {
         overlay.SetActive(true);
-        popupLinkEmail = (GameObject)Instantiate(prefabIxmezoLink);
+        popupLinkEmail = Instantiate(prefabIxmezoLink);
         popupLinkEmail.transform.SetParent(parentPopup);
         popupLinkEmail.transform.localPosition = Vector3.zero;
         popupLinkEmail.transform.localEulerAngles = Vector3.zero;
@@ -252,7 +252,7 @@ public class LoginSystem : MonoBehaviour
     void CreatePopupLoginPhone()
     {
         overlay.SetActive(true);
-        popupLoginPhone = (GameObject)Instantiate(prefabPopPhoneLogin);
+        popupLoginPhone = Instantiate(prefabPopPhoneLogin);
         popupLoginPhone.transform.SetParent(parentPopup);
         popupLoginPhone.transform.localPosition = Vector3.zero;
         popupLoginPhone.transform.localEulerAngles = Vector3.zero;
@@ -264,7 +264,7 @@ public class LoginSystem : MonoBehaviour
     void CreatePopupChangePasswordPhone()
     {
         overlay.SetActive(true);
-        popupPhoneChangePass = (GameObject)Instantiate(prefabPopPhoneChangePass);
+        popupPhoneChangePass = Instantiate(prefabPopPhoneChangePass);
         popupPhoneChangePass.transform.SetParent(parentPopup);
         popupPhoneChangePass.transform.localPosition = Vector3.zero;
         popupPhoneChangePass.transform.localEulerAngles = Vector3.zero;
@@ -276,7 +276,7 @@ public class LoginSystem : MonoBehaviour
     void CreatePopupForgotPasswordPhone()
     {
         overlay.SetActive(true);
-        popupPhoneForgotPass = (GameObject)Instantiate(prefabPopPhoneForgetPass);
+        popupPhoneForgotPass = Instantiate(prefabPopPhoneForgetPass);
         popupPhoneForgotPass.transform.SetParent(parentPopup);
         popupPhoneForgotPass.transform.localPosition = Vector3.zero;
         popupPhoneForgotPass.transform.localEulerAngles = Vector3.zero;
